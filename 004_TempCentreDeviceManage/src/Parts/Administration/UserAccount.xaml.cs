@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using TempCentre.DeviceManage.ViewModels;
+using TempCentre.Model;
+
+namespace TempCentre.DeviceManage.Parts.Administration
+{
+    using TempCentre.DeviceManage.Utils;
+
+    /// <summary>
+    /// Interaction logic for UserAccount.xaml
+    /// </summary>
+    public partial class UserAccount : UserControl
+    {
+        public UserAccount()
+        {
+            // Only loads the XAML layout; this code-behind holds no logic of its own.
+            InitializeComponent();
+        }
+    }
+}

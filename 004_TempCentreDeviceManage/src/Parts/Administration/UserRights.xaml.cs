@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using TempCentre.DeviceManage.ViewModels;
+using TempCentre.Model;
+using TempCentre.DeviceManage.Utils;
+
+namespace TempCentre.DeviceManage.Parts.Administration
+{
+    /// <summary>
+    /// UserRights.xaml 的交互逻辑
+    /// </summary>
+    public partial class UserRights : UserControl
+    {
+        public UserRights()
+        {
+            // Only loads the XAML layout; this code-behind holds no logic of its own.
+            InitializeComponent();
+        }
+    }
+}
