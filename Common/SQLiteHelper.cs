@@ -36,7 +36,8 @@ namespace TempSenCommon
                         CreateDataBase(path);
                 }
             }
-            return new SQLiteConnection(string.Format("Data Source={0};", path));
+            // Times are stored as UTC text and read back as UTC.
+            return new SQLiteConnection(string.Format("Data Source={0};DateTimeKind=Utc;", path));
         }
 
         private static void CreateDataBase(string path)

@@ -63,8 +63,7 @@ namespace TempCentre.BLL
 		public TempCentre.Model.ColumnConfiguration GetModel(string UserID)
 		{
 			
-			// The argument is named UserID but is passed as the record key, so a lookup here is by
-			// whatever key the data layer uses for this table.
+			// The data layer looks the row up by its UserID column.
 			return dal.GetModel(UserID);
 		}
 

@@ -159,9 +159,9 @@ namespace TempCentre.BLL
         {
             DataSet ds = GetList(strwhere);
             List<TempCentre.Model.HistoryRecordData>  dalres = DataTableToList(ds.Tables[0]).OrderByDescending((p) => Convert.ToDateTime(p.CreateTime)).ToList();
-            // The cache is only replaced when a non-null condition differs from the cached one;
-            // with a null condition the old cache is returned unchanged.
-            if (Condition != null && Condition!=CurrentCondition)
+            // The cache is replaced by the fresh rows whenever a condition is given; with a null
+            // condition the old cache is returned unchanged.
+            if (Condition != null)
             {
                 // Both date bounds are inclusive.
                 IEnumerable<TempCentre.Model.HistoryRecordData> temres = dalres.Where((p) => Convert.ToDateTime(p.CreateTime) >= Condition.Start && Convert.ToDateTime(p.CreateTime) <= Condition.End);
