@@ -72,10 +72,9 @@ namespace TempCentre.DAL
             parameters[4].Value = model.UserName;
             parameters[5].Value = model.FullName;
             parameters[6].Value = model.MeaningDesc;
-            //存UTC时间；Kind 设为 Unspecified，否则 System.Data.SQLite 会写成带 "Z" 的文本，
-            //读出时又转换成本地时间，再加 " GMT" 就会转换两次
+            //存UTC时间
             if (model.SignTime != null)
-                parameters[7].Value = DateTime.SpecifyKind(model.SignTime.Value.ToUniversalTime(), DateTimeKind.Unspecified);
+                parameters[7].Value = model.SignTime.Value.ToUniversalTime();
             parameters[8].Value = model.MsgStatus;
             parameters[9].Value = model.Remark;
 
@@ -159,10 +158,9 @@ namespace TempCentre.DAL
             parameters[3].Value = model.UserName;
             parameters[4].Value = model.FullName;
             parameters[5].Value = model.MeaningDesc;
-            //存UTC时间；Kind 设为 Unspecified，否则 System.Data.SQLite 会写成带 "Z" 的文本，
-            //读出时又转换成本地时间，再加 " GMT" 就会转换两次
+            //存UTC时间
             if (model.SignTime != null)
-                parameters[6].Value = DateTime.SpecifyKind(model.SignTime.Value.ToUniversalTime(), DateTimeKind.Unspecified);
+                parameters[6].Value = model.SignTime.Value.ToUniversalTime();
             parameters[7].Value = model.MsgStatus;
             parameters[8].Value = model.Remark;
             parameters[9].Value = model.SignatureID;
