@@ -327,6 +327,37 @@ namespace TempCentre.Tests
         }
 
         [Fact]
+        public void AVerifiedFirmwareFileIsWrittenToTheLogger()
+        {
+            Plug(Tempod30Logger(5.0, 5.2));
+            // The driver stays connected for the write.
+            Assert.NotNull(ObjectManage.GetConnectedInfoFromDevice("1003", "517", false));
+
+            byte[] bins = { 0x10, 0x20, 0x30, 0x40, 0x50 };
+            string md5 = "";
+            foreach (string part in new[] { "0205", "1.7", "2026-12-01", System.Text.Encoding.UTF8.GetString(bins), System.Text.Encoding.UTF8.GetString(new byte[16]) })
+                md5 = Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(md5 + part))).ToLowerInvariant();
+            // Reading the file (GetFirmWareInfo) shows a WinForms message box on a bad file, so it can't run
+            // here: the package's parts are set as it would set them.
+            FrimwareObject firmware = new FrimwareObject
+            {
+                FirmwareBins = bins,
+                firmwareVer = new FirmwareVersion { DeviceCode = "0205", Devices = "Tempod 20B", Firmware = "1.7", ReleaseDate = "2026-12-01", MD5 = md5 },
+            };
+            Assert.True(firmware.MD5verify());
+            firmware.FirmwareBins[0] ^= 0xFF;
+            Assert.False(firmware.MD5verify());
+            firmware.FirmwareBins[0] ^= 0xFF;
+
+            Assert.True(ObjectManage.DeviceUpdateWrite(firmware));
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!ObjectManage.GetUpdateStatus() && watch.ElapsedMilliseconds < 5000)
+                System.Threading.Thread.Sleep(20);
+            Assert.True(ObjectManage.GetUpdateStatus());
+            Assert.Equal(100, ObjectManage.GetProgress());
+        }
+
+        [Fact]
         public void WithoutALoggerNothingIsFound()
         {
             // LoggerMemory.FilePath points at a file that was never written.
