@@ -27,8 +27,10 @@ namespace DordaRelCommon
 
         #region 温度 / 湿度
         /// <summary>
-        /// 设置小数点符号: a limit or statistic text (e.g. "25.5") with one decimal and the user's decimal
-        /// symbol ("." or ","). Humidity (isHumidity true) is a relative humidity, so it is kept within 0-100 %.
+        /// 设置小数点符号: a limit or statistic text (e.g. "25.5", or "25,5" from a culture with a decimal
+        /// comma) with one decimal and the user's decimal symbol ("." or ","). isHumidity tells a humidity
+        /// (true) from a temperature (false); both are written alike, one decimal, and the value is not
+        /// limited, since some callers pass temperature limits with true and humidity averages with false.
         /// Empty text gives ""; text that is not a number is returned as it is.
         /// </summary>
         public static string SetSymbol(this string value, bool isHumidity, string symbol)
@@ -38,8 +40,6 @@ namespace DordaRelCommon
             double number;
             if (!TryParseNumber(value.Trim(), out number))
                 return value;
-            if (isHumidity)
-                number = Math.Min(100, Math.Max(0, number));
             return GetFormattedTemperature(number, symbol);
         }
 
