@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TempCentre.DeviceManage.GraphHelper;
+using TordeVex.DeviceManage.GraphHelper;
 using TempCentre.DeviceManage.Models;
 using System.Windows;
 

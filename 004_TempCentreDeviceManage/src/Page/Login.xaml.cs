@@ -1,12 +1,8 @@
 using System.Windows;
 using TempCentre.BLL;
-using TempCentre.DeviceManage.Entity;
-using TempCentre.DeviceManage.ViewModels;
 using TempCentre.Model;
 using DordaRelCommon.Localization;
-using TempCentre.Model.User.SerachCriteria;
 using DordaRelCommon;
-using DalmelioModel.Logs;
 
 
 namespace TempCentre.DeviceManage.Page

@@ -12,10 +12,7 @@ using ElroTia;
 using TempCentre.DeviceManage.Models;
 using DordaRelCommon;
 using DordaRelCommon.Localization;
-using TempCentre.DeviceManage.Dialog;
-using TempCentre.DeviceManage.ViewModel;
 using TempCentre.Model;
-using TempCentre.ViewModel.ViewModelBase;
 using TempCentre.BLL;
 
 namespace TempCentre.DeviceManage.ReportService

@@ -1071,7 +1071,7 @@ namespace TempCentre.DeviceManage.ReportService
         /// <param name="strComments"></param>
         private void Comments(HSSFSheet sheet, string strComments)
         {
-            sheet.AddMergedRegion(new NPOI.SS.Util.Region(4/*起始行号*/, 3/*起始列号*/, 6/*结束行号*/, 5/*结束列号*/));
+            sheet.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(4/*起始行号*/, 6/*结束行号*/, 3/*起始列号*/, 5/*结束列号*/));
 
             IRow rowComments = sheet.GetRow(3) as HSSFRow;
             ICell cell = rowComments.CreateCell(3);

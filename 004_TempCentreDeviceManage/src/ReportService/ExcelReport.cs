@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using wspt;
 using DordaRelCommon.Localization;
 using System.Xml.Linq;
 using System.Globalization;
@@ -10,7 +9,6 @@ using NPOI.HSSF.UserModel;
 using NPOI.HPSF;
 using NPOI.POIFS.FileSystem;
 using NPOI.SS.UserModel;
-using DordaRelLib;
 using ElroTia;
 using TempCentre.DeviceManage.Models;
 using TempCentre.Model;
@@ -18,7 +16,6 @@ using System.Drawing;
 using System.Windows.Media;
 using System.Windows.Interop;
 using DordaRelCommon;
-using TempCentre.DeviceManage.Common.ReportExport;
 using TempCentre.BLL;
 using PDFView;
 
@@ -1175,13 +1172,7 @@ namespace TempCentre.DeviceManage.ReportService
             
             IRow row3 = sheet.GetRow(13);
             ICell cell3 = row3.CreateCell(3);
-            sheet.AddMergedRegion(new NPOI.SS.Util.Region()
-            {
-                ColumnFrom = 3,
-                ColumnTo = 5,
-                RowFrom = 13,
-                RowTo = 13
-            });
+            sheet.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(13, 13, 3, 5));
             cell3.CellStyle = GetStyle(false, false,1);
             cell3.SetCellValue(((System.String)(DordaRelCommon.Localization.ThemResExt.GetThemeRes("ExcelReport", "strDocument"))).ToString());
 

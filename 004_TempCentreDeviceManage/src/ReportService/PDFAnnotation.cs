@@ -72,17 +72,17 @@ namespace TempCentre.DeviceManage.ReportService
                                     // (type 1), false draws a circle (type 2).
                                     an = PdfAnnotation.CreateSquareCircle(
                                         writer, rect, M.Content, true);
-                                    an.Color = BaseColor.RED;
+                                    an.Color = BaseColor.Red;
                                     break;
                                 case 2:
                                     an = PdfAnnotation.CreateSquareCircle(
                                         writer, rect, M.Content, false);
-                                    an.Color = BaseColor.RED;
+                                    an.Color = BaseColor.Red;
                                     break;
                                 case 4:
                                     // The red fill set on the page's over-content becomes the
                                     // colour of the free-text note.
-                                    oCB.SetColorFill(BaseColor.RED);
+                                    oCB.SetColorFill(BaseColor.Red);
                                     an = PdfAnnotation.CreateFreeText(
                                         writer, rect, M.Content, oCB);
                                     break;
@@ -187,7 +187,7 @@ namespace TempCentre.DeviceManage.ReportService
                                             break;
                                     }
                                     #endregion
-                                    oCB.SetColorFill(BaseColor.RED);
+                                    oCB.SetColorFill(BaseColor.Red);
                                     an = PdfAnnotation.CreateFreeText(
                                         writer, target, M.Content, oCB);
                                     PdfDictionary pDict = (PdfDictionary)PdfReader.GetPdfObject(an);

@@ -262,7 +262,7 @@ namespace TempCentre.DeviceManage.ReportService
             PdfContentByte cb = _writer.DirectContent;
             // A line width of zero gives the thinnest line the output device can draw.
             cb.SetLineWidth(0F);
-            cb.SetColorStroke(BaseColor.BLACK);
+            cb.SetColorStroke(BaseColor.Black);
             cb.MoveTo(PixToPang(xStart), document.PageSize.Height - PixToPang(yStart));
             cb.LineTo(PixToPang(xEnd), document.PageSize.Height - PixToPang(yEnd));
             cb.Stroke();

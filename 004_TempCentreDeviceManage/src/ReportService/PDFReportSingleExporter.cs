@@ -13,7 +13,6 @@ using DordaRelCommon;
 using TempCentre.Model;
 using TempCentre.DeviceManage.Properties;
 using System.Drawing;
-using GetDevicesInfo;
 namespace TempCentre.DeviceManage.ReportService
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using ElroTia.ModelInterface;
 using System.Globalization;
 using ElroTia;
 using System.Windows;
@@ -24,7 +23,7 @@ namespace TempCentre.DeviceManage.ReportService
         {
             get
             {
-                Font font = FontFactory.GetFont("Arial", 8, Font.NORMAL, BaseColor.BLACK);
+                Font font = FontFactory.GetFont("Arial", 8, Font.NORMAL, BaseColor.Black);
                 return font;
             }
         }
@@ -411,17 +410,17 @@ namespace TempCentre.DeviceManage.ReportService
                             // argument selects square.
                             case 1:
                                 pm = PdfAnnotation.CreateSquareCircle(writer, iRect, m.Content, true);
-                                pm.Color = BaseColor.RED;
+                                pm.Color = BaseColor.Red;
                                 break;
                             case 2:
                                 iRect = AnnotationsMarkUtils.ToPdfRect(m.Rect, document.PageSize, xoffset, yoffset);
                                 pm = PdfAnnotation.CreateSquareCircle(writer, iRect, m.Content, false);
-                                pm.Color = BaseColor.RED;
+                                pm.Color = BaseColor.Red;
                                 break;
                             // Free text in red. The new content byte only carries the fill colour
                             // used for the text appearance.
                             case 4:
-                                cb.SetColorFill(BaseColor.RED);
+                                cb.SetColorFill(BaseColor.Red);
                                 pm = PdfAnnotation.CreateFreeText(writer, iRect, m.Content, cb);
                                 break;
                             case 8: //箭头并旋转文字
@@ -498,7 +497,7 @@ namespace TempCentre.DeviceManage.ReportService
 
 
 
-                                cb.SetColorFill(BaseColor.RED);
+                                cb.SetColorFill(BaseColor.Red);
                                 pm = PdfAnnotation.CreateFreeText(writer, tmpRect, m.Content, cb);
                                 // The annotation is edited as a dictionary so the callout keys
                                 // from the PDF format can be set: IT marks it as a callout, LE is

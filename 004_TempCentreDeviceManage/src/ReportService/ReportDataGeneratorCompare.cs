@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Windows;
 using TempCentre.BLL;
 using TempCentre.Model;
-using TempCentre.Utility;
 using System.Collections.Generic;
 using GlobalCommon;
 using DordaRelCommon;

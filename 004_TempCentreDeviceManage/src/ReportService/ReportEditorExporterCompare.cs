@@ -4,13 +4,12 @@ using System.Data;
 using System.Linq;
 using ElroTia;
 using System.Windows.Forms;
-using TempCentre.BLL.DataProcess;
 using System.Drawing;
 using TempCentre.Model;
-using TempCentre.BLL.SummaryPdf;
 using System.IO;
 using DordaRelCommon;
 using DordaRelCommon.Localization;
+using Localization = DordaRelCommon.Localization;
 
 namespace TempCentre.DeviceManage.ReportService
 {
@@ -722,7 +721,7 @@ namespace TempCentre.DeviceManage.ReportService
                     cross.Image = reportCrossSmall;
                     AddSection(cross);
                 }
-                else if (recordStatus == ReportTitleIconStatus.Ok && reportOkSmall != null)
+                else if (recordStatus == ReportTitleIconStatus.OK && reportOkSmall != null)
                 {
                     var ok = new PictureBox();
                     ok.Height = ReportHeaderHeight;

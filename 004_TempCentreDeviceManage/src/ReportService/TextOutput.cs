@@ -477,11 +477,11 @@ namespace TempCentre.DeviceManage.ReportService
             row = sheet.CreateRow(0);
             cell = row.CreateCell(0);
             cell.CellStyle = GetStyle(false, true, (int)1);
-            cell.CellStyle.Alignment = HorizontalAlignment.CENTER;
+            cell.CellStyle.Alignment = HorizontalAlignment.Center;
             cell.SetCellValue(ThemResExt.GetThemeRes("Event", "PoundSign").ToString());
             cell = row.CreateCell(1);
             cell.CellStyle = GetStyle(false, true, (int)1);
-            cell.CellStyle.Alignment = HorizontalAlignment.CENTER;
+            cell.CellStyle.Alignment = HorizontalAlignment.Center;
             cell.SetCellValue(ThemResExt.GetThemeRes("Event", "Description").ToString());
 
             int tempI = 2;
@@ -491,19 +491,19 @@ namespace TempCentre.DeviceManage.ReportService
             {
                 cell = row.CreateCell(2);
                 cell.CellStyle = GetStyle(false, true, (int)1);
-                cell.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                cell.CellStyle.Alignment = HorizontalAlignment.Center;
                 cell.SetCellValue(ThemResExt.GetThemeRes("Event", "User").ToString());
                 tempI++;
             }
             cell = row.CreateCell(tempI);
             cell.CellStyle = GetStyle(false, true, 1);
-            cell.CellStyle.Alignment = HorizontalAlignment.CENTER;
+            cell.CellStyle.Alignment = HorizontalAlignment.Center;
             // The time header carries its zone on a second line. The style wraps text, so the
             // break is shown.
             cell.SetCellValue(ThemResExt.GetThemeRes("Event", "DateTime").ToString() + "\n\r" + GetTimeBase());
 
             HSSFCellStyle cellStyle = GetStyle(false, true, 1);
-            cellStyle.Alignment = HorizontalAlignment.CENTER;
+            cellStyle.Alignment = HorizontalAlignment.Center;
             int tag = 1;
             for (int i = 0; i < _eventlst.Count(); i++)
             {
@@ -1023,10 +1023,10 @@ namespace TempCentre.DeviceManage.ReportService
 
             ICell cell = sheet.GetRow(0).CreateCell(5);
             cell.CellStyle = GetStyle(true, false, 1);
-            cell.CellStyle.Alignment = HorizontalAlignment.RIGHT;
+            cell.CellStyle.Alignment = HorizontalAlignment.Right;
             HSSFFont font = workBook.CreateFont() as HSSFFont;
             font.FontHeightInPoints = 12;
-            font.Boldweight = (short)FontBoldWeight.BOLD;
+            font.Boldweight = (short)FontBoldWeight.Bold;
             font.FontName = "Arial";
             cell.CellStyle.SetFont(font);
             // A null or empty status leaves the cell blank and adds no picture.
@@ -1062,7 +1062,7 @@ namespace TempCentre.DeviceManage.ReportService
                 row = sheet.GetRow(1);
                 cell = row.CreateCell(5);
                 cell.CellStyle = GetStyle(true, false, 3);
-                cell.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                cell.CellStyle.Alignment = HorizontalAlignment.Center;
                 cell.SetCellValue(_device.ErrorCodes);
             }
         }
@@ -1075,7 +1075,7 @@ namespace TempCentre.DeviceManage.ReportService
         {
             // The merged block covers rows 4–6 and columns 3–5. Each cell in it is created with a
             // border so the merged area shows a full frame.
-            sheet.AddMergedRegion(new NPOI.SS.Util.Region(4, 3, 6, 5));
+            sheet.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(4, 6, 3, 5));
             // Rows 3–6 must already exist on the sheet, because GetRow does not create them.
             IRow row = sheet.GetRow(3);
             ICell cell = row.CreateCell(3);
@@ -1363,31 +1363,31 @@ namespace TempCentre.DeviceManage.ReportService
                         cellTitle.CellStyle = TitleStyle_first;
                         // This sets alignment on the shared style object, so it applies to every
                         // cell that uses TitleStyle_first, not only this cell.
-                        cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                         cellTitle.SetCellValue(strTitleRow1[0]);
 
                         cellTitle = rowTitle.CreateCell(1);
                         cellTitle.CellStyle = TitleStyle;
-                        cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                         cellTitle.SetCellValue(strTitleRow1[1]);
 
                         if (_device.IsHumidity)
                         {
                             cellTitle = rowTitle.CreateCell(2);
                             cellTitle.CellStyle = TitleStyle;
-                            cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                             cellTitle.SetCellValue(strTitleRow1[2]);
 
                             cellTitle = rowTitle.CreateCell(3);
                             cellTitle.CellStyle = TitleStyle_last;
-                            cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                             cellTitle.SetCellValue(strTitleRow1[3]);
                         }
                         else
                         {
                             cellTitle = rowTitle.CreateCell(2);
                             cellTitle.CellStyle = TitleStyle_last;
-                            cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                             cellTitle.SetCellValue(strTitleRow1[2]);
                         }
                     }
@@ -1400,24 +1400,24 @@ namespace TempCentre.DeviceManage.ReportService
                     if (ikey > itemList.Count - 1)
                     {
                         celle.CellStyle = isLast ? PStyle_last_left : PStyle_left;
-                        celle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        celle.CellStyle.Alignment = HorizontalAlignment.Center;
                         celle = rowe.CreateCell(1);
                         celle.CellStyle = isLast ? PStyle_last : PStyle_none;
-                        celle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        celle.CellStyle.Alignment = HorizontalAlignment.Center;
                         if (_device.IsHumidity)
                         {
                             celle = rowe.CreateCell(2);
                             celle.CellStyle = isLast ? PStyle_last : PStyle_none;
-                            celle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            celle.CellStyle.Alignment = HorizontalAlignment.Center;
                             celle = rowe.CreateCell(3);
                             celle.CellStyle = isLast ? PStyle_last_right : PStyle_right;
-                            celle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            celle.CellStyle.Alignment = HorizontalAlignment.Center;
                         }
                         else
                         {
                             celle = rowe.CreateCell(2);
                             celle.CellStyle = isLast ? PStyle_last_right : PStyle_right;
-                            celle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            celle.CellStyle.Alignment = HorizontalAlignment.Center;
                         }
                     }
                     else if (_device.tempList[ikey].IsMark)
@@ -1530,31 +1530,31 @@ namespace TempCentre.DeviceManage.ReportService
                         IRow rowTitle = sheet.GetRow(rowBaseIndex + i + j);
                         ICell cellTitle = rowTitle.CreateCell(index1Col);
                         cellTitle.CellStyle = TitleStyle_first;
-                        cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                         cellTitle.SetCellValue(strTitleRow1[0]);
 
                         cellTitle = rowTitle.CreateCell(index1Col + 1);
                         cellTitle.CellStyle = TitleStyle;
-                        cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                         cellTitle.SetCellValue(strTitleRow1[1]);
 
                         if (_device.IsHumidity)
                         {
                             cellTitle = rowTitle.CreateCell(index1Col + 2);
                             cellTitle.CellStyle = TitleStyle;
-                            cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                             cellTitle.SetCellValue(strTitleRow1[2]);
 
                             cellTitle = rowTitle.CreateCell(index1Col + 3);
                             cellTitle.CellStyle = TitleStyle_last;
-                            cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                             cellTitle.SetCellValue(strTitleRow1[3]);
                         }
                         else
                         {
                             cellTitle = rowTitle.CreateCell(index1Col + 2);
                             cellTitle.CellStyle = TitleStyle_last;
-                            cellTitle.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellTitle.CellStyle.Alignment = HorizontalAlignment.Center;
                             cellTitle.SetCellValue(strTitleRow1[2]);
                         }
                     }
@@ -1568,24 +1568,24 @@ namespace TempCentre.DeviceManage.ReportService
                     if (ikey > itemList.Count - 1)
                     {
                         cellf.CellStyle = isLast ? PStyle_last_left : PStyle_left;
-                        cellf.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        cellf.CellStyle.Alignment = HorizontalAlignment.Center;
                         cellf = rowf.CreateCell(index1Col + 1);
                         cellf.CellStyle = isLast ? PStyle_last : PStyle_none;
-                        cellf.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                        cellf.CellStyle.Alignment = HorizontalAlignment.Center;
                         if (_device.IsHumidity)
                         {
                             cellf = rowf.CreateCell(index1Col + 2);
                             cellf.CellStyle = isLast ? PStyle_last : PStyle_none;
-                            cellf.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellf.CellStyle.Alignment = HorizontalAlignment.Center;
                             cellf = rowf.CreateCell(index1Col + 3);
                             cellf.CellStyle = isLast ? PStyle_last_right : PStyle_right;
-                            cellf.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellf.CellStyle.Alignment = HorizontalAlignment.Center;
                         }
                         else
                         {
                             cellf = rowf.CreateCell(index1Col + 2);
                             cellf.CellStyle = isLast ? PStyle_last_right : PStyle_right;
-                            cellf.CellStyle.Alignment = HorizontalAlignment.CENTER;
+                            cellf.CellStyle.Alignment = HorizontalAlignment.Center;
                         }
                     }
                     else if (_device.tempList[ikey].IsMark)
@@ -1763,22 +1763,22 @@ namespace TempCentre.DeviceManage.ReportService
             font.FontName = "Arial Unicode MS";
             if (isBold)
             {
-                font.Boldweight = (short)FontBoldWeight.BOLD;
+                font.Boldweight = (short)FontBoldWeight.Bold;
             }
             HSSFCellStyle cellStyle = workBook.CreateCellStyle() as HSSFCellStyle;
             // 1 keeps the default font colour, 2 is black, 3 red and 4 blue.
             switch (colorIndex)
             {
                 case 2:
-                    font.Color = HSSFColor.BLACK.index;
+                    font.Color = HSSFColor.Black.Index;
                     break;
 
                 case 3:
-                    font.Color = HSSFColor.RED.index;
+                    font.Color = HSSFColor.Red.Index;
                     break;
 
                 case 4:
-                    font.Color = HSSFColor.BLUE.index;
+                    font.Color = HSSFColor.Blue.Index;
                     break;
             }
             cellStyle.SetFont(font);
@@ -1790,12 +1790,12 @@ namespace TempCentre.DeviceManage.ReportService
                 cellStyle.BorderRight = BorderStyle.Thin;
             }
             cellStyle.WrapText = true;
-            cellStyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle.VerticalAlignment = VerticalAlignment.Center;
             // Colour index 1 also means left-aligned text. Every other index is centred.
             if (colorIndex == 1)
-                cellStyle.Alignment = HorizontalAlignment.LEFT;
+                cellStyle.Alignment = HorizontalAlignment.Left;
             else
-                cellStyle.Alignment = HorizontalAlignment.CENTER;
+                cellStyle.Alignment = HorizontalAlignment.Center;
             return cellStyle;
         }
     }

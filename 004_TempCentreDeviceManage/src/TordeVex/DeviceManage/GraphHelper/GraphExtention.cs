@@ -272,7 +272,6 @@ namespace TordeVex.DeviceManage.GraphHelper
                 Type = LineAnnotationType.Vertical,
                 X = value,
                 Text = text,
-                ClipText = true,//文字超出的话不显示
                 Font = "Arial",
                 FontSize=12,
                 Color = lineColor,
