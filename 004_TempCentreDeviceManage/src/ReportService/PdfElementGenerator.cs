@@ -43,18 +43,18 @@ namespace TempCentre.DeviceManage.ReportService
         private const float HeaderFontSize = 8f;
         private const float FooterFontSize = 7f;
         /// <summary>
-        /// Data-list rows are 7.8 points high: the callers give them no top padding and 1.2 points
-        /// at the bottom, so the text gets 6-point type on a 6.6-point leading.
+        /// Data-list rows are 7.8 points high: a cell's line is as high as its type, and the
+        /// callers give the row no top padding and 1.2 points at the bottom, so 90 rows a column
+        /// fit on one A4 page.
         /// </summary>
-        private const float DataListFontSize = 6f;
-        private const float DataListLeading = 6.6f;
+        private const float DataListFontSize = 6.6f;
 
         /// <summary>
         /// Text colours of createPhrase's colour index, the same series as the comparison report's
         /// record colours: index n is record n + 1. A negative index gives black, and the series
-        /// repeats past its end.
+        /// repeats past its end. Internal so the graph can draw each record's curve in its colour.
         /// </summary>
-        private static readonly string[] RecordColours =
+        internal static readonly string[] RecordColours =
         {
             "#FF0000", "#FFD700", "#0000FF", "#EEC591", "#EE1289",
             "#E066FF", "#D2691E", "#CDCD00", "#CAFF70", "#C5C1AA",
@@ -141,15 +141,15 @@ namespace TempCentre.DeviceManage.ReportService
         }
 
         /// <summary>
-        /// One value of the data list, in the list's small type on a leading that keeps a row at
-        /// 7.8 points. highlight sets it in bold red, for a value the reader must not miss.
+        /// One value of the data list, in the list's small type, which keeps a row at 7.8 points.
+        /// highlight sets it in bold red, for a value the reader must not miss.
         /// </summary>
         public static Phrase createDataListContentPhrase(string content, bool highlight)
         {
             Font font = highlight
                 ? CreateFont(DataListFontSize, Font.BOLD, BaseColor.Red)
                 : CreateFont(DataListFontSize, Font.NORMAL, BaseColor.Black);
-            return new Phrase(DataListLeading * FontAdjustParameter, content ?? "", font);
+            return new Phrase(content ?? "", font);
         }
 
         /// <summary>
@@ -179,10 +179,12 @@ namespace TempCentre.DeviceManage.ReportService
 
         #region Tables
         /// <summary>
-        /// A table with one column a width (relative widths) whose first row is already added
+        /// A table with one column per width (relative widths) whose first row is already added
         /// with empty cells, so callers fill table.Rows[0].GetCells() or add their rows below it.
         /// hasBorder draws a 0.5-point box round each of those cells. padded gives them iText's
         /// 2-point padding for text; unpadded, an unused first row takes no height.
+        /// iText fixes a row's height when TotalWidth is set: a caller that sets TotalWidth and
+        /// then fills the first row must call CalculateHeights(true) before WriteSelectedRows.
         /// </summary>
         public static PdfPTable createTable(float[] widths, bool hasBorder, bool padded = false)
         {
@@ -218,6 +220,10 @@ namespace TempCentre.DeviceManage.ReportService
             PdfPTable frame = new PdfPTable(1);
             if (content.TotalWidth > 0)
             {
+                // iText fixes a row's height when TotalWidth is set or the row is added to a table
+                // that has one. The data list sets TotalWidth first and then puts its columns into
+                // the rows, so the heights are worked out again from what the cells hold now.
+                content.CalculateHeights(true);
                 frame.TotalWidth = content.TotalWidth;
                 frame.LockedWidth = true;
             }

@@ -19,12 +19,7 @@ namespace TempCentre.DeviceManage.ReportService
         /// </summary>
         public static string strAlarmType(string alarmType)
         {
-            if (string.IsNullOrEmpty(alarmType)) return "";
-            if (string.Equals(alarmType, "Single", StringComparison.OrdinalIgnoreCase))
-                return ThemeText("Config", "SingleEvent", alarmType);
-            if (string.Equals(alarmType, "Cumulative", StringComparison.OrdinalIgnoreCase))
-                return ThemeText("Config", "CumulativeAlarm", alarmType);
-            return alarmType;
+            return StoredValueText(alarmType, "Config", "Single", "SingleEvent", "Cumulative", "CumulativeAlarm");
         }
 
         /// <summary>
@@ -34,12 +29,7 @@ namespace TempCentre.DeviceManage.ReportService
         /// </summary>
         public static string GetAlarmStatus(string alarmStatus)
         {
-            if (string.IsNullOrEmpty(alarmStatus)) return "";
-            if (string.Equals(alarmStatus, "Alarm", StringComparison.OrdinalIgnoreCase))
-                return ThemeText("Summary", "Alarm", alarmStatus);
-            if (string.Equals(alarmStatus, "OK", StringComparison.OrdinalIgnoreCase))
-                return ThemeText("Summary", "OK", alarmStatus);
-            return alarmStatus;
+            return StoredValueText(alarmStatus, "Summary", "Alarm", "Alarm", "OK", "OK");
         }
 
         /// <summary>
@@ -120,6 +110,21 @@ namespace TempCentre.DeviceManage.ReportService
         public static string Translate(string key)
         {
             return DordaRelCommon.Localization.ThemResExt.GetThemeRes("Report", key) as string;
+        }
+
+        /// <summary>
+        /// Display text of a value the record stores as one of two words (compared without case):
+        /// the text of (group, firstKey) or (group, secondKey), or the value itself when that text
+        /// is missing or the value is neither word. Null or "" gives "".
+        /// </summary>
+        private static string StoredValueText(string value, string group, string firstValue, string firstKey, string secondValue, string secondKey)
+        {
+            if (string.IsNullOrEmpty(value)) return "";
+            if (string.Equals(value, firstValue, StringComparison.OrdinalIgnoreCase))
+                return ThemeText(group, firstKey, value);
+            if (string.Equals(value, secondValue, StringComparison.OrdinalIgnoreCase))
+                return ThemeText(group, secondKey, value);
+            return value;
         }
 
         /// <summary>
