@@ -5,7 +5,6 @@ using TempCentre.DeviceManage.ViewModels;
 using DordaRelCommon.Localization;
 using ElroTia;
 using TempCentre.DeviceManage.Parts;
-using TempCentre.DeviceManage.Entity;
 
 namespace TempCentre.DeviceManage.Page
 {

@@ -2,10 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using TempCentre.DeviceManage.ViewModels;
 using DordaRelCommon.Localization;
-using DalmelioModel;
 using TempCentre.DeviceManage.Parts;
 using TempCentre.BLL;
-using TempCentre.DeviceManage.DataRecord;
 
 namespace TempCentre.DeviceManage.Page
 {

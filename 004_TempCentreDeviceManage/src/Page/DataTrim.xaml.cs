@@ -4,12 +4,7 @@ using OxyPlot;
 using OxyPlot.Series;
 using TempCentre.DeviceManage.ViewModels;
 using DordaRelCommon.Localization;
-using DalmelioModel;
 using ElroTia;
-using TempdotNet;
-using DalmelioModel.DeviceChart;
-using DalmelioModel.DataProcess;
-using TempCentre.DeviceManage.Entity;
 
 namespace TempCentre.DeviceManage.Page
 {

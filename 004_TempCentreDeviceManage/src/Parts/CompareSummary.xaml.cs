@@ -11,9 +11,7 @@ using TempCentre.Model;
 using TempSenCommon;
 using TempSenCommon.Localization;
 using TempCentre.DeviceManage.ReportService;
-using TempCentre.DeviceManage.Model;
 using System.Windows.Forms;
-using Tools;
 
 namespace TempCentre.DeviceManage.Parts
 {

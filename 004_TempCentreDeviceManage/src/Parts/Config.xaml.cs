@@ -3,11 +3,6 @@ using System.Windows.Controls;
 using TempCentre.Model;
 using TempCentre.BLL;
 using System.Windows.Interactivity;
-using TempCentre.BLL.DeviceManage;
-using TempCentre.BLL.DBManage;
-using TempCentre.BLL.AuthorityManage;
-using TempCentre.DeviceManage.Windows;
-using TempCentreToBLL;
 using ElroTia;
 
 namespace TempCentre.DeviceManage.Parts

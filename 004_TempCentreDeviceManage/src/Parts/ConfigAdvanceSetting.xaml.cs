@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using TempCentre.DeviceManage.ViewModels;
-using TempCentre.DeviceManage.Commons;
 using TempCentre.DeviceManage.Models;
 
 namespace TempCentre.DeviceManage.Parts

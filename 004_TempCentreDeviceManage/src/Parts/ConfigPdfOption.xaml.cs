@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using TempCentre.DeviceManage.ViewModels;
-using TempCentre.DeviceManage.Commons;
 
 namespace TempCentre.DeviceManage.Parts
 {

@@ -10,7 +10,6 @@ using Microsoft.Practices.Prism.Commands;
 using System.Text.RegularExpressions;
 using TempSenCommon;
 using TempSenCommon.Localization;
-using TempCentre.DeviceManage.ViewModels.Common;
 using Microsoft.Win32;
 
 namespace TempCentre.DeviceManage.ViewModels

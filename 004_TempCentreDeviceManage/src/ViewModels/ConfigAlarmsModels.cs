@@ -10,7 +10,6 @@ using TempCentre;
 using System.Text.RegularExpressions;
 using TempCentre.DeviceManage.Models;
 using DordaRelCommon;
-using DordaRelCommon.Data;
 using DordaRelCommon.Localization;
 
 namespace TempCentre.DeviceManage.ViewModels

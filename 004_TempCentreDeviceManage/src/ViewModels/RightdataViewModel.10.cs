@@ -9,7 +9,6 @@ using DordaRelCommon.Localization;
 using ElroTia;
 using C1.WPF.FlexGrid;
 using TempCentre.DeviceManage.ReportService;
-using TempCentre.DeviceManage.Common;
 using OxyPlot;
 using OxyPlot.Series;
 using OxyPlot.Axes;

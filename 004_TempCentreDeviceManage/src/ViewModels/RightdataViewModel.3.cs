@@ -12,7 +12,6 @@ using TempCentre.BLL;
 using TempCentre.DeviceManage.Page;
 using TempCentre.DeviceManage.Parts;
 using TempCentre.Model;
-using TempCentre.SharedResource;
 using DordaRelCommon;
 using DordaRelCommon.Localization;
 using ElroTia;
@@ -20,7 +19,6 @@ using MessageBoxButton = System.Windows.MessageBoxButton;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using MessageBoxResult = System.Windows.MessageBoxResult;
 using Microsoft.Practices.Prism.Commands;
-using TempCentre.Model.UDM;
 namespace TempCentre.DeviceManage.ViewModels
 {
     public partial class RightdataViewModel : GraphViewModels

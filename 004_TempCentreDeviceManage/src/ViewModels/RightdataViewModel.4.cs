@@ -16,7 +16,6 @@ using TempCentre.DeviceManage.Models;
 using System.Data;
 using System.Globalization;
 using C1.WPF.FlexGrid;
-using TempCentre.Model.Mode;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using C1.WPF.FlexGrid.Cells;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using TempCentre.BLL;
-using TempCentre.CommonModels;
 using ElroTia;
 using TempCentre.Model;
 using DordaRelCommon;

@@ -1,16 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
 using Microsoft.Practices.Prism.Commands;
-using TempCentre.DeviceManage.Events;
 using TempCentre.DeviceManage.Models;
 using TempCentre.DeviceManage.ReportService;
-using TempCentre.DeviceManage.Common;
-using TempCentre.DeviceManage.Interface;
-using TempCentre.DeviceManage.UIServices;
-using TempCentre.DeviceManage.ViewModels.WizardGuide;
 using ElroTia;
 using DordaRelCommon;
-using TempCentre.DeviceManage.Resources;
 
 namespace TempCentre.DeviceManage.ViewModels
 {

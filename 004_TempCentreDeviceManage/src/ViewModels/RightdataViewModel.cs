@@ -21,7 +21,6 @@ using System.Windows.Media.Effects;
 using System.Windows.Documents;
 using TempCentre.DeviceManage.Models;
 using PDFView.Models;
-using TempCentre.DeviceManage.Language;
 using System.Windows.Media.TextFormatting;
 using ElroTia;
 namespace TempCentre.DeviceManage.ViewModels

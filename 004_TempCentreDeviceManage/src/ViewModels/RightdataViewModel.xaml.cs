@@ -11,16 +11,10 @@ namespace TempCentre.DeviceManage.ViewModels
 
     using ZedGraph;
 
-    using Services.Common;
     using TempCentre.BLL;
-    using TempCentre.DeviceManage.Utils;
     using DordaRelCommon;
     using DordaRelCommon.Localization;
     using ElroTia;
-    using ElroTia.WirelessDevice;
-    using ElroTia.WirelessDevices;
-    using ElroTia.WiredUSBDevices;
-    using ElroTia.WiredUSBDevice;
     using System.Windows.Forms;
     using TempCentre.DeviceManage.Models;
     #endregion

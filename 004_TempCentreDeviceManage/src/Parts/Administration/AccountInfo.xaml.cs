@@ -5,7 +5,6 @@ namespace TempCentre.DeviceManage.Parts.Administration
     using System.Windows;
     using System.Windows.Controls;
 
-    using TempCentre.DeviceManage.Utils;
     using TempCentre.DeviceManage.ViewModels;
     using TempCentre.Model;
 

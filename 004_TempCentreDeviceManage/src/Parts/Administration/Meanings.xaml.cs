@@ -5,7 +5,6 @@ using Xceed.Wpf.DataGrid;
 
 using TempCentre.Model;
 using TempCentre.DeviceManage.ViewModels;
-using TempCentre.DeviceManage.Utils;
 
 namespace TempCentre.DeviceManage.Parts.Administration
 {

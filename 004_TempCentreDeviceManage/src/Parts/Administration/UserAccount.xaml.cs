@@ -6,7 +6,6 @@ using TempCentre.Model;
 
 namespace TempCentre.DeviceManage.Parts.Administration
 {
-    using TempCentre.DeviceManage.Utils;
 
     /// <summary>
     /// Interaction logic for UserAccount.xaml

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using TempCentre.DeviceManage.ViewModels;
 using TempCentre.Model;
-using TempCentre.DeviceManage.Utils;
 
 namespace TempCentre.DeviceManage.Parts.Administration
 {
