@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using DordaRelCommon;
 using DordarelLibHid;
 using ElroTia;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace TempCentre.Tests
@@ -18,61 +16,12 @@ namespace TempCentre.Tests
     /// </summary>
     public class LoggerTests : IDisposable
     {
-        private static readonly DateTime Start = new DateTime(2026, 11, 20, 8, 0, 0, DateTimeKind.Utc);
-        private readonly string loggerFile;
-
-        public LoggerTests()
-        {
-            ObjectManage.DeviceNew = null;
-            loggerFile = Path.Combine(Path.GetTempPath(), "TempCentreTests", "logger-" + Guid.NewGuid().ToString("N") + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(loggerFile));
-            LoggerMemory.FilePath = loggerFile;
-        }
+        private static readonly DateTime Start = SimulatedLogger.Start;
+        private readonly SimulatedLogger logger = new SimulatedLogger();
 
         public void Dispose()
         {
-            ObjectManage.DeviceNew = null;
-            try { File.Delete(loggerFile); } catch (IOException) { }
-        }
-
-        /// <summary>A stopped Tempod 30 with a high/low alarm (8.0 / 2.0, no delay) and the given readings.</summary>
-        private static LoggerMemory Tempod30Logger(params double[] readings)
-        {
-            return new LoggerMemory
-            {
-                VID = "1003", PID = "517", QModel = "0215", SerialNumber = "T30A0012345", FirmwareVersion = "V1.6", Battery = 85,
-                RunStatus = 5, StopReason = 1, ConfigureTime = Start.AddMinutes(-5), LoggingStart = Start,
-                TripNumber = "TRIP-1", Description = "cold chain", LogInterval = 60, StartMode = 0, RunMode = 1, TempUnit = "C",
-                CH1AlarmMode = 1,
-                Alarms = new List<AlarmLevel>
-                {
-                    new AlarmLevel { Level = "High", Limit = 8.0, Delay = 0, Type = 0 },
-                    new AlarmLevel { Level = "Low", Limit = 2.0, Delay = 0, Type = 0 },
-                },
-                Readings = readings.ToList(),
-            };
-        }
-
-        private void Plug(LoggerMemory memory)
-        {
-            File.WriteAllText(loggerFile, JsonConvert.SerializeObject(memory));
-        }
-
-        private LoggerMemory LoggerFile()
-        {
-            return JsonConvert.DeserializeObject<LoggerMemory>(File.ReadAllText(loggerFile));
-        }
-
-        /// <summary>The steps of MainWindowViewModel.AutoConnectDevice.</summary>
-        private static ISuperDevice ReadLogger()
-        {
-            Assert.True(ObjectManage.ExistDevice());
-            ConnectedInfo info = ObjectManage.GetConnectedInfoFromDevice(true);
-            Assert.NotNull(info);
-            ISuperDevice device = ObjectManage.GetDeviceInstance(info.deviceType);
-            Assert.NotNull(device);
-            Assert.True(device.Connect((int)info.deviceType));
-            return device;
+            logger.Dispose();
         }
 
         private static string TimeText(DateTime time)
@@ -89,9 +38,9 @@ namespace TempCentre.Tests
         public void ConnectingATempodGivesTheRecordWithItsReadingsAndStatistics()
         {
             double[] readings = { 4.2, 4.5, 5.1, 6.0, 7.3, 6.4, 5.8, 5.0, 4.4, 3.6 };
-            Plug(Tempod30Logger(readings));
+            logger.Plug(SimulatedLogger.Tempod30(readings));
 
-            ISuperDevice device = ReadLogger();
+            ISuperDevice device = logger.Read();
 
             Assert.IsType<Tempod30>(device);
             Assert.Equal(215, device.DeviceID);
@@ -152,7 +101,7 @@ namespace TempCentre.Tests
         [Fact]
         public void ConnectingAnAlphaTH30GivesItsTemperaturesAndHumidities()
         {
-            LoggerMemory memory = Tempod30Logger(20.5, 21.0, 22.4, 21.7);
+            LoggerMemory memory = SimulatedLogger.Tempod30(20.5, 21.0, 22.4, 21.7);
             memory.PID = "775";
             memory.QModel = "0307";
             memory.SerialNumber = "ATH30-77";
@@ -166,9 +115,9 @@ namespace TempCentre.Tests
                 new AlarmLevel { Level = "Low", Limit = 30.0, Delay = 0, Type = 0 },
             };
             memory.HumidityReadings = new List<double> { 45.5, 61.2, 58.0, 50.3 };
-            Plug(memory);
+            logger.Plug(memory);
 
-            ISuperDevice device = ReadLogger();
+            ISuperDevice device = logger.Read();
 
             Assert.IsType<AlphaTH30>(device);
             Assert.Equal(307, device.DeviceID);
@@ -202,10 +151,10 @@ namespace TempCentre.Tests
         [Fact]
         public void TheDevicePasswordIsCheckedByTheLogger()
         {
-            LoggerMemory memory = Tempod30Logger(5.0, 5.1);
+            LoggerMemory memory = SimulatedLogger.Tempod30(5.0, 5.1);
             memory.DevicePassword = "123456";
-            Plug(memory);
-            ISuperDevice device = ReadLogger();
+            logger.Plug(memory);
+            ISuperDevice device = logger.Read();
 
             Assert.False(device.RequestCheckKey("654321", device.RequestRandomNum()));
             string challenge = device.RequestRandomNum();
@@ -216,15 +165,15 @@ namespace TempCentre.Tests
         [Fact]
         public void CloneToCelsiusConvertsAFahrenheitRecord()
         {
-            LoggerMemory memory = Tempod30Logger(32.0, 50.0, 68.0, 41.0);
+            LoggerMemory memory = SimulatedLogger.Tempod30(32.0, 50.0, 68.0, 41.0);
             memory.TempUnit = "F";
             memory.Alarms = new List<AlarmLevel>
             {
                 new AlarmLevel { Level = "High", Limit = 59.0, Delay = 0, Type = 0 },
                 new AlarmLevel { Level = "Low", Limit = 35.6, Delay = 0, Type = 0 },
             };
-            Plug(memory);
-            ISuperDevice device = ReadLogger();
+            logger.Plug(memory);
+            ISuperDevice device = logger.Read();
             Assert.Equal("F", device.TempUnit);
             Assert.Equal("68.0°F@" + TimeText(Start.AddMinutes(2)), device.HighestC);
 
@@ -264,11 +213,11 @@ namespace TempCentre.Tests
         public void ReadingsOverTheHighLimitForLongerThanTheDelayAreInAlarm()
         {
             // Above 8.0: two readings, then three, then one; the single-event delay is 2 minutes.
-            LoggerMemory memory = Tempod30Logger(6.0, 8.5, 9.0, 7.0, 8.2, 9.4, 8.9, 7.5, 8.1, 6.5);
+            LoggerMemory memory = SimulatedLogger.Tempod30(6.0, 8.5, 9.0, 7.0, 8.2, 9.4, 8.9, 7.5, 8.1, 6.5);
             memory.Alarms[0].Delay = 120;
-            Plug(memory);
+            logger.Plug(memory);
 
-            ISuperDevice device = ReadLogger();
+            ISuperDevice device = logger.Read();
 
             Assert.Equal("Alarm", device.AlarmHighTemperatureStatus);
             Assert.Equal(3, device.HighTemperatureAlarmEvents);
@@ -285,13 +234,13 @@ namespace TempCentre.Tests
         {
             // Above 8.0 twice for 2 minutes: 4 minutes in all, each event shorter than the 3-minute single
             // delay; the cumulative low limit (below 2.0 for 3 minutes in all) has a 5-minute delay.
-            LoggerMemory memory = Tempod30Logger(8.5, 9.0, 6.0, 1.5, 1.8, 6.2, 8.4, 8.8, 1.2, 5.0);
+            LoggerMemory memory = SimulatedLogger.Tempod30(8.5, 9.0, 6.0, 1.5, 1.8, 6.2, 8.4, 8.8, 1.2, 5.0);
             memory.Alarms[0].Delay = 180;
             memory.Alarms[1].Delay = 300;
             memory.Alarms[1].Type = 1;
-            Plug(memory);
+            logger.Plug(memory);
 
-            ISuperDevice device = ReadLogger();
+            ISuperDevice device = logger.Read();
 
             Assert.Equal("OK", device.AlarmHighTemperatureStatus);
             Assert.Equal(2, device.HighTemperatureAlarmEvents);
@@ -309,27 +258,27 @@ namespace TempCentre.Tests
         [Fact]
         public void CalibrationSettingsReachTheLogger()
         {
-            Plug(Tempod30Logger(5.0, 5.2));
-            ISuperDevice device = ReadLogger();
+            logger.Plug(SimulatedLogger.Tempod30(5.0, 5.2));
+            ISuperDevice device = logger.Read();
             IShowDevice calibration = (IShowDevice)device.Clone(false);
 
             DateTime calibrated = new DateTime(2027, 1, 15, 0, 0, 0, DateTimeKind.Utc);
             Assert.True(calibration.CalibrationReminder(calibrated, 730));
             Assert.True(calibration.OpenCalibration());
 
-            LoggerMemory logger = LoggerFile();
-            Assert.Equal(calibrated, logger.CalibrationDate.ToUniversalTime());
-            Assert.Equal(730, logger.CalibrationValidPeriod);
-            Assert.True(logger.IsOpenCalibration);
+            LoggerMemory memory = logger.Memory();
+            Assert.Equal(calibrated, memory.CalibrationDate.ToUniversalTime());
+            Assert.Equal(730, memory.CalibrationValidPeriod);
+            Assert.True(memory.IsOpenCalibration);
 
             Assert.True(calibration.CloseCalibration());
-            Assert.False(LoggerFile().IsOpenCalibration);
+            Assert.False(logger.Memory().IsOpenCalibration);
         }
 
         [Fact]
         public void AVerifiedFirmwareFileIsWrittenToTheLogger()
         {
-            Plug(Tempod30Logger(5.0, 5.2));
+            logger.Plug(SimulatedLogger.Tempod30(5.0, 5.2));
             // The driver stays connected for the write.
             Assert.NotNull(ObjectManage.GetConnectedInfoFromDevice("1003", "517", false));
 

@@ -20,7 +20,7 @@ namespace TempCentre.Tests
             SQLiteHelper.DataBasePath = DataBaseFile;
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             try { File.Delete(DataBaseFile); } catch (IOException) { }

@@ -152,6 +152,7 @@ namespace TempCentre.DeviceManage.ReportService
                 }
                 cell.PaddingLeft = (PixToPang(-12F));
             }
+            table.CalculateHeights(true);
             table.WriteSelectedRows(0, -1, (PixToPang(40F)), document.PageSize.Height - PixToPang(50F), _writer.DirectContent);
         }
 
@@ -531,6 +532,7 @@ namespace TempCentre.DeviceManage.ReportService
                 }
                 // This table is an empty 60-unit box at the right edge, used as the frame for the
                 // status icon.
+                pdfTable.CalculateHeights(true);
                 pdfTable.WriteSelectedRows(0, -1, PixToPang(810F), document.PageSize.Height - PixToPang(81 + yMove), _writer.DirectContent);
                 // Any status other than "Alarm" or "OK" (compared without case) leaves submit as
                 // null, so the scaling below would throw.

@@ -635,6 +635,7 @@ namespace TempCentre.DeviceManage.ReportService
                 cell.FixedHeight = 60 * PoundTime;
                 cell.HorizontalAlignment = 0;
             }
+            commentsTable.CalculateHeights(true);
             commentsTable.WriteSelectedRows(0, -1, 40 * PoundTime, (document.Top) - 729.36f, _writer.DirectContent);
         }
 

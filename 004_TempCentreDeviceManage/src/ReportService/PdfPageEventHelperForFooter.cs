@@ -175,6 +175,7 @@ namespace TempCentre.DeviceManage.ReportService
                 cell.FixedHeight = 50 * PoundTime;
 
             }
+            table.CalculateHeights(true);
             table.WriteSelectedRows(0, -1, document.Right - 89 * PoundTime, document.PageSize.Height - 20 * PoundTime, cb);
             // Only OK and Alarm draw an icon. Any other status leaves the title corner empty apart
             // from the cell above.

@@ -269,10 +269,10 @@ namespace TempCentre.DeviceManage.ReportService
                     }
                     else
                     {
-                        // When both exist, str1 is kept only if it is strictly later. Otherwise
+                        // When both exist, str1 is kept only if it is strictly earlier. Otherwise
                         // the newly converted str2 is returned, so equal times take str2's
                         // formatting.
-                        if (Convert.ToDateTime(str1) > Convert.ToDateTime(returnString))
+                        if (Convert.ToDateTime(str1) < Convert.ToDateTime(returnString))
                         {
                             returnString = str1;
                         }
