@@ -20,5 +20,21 @@ namespace TempCentre.DeviceManage.Page
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// 登录; in the inactivity lock (GlobalCommon.IsLockWindow) only the signed-in user can unlock.
+        /// </summary>
+        private void btnLogin_Click(object sender, RoutedEventArgs e)
+        {
+            string message = LoginCheck.SignIn(txtUsername.Text, txtPassword.Password);
+            if (message != null)
+            {
+                txtMessage.Text = message;
+                txtPassword.Clear();
+                return;
+            }
+            GlobalCommon.IsLockWindow = false;
+            DialogResult = true;
+        }
     }
 }
