@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using TempCentre.DeviceManage.ViewModels;
 
 namespace TempCentre.DeviceManage.Page
 {
@@ -14,6 +15,11 @@ namespace TempCentre.DeviceManage.Page
             // Registers this window with the shared application timer, as the other tool windows
             // do.
             GlobalCommon.AppTimer_WindowEvent(this);
+        }
+
+        private void W_Loaded(object sender, RoutedEventArgs e)
+        {
+            (this.DataContext as AdministrationViewModel).winLoaded.Execute(UserAccount.G);
         }
     }
 }

@@ -22,6 +22,7 @@ using TempCentre.DeviceManage.Models;
 using TempCentre.DeviceManage.ReportService;
 using TempCentre.Model;
 using DordaRelCommon;
+using PDFView;
 using ComboBoxItem = TempCentre.DeviceManage.Models.ComboBoxItem;
 using OperationLog = TempCentre.Model.OperationLog;
 
@@ -84,8 +85,7 @@ namespace TempCentre.DeviceManage.ViewModels
                 searchPagedListRequest.LogTypeList.Add(1);
             }
             // With both type boxes cleared, log type 2 is sent so the query still carries a type
-            // filter instead of an empty list. The print and export requests do not add this, so
-            // there an empty type list is sent.
+            // filter instead of an empty list.
             if(!AnylasisAuditTrialState&&!SystemAuditTrialState)
             {
                 searchPagedListRequest.LogTypeList.Add(2);
@@ -332,6 +332,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         {
                             searchPagedListRequest.LogTypeList.Add(1);
                         }
+                        if (!AnylasisAuditTrialState && !SystemAuditTrialState) searchPagedListRequest.LogTypeList.Add(2);
                         SearchPagedListResponse searchPagedListResponse = olduser.Search(searchPagedListRequest);
                         if (searchPagedListResponse.IsSuccess())
                         {
@@ -395,6 +396,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             {
                                 searchPagedListRequest.LogTypeList.Add(1);
                             }
+                            if (!AnylasisAuditTrialState && !SystemAuditTrialState) searchPagedListRequest.LogTypeList.Add(2);
                             SearchPagedListResponse searchPagedListResponse = olduser.Search(searchPagedListRequest);
                             if (searchPagedListResponse.IsSuccess())
                             {
@@ -413,80 +415,11 @@ namespace TempCentre.DeviceManage.ViewModels
                                     }
                                     else
                                     {
-                                        HSSFWorkbook workBook = new HSSFWorkbook();
-                                        ISheet sheet = workBook.CreateSheet("导出的数据");
-
-                                        // 设置表格宽度
-                                        sheet.SetColumnWidth(0, (int)(25 * 102));
-                                        sheet.SetColumnWidth(1, (int)(25 * 102));
-                                        sheet.SetColumnWidth(2, (int)(25 * 153));
-                                        sheet.SetColumnWidth(3, (int)(25 * 306));
-                                        sheet.SetColumnWidth(4, (int)(25 * 204));
-
-                                        HSSFCellStyle headerStyle = workBook.CreateCellStyle() as HSSFCellStyle;
-                                        headerStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
-                                        IFont font = workBook.CreateFont();
-                                        font.Boldweight = short.MaxValue;
-                                        font.Color = 60;
-                                        headerStyle.SetFont(font);
-
-                                        IRow headerRow = sheet.CreateRow(0);
-                                        ICell cell = headerRow.CreateCell(0);
-                                        cell.CellStyle = headerStyle;
-                                        cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strType")).ToString());
-
-                                        cell = headerRow.CreateCell(1);
-                                        cell.CellStyle = headerStyle;
-                                        cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strAction")).ToString());
-
-                                        cell = headerRow.CreateCell(2);
-                                        cell.CellStyle = headerStyle;
-                                        cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strUser")).ToString());
-
-                                        cell = headerRow.CreateCell(3);
-                                        cell.CellStyle = headerStyle;
-                                        cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strDetail")).ToString());
-
-                                        cell = headerRow.CreateCell(4);
-                                        cell.CellStyle = headerStyle;
-                                        cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strDateTime")).ToString());
-                                        string strSystemAuditTrial = (DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrialLeft", "SystemAuditTrial")).ToString();
-                                        string strAnylasisAuditTrial = (DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrialLeft", "AnylasisAuditTrial")).ToString();
-                                        for (int i = 0; i < operationLogList.Count; i++)
-                                        {
-                                            var item = operationLogList[i];
-                                            // The action name is written back onto the log item
-                                            // itself, which changes the objects in this list.
-                                            var action = ActionSource.Where(q => q.ID.ToLower() == item.Action.ToLower()).FirstOrDefault();
-                                            item.Action = action == null ? item.Action : action.Name;
-                                            // Any log type other than 0 is labelled as the
-                                            // analysis type, including type 2.
-                                            var type = item.LogType == 0 ? strSystemAuditTrial : strAnylasisAuditTrial;
-                                            IRow dataRow = sheet.CreateRow(i + 1);
-                                            cell = dataRow.CreateCell(0);
-                                            cell.SetCellValue(type);
-
-                                            cell = dataRow.CreateCell(1);
-                                            cell.SetCellValue(item.Action);
-
-                                            cell = dataRow.CreateCell(2);
-                                            cell.SetCellValue(item.UserName);
-
-                                            cell = dataRow.CreateCell(3);
-                                            cell.SetCellValue(item.Detail);
-
-                                            cell = dataRow.CreateCell(4);
-                                            cell.SetCellValue(item.OperateTime.ToString(GlobalCommon.GlobalProfile.DateTimeFormator));
-                                        }
-
-                                        FileStream fileStream = new FileStream(filePath, FileMode.Create);
-                                        workBook.Write(fileStream);
-                                        fileStream.Close();
-                                        workBook = null;
+                                        ExportToXls(operationLogList, filePath);
                                         // The saved workbook is opened with its associated
                                         // program. If there is no program for .xls the error is
                                         // ignored, since the file is already saved.
-                                        try { Process.Start(filePath); }
+                                        try { Process.Start(new ProcessStartInfo(filePath) { UseShellExecute = true }); }
                                         catch { }
                                     }
                                 }
@@ -495,6 +428,83 @@ namespace TempCentre.DeviceManage.ViewModels
                 }
                 return _ExportCommand;
             }
+        }
+
+        /// <summary>
+        /// 导出 .xls: writes the logs into a legacy Excel workbook at filePath, one row a log.
+        /// </summary>
+        public void ExportToXls(List<OperationLog> operationLogList, string filePath)
+        {
+            HSSFWorkbook workBook = new HSSFWorkbook();
+            ISheet sheet = workBook.CreateSheet("导出的数据");
+
+            // 设置表格宽度
+            sheet.SetColumnWidth(0, (int)(25 * 102));
+            sheet.SetColumnWidth(1, (int)(25 * 102));
+            sheet.SetColumnWidth(2, (int)(25 * 153));
+            sheet.SetColumnWidth(3, (int)(25 * 306));
+            sheet.SetColumnWidth(4, (int)(25 * 204));
+
+            HSSFCellStyle headerStyle = workBook.CreateCellStyle() as HSSFCellStyle;
+            headerStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            IFont font = workBook.CreateFont();
+            font.Boldweight = short.MaxValue;
+            font.Color = 60;
+            headerStyle.SetFont(font);
+
+            IRow headerRow = sheet.CreateRow(0);
+            ICell cell = headerRow.CreateCell(0);
+            cell.CellStyle = headerStyle;
+            cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strType")).ToString());
+
+            cell = headerRow.CreateCell(1);
+            cell.CellStyle = headerStyle;
+            cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strAction")).ToString());
+
+            cell = headerRow.CreateCell(2);
+            cell.CellStyle = headerStyle;
+            cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strUser")).ToString());
+
+            cell = headerRow.CreateCell(3);
+            cell.CellStyle = headerStyle;
+            cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strDetail")).ToString());
+
+            cell = headerRow.CreateCell(4);
+            cell.CellStyle = headerStyle;
+            cell.SetCellValue((DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrial", "strDateTime")).ToString());
+            string strSystemAuditTrial = (DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrialLeft", "SystemAuditTrial")).ToString();
+            string strAnylasisAuditTrial = (DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrialLeft", "AnylasisAuditTrial")).ToString();
+            for (int i = 0; i < operationLogList.Count; i++)
+            {
+                var item = operationLogList[i];
+                // The action name is written back onto the log item
+                // itself, which changes the objects in this list.
+                var action = ActionSource.Where(q => q.ID.ToLower() == item.Action.ToLower()).FirstOrDefault();
+                item.Action = action == null ? item.Action : action.Name;
+                // Any log type other than 0 is labelled as the
+                // analysis type, including type 2.
+                var type = item.LogType == 0 ? strSystemAuditTrial : strAnylasisAuditTrial;
+                IRow dataRow = sheet.CreateRow(i + 1);
+                cell = dataRow.CreateCell(0);
+                cell.SetCellValue(type);
+
+                cell = dataRow.CreateCell(1);
+                cell.SetCellValue(item.Action);
+
+                cell = dataRow.CreateCell(2);
+                cell.SetCellValue(item.UserName);
+
+                cell = dataRow.CreateCell(3);
+                cell.SetCellValue(item.Detail);
+
+                cell = dataRow.CreateCell(4);
+                cell.SetCellValue(item.OperateTime.ToString(GlobalCommon.GlobalProfile.DateTimeFormator));
+            }
+
+            FileStream fileStream = new FileStream(filePath, FileMode.Create);
+            workBook.Write(fileStream);
+            fileStream.Close();
+            workBook = null;
         }
 
         /// <summary>
@@ -679,12 +689,8 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 stime += string.Format("+{0}", hours.ToString("00"));
             }
-            // For negative offsets such as -3:30, Minutes is -30, so the minutes part is left out
-            // and the string is "GMT -03".
-            if (minute >= 0)
-            {
-                stime += ":" + string.Format("{0}", minute.ToString("00"));
-            }
+            // The sign is on the hours; for -3:30 Minutes is -30, written as "30".
+            stime += ":" + string.Format("{0}", Math.Abs(minute).ToString("00"));
             localtimeZone = string.Format("GMT {0}", stime);
             return localtimeZone;
         }

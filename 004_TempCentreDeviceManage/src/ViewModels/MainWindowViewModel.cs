@@ -27,6 +27,7 @@ using Microsoft.Practices.Prism.ViewModel;
 using DordarelLibHid;
 using UsbLibrary;
 using System.Xml.Serialization;
+using TempCentre.AutoUpdate;
 using System.Runtime.InteropServices;
 using DordaRelCommon.Localization;
 using System.Data.SqlTypes;

@@ -26,6 +26,37 @@ namespace TempCentre.DeviceManage.Parts.Administration
         private string oldAccount = "";
       private string oldPwd="";
 
+      #region 事件转到命令
+      private AccountInfoViewModel ViewModel
+      {
+          get { return this.DataContext as AccountInfoViewModel; }
+      }
+      private void W_AccountInfo_Loaded(object sender, RoutedEventArgs e)
+      {
+          ViewModel.OnLoadedCommand.Execute(this);
+      }
+      private void txtUserName_LostFocus(object sender, RoutedEventArgs e)
+      {
+          ViewModel.AccountLostFocusCommand.Execute(null);
+      }
+      private void txtFullName_LostFocus(object sender, RoutedEventArgs e)
+      {
+          ViewModel.FullNameLostFocusCommand.Execute(null);
+      }
+      private void txtPassword_LostFocus(object sender, RoutedEventArgs e)
+      {
+          ViewModel.PasswordLostFocusCommand.Execute(this);
+      }
+      private void txtConfirmPassword_LostFocus(object sender, RoutedEventArgs e)
+      {
+          ViewModel.ConfirmPwdLostFocusCommand.Execute(this);
+      }
+      private void txtPosition_LostFocus(object sender, RoutedEventArgs e)
+      {
+          ViewModel.PositionLostFocusCommand.Execute(null);
+      }
+      #endregion
+
       #region 账户信息输入检验
       /// <summary>
       /// Only txtUserName uses this handler. Assigning Text here raises TextChanged again, but the

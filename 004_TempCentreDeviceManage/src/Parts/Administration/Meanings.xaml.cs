@@ -92,6 +92,11 @@ namespace TempCentre.DeviceManage.Parts.Administration
             _dataGrid.ReadOnly = true;
             _dataGrid.CellEditorDisplayConditions = Xceed.Wpf.DataGrid.CellEditorDisplayConditions.None;
         }
+        private void UserList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            AdministrationViewModel vModel = this.DataContext as AdministrationViewModel;
+            vModel.MSelectionChanged.Execute(G);
+        }
         private void HideCanvasCmd(object sender, RoutedEventArgs e)
         {
             AdministrationViewModel vModel = this.DataContext as AdministrationViewModel;

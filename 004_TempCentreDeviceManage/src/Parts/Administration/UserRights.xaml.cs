@@ -16,5 +16,10 @@ namespace TempCentre.DeviceManage.Parts.Administration
             // Only loads the XAML layout; this code-behind holds no logic of its own.
             InitializeComponent();
         }
+
+        private void UserList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (this.DataContext as AdministrationViewModel).URSelectionChanged.Execute(UserList);
+        }
     }
 }
