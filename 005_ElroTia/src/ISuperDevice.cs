@@ -36,6 +36,12 @@ namespace ElroTia
 
         /// <summary>Checks the 6-character device password against the challenge; true when the logger accepts it.</summary>
         bool RequestCheckKey(string pwd6, string random);
+
+        /// <summary>
+        /// Writes the record's settings and alarm limits to the logger plugged in (the configure job). False when no
+        /// logger answers, or when a limit lies outside the model's measuring range (then nothing is written).
+        /// </summary>
+        bool SendSetting();
         #endregion
 
         #region 设备身份

@@ -78,6 +78,88 @@ namespace ElroTia
             }
         }
 
+        /// <summary>
+        /// Writes the record's settings and alarm limits to the logger plugged in: the trip number, description,
+        /// log interval, start mode with its delay (an auto start: the seconds from now to StartConditionTime), run
+        /// mode, repeat start, stop button, unit, PDF language and title, access key and the limits of the alarm
+        /// modes set. A limit outside the model's measuring range is refused as ConfigAlarmsModels refuses it (a
+        /// °F limit is taken to °C first): false, and nothing is written. False too when no logger answers.
+        /// </summary>
+        public bool SendSetting()
+        {
+            try
+            {
+                LoggerMemory settings = new LoggerMemory();
+                settings.TripNumber = TripNumber;
+                settings.Description = Description ?? "";
+                settings.LogInterval = ToInt(LogInterval);
+                settings.StartMode = StartModel == "Auto Start" ? 1 : (StartModel == "Temperature Start" ? 2 : 0);
+                settings.StartDelay = settings.StartMode == 1
+                    ? Math.Max(0, (int)(StartConditionTime - DateTime.UtcNow).TotalSeconds)
+                    : Seconds(LogStartDelay);
+                settings.RunMode = RunMode;
+                settings.RepeatStart = RepeatStart;
+                settings.DisableButtonStop = DisableButtonStop;
+                settings.TempUnit = TempUnit;
+                settings.Language = Language;
+                settings.PDFReportTitle = PDFReportTitle ?? "";
+                settings.Ciphertext = Ciphertext;
+
+                bool inRange = true;
+                settings.CH1AlarmMode = CH1AlarmMode;
+                if (CH1AlarmMode == 1)
+                {
+                    inRange &= AddAlarmLevel(settings.Alarms, "High", AlarmHighTemperatureLimit, Seconds(AlarmHighTemperatureDelay), HighTemperatureAlarmType, false);
+                    inRange &= AddAlarmLevel(settings.Alarms, "Low", AlarmLowTemperatureLimit, Seconds(AlarmLowTemperatureDelay), LowTemperatureAlarmType, false);
+                }
+                else if (CH1AlarmMode == 2)
+                {
+                    inRange &= AddAlarmLevel(settings.Alarms, "A1", A1, AlarmDelayA1, AlarmTypeA1, false);
+                    inRange &= AddAlarmLevel(settings.Alarms, "A2", A2, AlarmDelayA2, AlarmTypeA2, false);
+                    inRange &= AddAlarmLevel(settings.Alarms, "A3", A3, AlarmDelayA3, AlarmTypeA3, false);
+                    inRange &= AddAlarmLevel(settings.Alarms, "A4", A4, AlarmDelayA4, AlarmTypeA4, false);
+                    inRange &= AddAlarmLevel(settings.Alarms, "A5", A5, AlarmDelayA5, AlarmTypeA5, false);
+                    inRange &= AddAlarmLevel(settings.Alarms, "L3", L3, AlarmDelayL3, AlarmTypeL3, false);
+                }
+                settings.CH2AlarmMode = IsHumidity ? CH2AlarmMode : 0;
+                if (settings.CH2AlarmMode == 1)
+                {
+                    inRange &= AddAlarmLevel(settings.HumidityAlarms, "High", AlarmHighHumidityLimit, Seconds(AlarmHighHumidityDelay), HighHumidityAlarmType, true);
+                    inRange &= AddAlarmLevel(settings.HumidityAlarms, "Low", AlarmLowHumidityLimit, Seconds(AlarmLowHumidityDelay), LowHumidityAlarmType, true);
+                }
+                if (!inRange)
+                    return false;
+
+                ConnectedInfo info;
+                IDevice device = OpenLogger(out info);
+                return device != null && device.WriteSettings(settings);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Adds one limit to the levels to write; a limit that is not set (empty or not a number) is left out.
+        /// False when the limit lies outside the measuring range (ConfigAlarmsModels.IsRange / IsHumidityRange).
+        /// </summary>
+        private bool AddAlarmLevel(List<AlarmLevel> levels, string level, string limitText, int delay, string alarmType, bool humidity)
+        {
+            double limit;
+            if (string.IsNullOrWhiteSpace(limitText) || !double.TryParse(limitText, NumberStyles.Float, CultureInfo.CurrentCulture, out limit))
+                return true;
+            double value = limit;
+            if (!humidity && TempUnit == "F")
+                value = Convert.ToDouble(DordaRelHelper.TransferTemp("F", limit.ToString()));
+            int max = humidity ? PIHumidityMaxMeasurement : PITemperatureMaxMeasurement;
+            int min = humidity ? PIHumidityMinMeasurement : PITemperatureMinMeasurement;
+            if (value > max || value < min)
+                return false;
+            levels.Add(new AlarmLevel { Level = level, Limit = limit, Delay = delay, Type = alarmType == CumulativeAlarm ? 1 : 0 });
+            return true;
+        }
+
         #region IShowDevice 校准
         public bool CalibrationReminder(DateTime calDate, int validDays)
         {

@@ -9,8 +9,14 @@ using System.Windows.Markup;
 
 namespace Xceed.Wpf.Toolkit
 {
-    /// <summary>A date and time box; the program only places and names it.</summary>
-    public class DateTimePicker : Control { }
+    /// <summary>A date and time box: Value, shown in FormatString.</summary>
+    public class DateTimePicker : Control
+    {
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(System.DateTime?), typeof(DateTimePicker));
+        public static readonly DependencyProperty FormatStringProperty = DependencyProperty.Register("FormatString", typeof(string), typeof(DateTimePicker));
+        public System.DateTime? Value { get => (System.DateTime?)GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
+        public string FormatString { get => (string)GetValue(FormatStringProperty); set => SetValue(FormatStringProperty, value); }
+    }
 
     /// <summary>A slider with two thumbs choosing the range LowerValue..HigherValue within Minimum..Maximum.</summary>
     public class RangeSlider : Control

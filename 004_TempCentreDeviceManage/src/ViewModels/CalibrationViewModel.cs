@@ -10,6 +10,7 @@ using TempCentre.Model;
 using DordaRelCommon;
 using DordaRelCommon.Localization;
 using ElroTia;
+using OperationLog = TempCentre.BLL.OperationLog;
 
 namespace TempCentre.DeviceManage.ViewModels
 {

@@ -17,6 +17,7 @@ using System.Linq.Expressions;
 using ElroTia;
 using System.Data;
 using TempSenCommon.Localization;
+using Localization = DordaRelCommon.Localization;
 
 #endregion
 

@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DordaRelCommon;
+using DordarelLibHid;
+using ElroTia;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace TempCentre.Tests
+{
+    /// <summary>
+    /// The logger screens' jobs (configure, change alarms, calibration), each through the logger-library and BLL
+    /// calls its view model makes (ConfigViewModel, ChangeAlarmsViewModels with RightdataViewModel's save,
+    /// CalibrationViewModel), on a stand-in logger file and a database of their own. The view models themselves
+    /// hold WPF types, which don't load here. The firmware job (LoadFirmware, ConnectedModel.UpdateDeviceMethod)
+    /// has no test here: reading a firmware file (FrimwareObject.GetFirmWareInfo) needs WinForms, and the write
+    /// with its progress is LoggerTests.AVerifiedFirmwareFileIsWrittenToTheLogger.
+    /// </summary>
+    public class LoggerScreenTests : TestDatabase, IDisposable
+    {
+        private const string Account = "tester";
+        private static readonly DateTime Start = new DateTime(2026, 11, 20, 8, 0, 0, DateTimeKind.Utc);
+        private readonly string loggerFile;
+
+        public LoggerScreenTests()
+        {
+            ObjectManage.DeviceNew = null;
+            loggerFile = Path.Combine(Path.GetTempPath(), "TempCentreTests", "logger-" + Guid.NewGuid().ToString("N") + ".json");
+            Directory.CreateDirectory(Path.GetDirectoryName(loggerFile));
+            LoggerMemory.FilePath = loggerFile;
+            File.WriteAllText(loggerFile, JsonConvert.SerializeObject(new LoggerMemory
+            {
+                VID = "1003", PID = "517", QModel = "0215", SerialNumber = "T30A0012345", FirmwareVersion = "V1.6", Battery = 85,
+                RunStatus = 5, StopReason = 1, ConfigureTime = Start.AddMinutes(-5), LoggingStart = Start,
+                TripNumber = "TRIP-1", Description = "cold chain", LogInterval = 60, TempUnit = "C", CH1AlarmMode = 1,
+                Alarms = new List<AlarmLevel>
+                {
+                    new AlarmLevel { Level = "High", Limit = 8.0 },
+                    new AlarmLevel { Level = "Low", Limit = 2.0 },
+                },
+                Readings = new List<double> { 4.2, 5.1, 7.3, 8.6, 9.1, 6.4, 3.6 },
+            }));
+        }
+
+        void IDisposable.Dispose()
+        {
+            ObjectManage.DeviceNew = null;
+            try { File.Delete(loggerFile); } catch (IOException) { }
+            Dispose();
+        }
+
+        private LoggerMemory LoggerFile()
+        {
+            return JsonConvert.DeserializeObject<LoggerMemory>(File.ReadAllText(loggerFile));
+        }
+
+        /// <summary>The record of the logger plugged in, read as MainWindowViewModel.AutoConnectDevice reads it.</summary>
+        private static ISuperDevice Connect()
+        {
+            Assert.True(ObjectManage.ExistDevice());
+            ConnectedInfo info = ObjectManage.GetConnectedInfoFromDevice(true);
+            ISuperDevice device = ObjectManage.GetDeviceInstance(info.deviceType);
+            Assert.True(device.Connect((int)info.deviceType));
+            return device;
+        }
+
+        private static List<Model.OperationLog> LogRows(string action)
+        {
+            return new BLL.OperationLog().GetModelList(string.Format("Action='{0}'", action));
+        }
+
+        [Fact]
+        public void AConfigurationWrittenByTheConfigureJobIsWhatTheLoggerHoldsAndReadsBack()
+        {
+            ISuperDevice connected = Connect();
+
+            // ConfigViewModel.ConfigDeviceCommand: a copy of the record with the settings and limits chosen
+            ISuperDevice device = connected.Clone(false);
+            device.TempUnit = "C";
+            device.Description = "vaccines";
+            device.LogInterval = "300";
+            device.StartModel = "Manual Start";
+            device.LogStartDelay = DordaRelHelper.ConvertSencondToFormmatedTime("3600");
+            device.DisableButtonStop = 1;
+            device.CH1AlarmMode = 1;
+            device.AlarmHighTemperatureLimit = "8.5";
+            device.HighTemperatureAlarmType = "Cumulative";
+            device.AlarmHighTemperatureDelay = DordaRelHelper.ConvertSencondToFormmatedTime("600");
+            device.AlarmLowTemperatureLimit = "2.5";
+            device.LowTemperatureAlarmType = "Single";
+            device.AlarmLowTemperatureDelay = DordaRelHelper.ConvertSencondToFormmatedTime("0");
+            Assert.True(device.SendSetting());
+            new BLL.OperationLog().InsertConfigureDeviceLog(Account, device.ProductName, device.SerialNumber);
+
+            LoggerMemory logger = LoggerFile();
+            Assert.Equal("vaccines", logger.Description);
+            Assert.Equal(300, logger.LogInterval);
+            Assert.Equal(0, logger.StartMode);
+            Assert.Equal(3600, logger.StartDelay);
+            Assert.Equal(1, logger.DisableButtonStop);
+            Assert.Equal(1, logger.CH1AlarmMode);
+            AlarmLevel high = logger.Alarms.Single(a => a.Level == "High");
+            Assert.Equal(8.5, high.Limit, 6);
+            Assert.Equal(600, high.Delay);
+            Assert.Equal(1, high.Type);
+            Assert.Equal(2.5, logger.Alarms.Single(a => a.Level == "Low").Limit, 6);
+            Assert.Equal(2, logger.RunStatus);
+            Assert.Empty(logger.Readings);
+
+            ISuperDevice reread = Connect();
+            Assert.Equal("vaccines", reread.Description);
+            Assert.Equal("300", reread.LogInterval);
+            Assert.Equal(3600, DordaRelHelper.GetSecondsFromFormatString(reread.LogStartDelay));
+            Assert.Equal(1, reread.DisableButtonStop);
+            Assert.Equal("Configured", reread.CurrentStatus);
+            Assert.Equal(8.5, double.Parse(reread.AlarmHighTemperatureLimit), 6);
+            Assert.Equal("Cumulative", reread.HighTemperatureAlarmType);
+            Assert.Equal(600, DordaRelHelper.GetSecondsFromFormatString(reread.AlarmHighTemperatureDelay));
+            Assert.Equal(2.5, double.Parse(reread.AlarmLowTemperatureLimit), 6);
+            Assert.Equal(0, reread.CH1DataPoints);
+
+            Model.OperationLog row = LogRows("ConfigureDevice").Single();
+            Assert.Equal("Tempod 30, T30A0012345", row.Detail);
+            Assert.Equal(Account, row.UserName);
+        }
+
+        [Fact]
+        public void AnAlarmLimitOutsideTheMeasuringRangeIsRefused()
+        {
+            ISuperDevice device = Connect().Clone(false);
+            // Tempod 30 measures -30 °C to +70 °C (ConfigAlarmsModels.IsRange: a °F limit is taken to °C first).
+            device.AlarmHighTemperatureLimit = "80.0";
+            Assert.False(device.SendSetting());
+            LoggerMemory logger = LoggerFile();
+            Assert.Equal(8.0, logger.Alarms.Single(a => a.Level == "High").Limit, 6);
+            Assert.Equal(5, logger.RunStatus);
+            Assert.Equal(7, logger.Readings.Count);
+
+            device.TempUnit = "F";
+            device.AlarmHighTemperatureLimit = "160.0";
+            device.AlarmLowTemperatureLimit = "35.6";
+            Assert.False(device.SendSetting());
+            device.AlarmHighTemperatureLimit = "150.0";
+            Assert.True(device.SendSetting());
+            Assert.Equal(150.0, LoggerFile().Alarms.Single(a => a.Level == "High").Limit, 6);
+        }
+
+        [Fact]
+        public void AChangeOfAlarmLimitsOnAStoredRecordIsSavedAsANewRecordAndLogged()
+        {
+            ISuperDevice record = Connect();
+            Assert.True(SaveRecord(record));
+
+            // ChangeAlarmsViewModels.ResetChangeAlarms: a copy under the next "_X" trip number with the new limits
+            ISuperDevice changed = record.Clone(false);
+            int rand = new BLL.Device().GetDeviceInfoNumber(changed.SerialNumber, changed.TripNumber);
+            changed.OldTripNumber = changed.TripNumber;
+            changed.TripNumber = changed.TripNumber + "_X" + rand;
+            changed.RecordName = changed.SerialNumber + "_" + changed.TripNumber;
+            changed.CH1AlarmMode = 1;
+            changed.AlarmHighTemperatureLimit = "9.0";
+            changed.HighTemperatureAlarmType = "Single";
+            changed.AlarmHighTemperatureDelay = TempSenCommon.TempSenHelper.ConvertSencondToFormmatedTime("0");
+            // RightdataViewModel.SavaData with DataType 4: the record saved, then its ResetAlarmSettings row
+            Assert.True(SaveRecord(changed));
+            new BLL.OperationLog().InsertResetAlarmSettingsLog(Account, changed.SerialNumber + "_" + changed.OldTripNumber, changed.SerialNumber + "_" + changed.TripNumber);
+
+            Assert.Equal("TRIP-1_X1", changed.TripNumber);
+            Assert.Equal("T30A0012345_TRIP-1_X1", new BLL.Device().GetModel("T30A0012345", "TRIP-1_X1").RecordName);
+            Func<string, string> highLimit = tn => new BLL.AlarmConfig()
+                .GetModelList(string.Format("SN='T30A0012345' and TN='{0}'", tn)).Single(a => a.Sensor == "CH1" && a.AlarmLevel == "A6").AlarmTemp;
+            Assert.Equal("9.0", highLimit("TRIP-1_X1"));
+            Assert.Equal("8.0", highLimit("TRIP-1"));
+            Assert.Equal("T30A0012345_TRIP-1: T30A0012345_TRIP-1_X1", LogRows("ResetAlarmSettings").Single().Detail);
+        }
+
+        /// <summary>A record saved as RightdataViewModel saves one (GenerateDevice, GenerateAlarmConfig: high A6, low A1 on CH1).</summary>
+        private static bool SaveRecord(ISuperDevice tag)
+        {
+            Func<string, string, string, Model.AlarmConfig> alarm = (level, limit, type) => new Model.AlarmConfig
+            {
+                AlarmConfigID = Guid.NewGuid().ToString("N"), SN = tag.SerialNumber, TN = tag.TripNumber, ProductName = tag.ProductName,
+                AlarmLevel = level, AlarmTemp = limit, AlarmType = type, AlarmMode = type, Sensor = "CH1", AlarmEnable = true, MsgStatus = 0,
+            };
+            var alarms = new List<Model.AlarmConfig>
+            {
+                alarm("A6", tag.AlarmHighTemperatureLimit, tag.HighTemperatureAlarmType),
+                alarm("A1", tag.AlarmLowTemperatureLimit, tag.LowTemperatureAlarmType),
+            };
+            var device = new Model.Device
+            {
+                ID = Guid.NewGuid().ToString("N"), SerialNum = tag.SerialNumber, TripNum = tag.TripNumber, RecordName = tag.RecordName,
+                DESCS = tag.Description, DeviceID = tag.DeviceID, FirmwareVersion = tag.FirmwareVersion, Model = tag.Model,
+                ProductName = tag.ProductName, AlarmMode = tag.CH1AlarmMode, CH2AlarmMode = tag.CH2AlarmMode, MsgStatus = 0,
+            };
+            var log = new Model.LogConfig { LogConfigID = Guid.NewGuid().ToString("N"), SN = tag.SerialNumber, TN = tag.TripNumber, LogInterval = tag.LogInterval, StartMode = tag.StartModel };
+            var points = new Model.PointInfo
+            {
+                PointInfoID = Guid.NewGuid().ToString("N"), SN = tag.SerialNumber, TN = tag.TripNumber, TempUnit = tag.TempUnit,
+                StartTime = tag.points.StartTime, FirstPoint = tag.points.FirstPoint, EndTime = tag.points.EndTime, Ps = tag.points.Ps,
+            };
+            return new BLL.Device().SaveAddRecord(device, alarms, null, log, null, points, new List<Model.MarkList>());
+        }
+
+        [Fact]
+        public void ACalibrationRenewalReachesTheLogger()
+        {
+            ISuperDevice device = Connect();
+            ConnectedInfo info = ObjectManage.GetConnectedInfoFromDevice(false);
+
+            // CalibrationViewModel.RenewCommand with one year chosen
+            DateTime calibrationDate = new DateTime(2027, 3, 1);
+            Assert.True((device.Clone(false) as IShowDevice).CalibrationReminder(calibrationDate, 365));
+            new BLL.OperationLog().InsertRenewCalibrationLog(Account, info.SerialNumber, null);
+
+            LoggerMemory logger = LoggerFile();
+            Assert.Equal(calibrationDate, logger.CalibrationDate);
+            Assert.Equal(365, logger.CalibrationValidPeriod);
+            ConnectedInfo again = ObjectManage.GetConnectedInfoFromDevice(true);
+            Assert.Equal(new DateTime(2028, 2, 29), again.CalibrationDate.AddDays(again.CalibrationValidPeriod));
+            Assert.Equal("T30A0012345", LogRows("RenewCalibration").Single().Detail);
+        }
+    }
+}
