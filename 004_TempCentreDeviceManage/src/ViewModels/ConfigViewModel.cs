@@ -244,7 +244,9 @@ namespace TempCentre.DeviceManage.ViewModels
         {
             _Info = Info;
             _configAlarmsModel.SetConfigAlarmsModelValue(Info);
-            _configPdfOptionViewModels.SetConfigPdfOptionViewModelsValue(Info);
+            // The PDF options are set up for the models that list PDF languages (the others have none to choose).
+            if (Info == null || Info.PdfLanguages != null)
+                _configPdfOptionViewModels.SetConfigPdfOptionViewModelsValue(Info);
             if (Info == null)
                 return;
 
