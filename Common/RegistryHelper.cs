@@ -22,6 +22,19 @@ namespace DordaRelCommon
             }
         }
 
+        /// <summary>
+        /// 读注册表值: the value name under root\subKeyPath as text; null when the key or the value is missing.
+        /// </summary>
+        public static string GetRegistryValue(WRegisterRootKeyType root, string subKeyPath, string name)
+        {
+            using (RegistryKey rootKey = OpenRoot(root))
+            using (RegistryKey key = rootKey.OpenSubKey(subKeyPath ?? string.Empty))
+            {
+                object value = key == null ? null : key.GetValue(name);
+                return value == null ? null : value.ToString();
+            }
+        }
+
         private static RegistryKey OpenRoot(WRegisterRootKeyType root)
         {
             switch (root)

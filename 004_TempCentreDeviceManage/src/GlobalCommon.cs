@@ -214,23 +214,26 @@ namespace TempCentre.DeviceManage
         public static void AppTimer_Start()
         {
             if (!isPro) return;
-            _AppTimer = _AppTimer ?? new DispatcherTimer();
-            // A new Tick handler is added on every call while the timer object is reused, so
-            // calling this twice makes one timeout open the lock dialog twice.
-            _AppTimer.Tick += (sender, e) =>
+            // The Tick handler is added only when the timer is created, so calling this again keeps
+            // one handler and one timeout opens the lock dialog once.
+            if (_AppTimer == null)
             {
-                // The timer stays stopped while the modal login is shown, so the lock cannot fire
-                // again until the dialog closes.
-                _AppTimer.Stop();
-                var login = new Login();
-                IsLockWindow = true;
-                // The account field is disabled and filled in, so only the signed-in user can
-                // unlock the window.
-                login.txtUsername.IsEnabled = false;
-                login.txtUsername.Text = User.Account;
-                login.ShowDialog();
-                _AppTimer.Start();
-            };
+                _AppTimer = new DispatcherTimer();
+                _AppTimer.Tick += (sender, e) =>
+                {
+                    // The timer stays stopped while the modal login is shown, so the lock cannot fire
+                    // again until the dialog closes.
+                    _AppTimer.Stop();
+                    var login = new Login();
+                    IsLockWindow = true;
+                    // The account field is disabled and filled in, so only the signed-in user can
+                    // unlock the window.
+                    login.txtUsername.IsEnabled = false;
+                    login.txtUsername.Text = User.Account;
+                    login.ShowDialog();
+                    _AppTimer.Start();
+                };
+            }
 
             // A zero or negative inactivity time leaves the timer stopped, which turns the lock
             // off.

@@ -76,5 +76,13 @@ namespace TempCentre.DeviceManage.Page
             log.InsertLogonLog(user.Account, true);
             return null;
         }
+
+        /// <summary>
+        /// 注销: writes the Logoff row of the signed-in account (MainWindowViewModel.LoginOutCommand).
+        /// </summary>
+        public static void SignOut()
+        {
+            new BLL.OperationLog().InsertLogoffLog(GlobalCommon.User.Account);
+        }
     }
 }
