@@ -150,6 +150,15 @@ namespace TempCentre.DeviceManage.GraphHelper
             return Render(BuildReportModel(markList, devices, true), width, height);
         }
 
+        /// <summary>
+        /// The chart of the record screens (one record, or record colours for a comparison), as an
+        /// OxyPlot model for the WPF PlotView. Null when there is nothing to draw.
+        /// </summary>
+        public PlotModel BuildModel(List<TempCentre.Model.MarkList> markList, ISuperDevice[] devices, bool recordColours)
+        {
+            return BuildReportModel(markList, devices, recordColours);
+        }
+
         #region Model
         /// <summary>The readings of one channel of one record, ready for GraphExtention.AddLineSeries.</summary>
         private class CurveData

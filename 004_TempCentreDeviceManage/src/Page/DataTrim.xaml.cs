@@ -14,7 +14,7 @@ namespace TempCentre.DeviceManage.Page
     public partial class DataTrim : Window
     {
         /// <summary>
-        /// Leaves DataContext unset, so bindings have no source until one is assigned.
+        /// The DataContext is the DataTrimViewModels the XAML creates; the caller gives it the device.
         /// </summary>
         public DataTrim()
         {

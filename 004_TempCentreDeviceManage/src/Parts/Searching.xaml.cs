@@ -12,7 +12,7 @@ namespace TempCentre.DeviceManage.Parts
     {
         public Searching()
         {
-            // InitializeComponent builds the XAML tree, which holds only an empty Grid.
+            // InitializeComponent builds the XAML tree: the searching text of SearchingViewModel.
             InitializeComponent();
         }
     }

@@ -16,6 +16,7 @@ namespace TempCentre.DeviceManage.ViewModels
     using TempCentre.BLL;
     using TempCentre.Model;
     using DordaRelCommon.Localization;
+    using GlobalCommon = TempCentre.DeviceManage.GlobalCommon;
     public class SignatureDataViewModel : NotificationObject
     {
         public TempCentre.Model.UserInfo LoginUser = null;
