@@ -11,6 +11,7 @@ using TempCentre.Model;
 using TempCentre.BLL;
 using ElroTia;
 using WinForm = System.Windows.Forms;
+using PagePanel = TempCentre.DeviceManage;
 
 namespace TempCentre.DeviceManage.Parts
 {
@@ -232,7 +233,7 @@ namespace TempCentre.DeviceManage.Parts
 
             // Mirrors the page handler above for changes raised by a single mark, but it neither
             // refreshes the host nor skips comparison mode.
-            AnnotationsMark.AnnotationsMarkControl.OnAnnotChange += new PagePanel.AnnotEventHandler(() =>
+            AnnotationsMarkControl.OnAnnotChange += new PagePanel.AnnotEventHandler(() =>
             {
                 
                 if (ischang && _viewModel != null)
@@ -367,7 +368,7 @@ namespace TempCentre.DeviceManage.Parts
                         PagePanel.PagePanelControl pagepanel = (PagePanel.PagePanelControl)reportCanvasPanel.Controls[i];
                         foreach (var c in pagepanel.Controls)
                         {
-                            if (c is AnnotationsMark.AnnotationsMarkControl)
+                            if (c is AnnotationsMarkControl)
                                 ((WinForm.Control)c).Visible = checd;
                         }
                     }

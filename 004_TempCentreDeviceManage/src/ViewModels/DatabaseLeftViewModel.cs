@@ -2988,9 +2988,9 @@ namespace TempCentre.DeviceManage.ViewModels
                 Device.RepeatStartFlag = (int)logConfig.RepeatStartFlag;
 
             }
-            Device.OverTemperature = (double)logConfig.OverTemperature;
+            Device.OverTemperature = logConfig.OverTemperature;
             Device.PDFReportTitle = (string)logConfig.PDFReportTitle;
-            Device.UnderTemperature = (double)logConfig.UnderTemperature;
+            Device.UnderTemperature = logConfig.UnderTemperature;
             if (logConfig.AccessKeyOn != null && logConfig.AccessKeyOn == 1)
                 Device.Ciphertext = logConfig.AccessKeyOn.ToString();
             Device.StartConditionTemp = GetStartConditionTemp((int)logConfig.StartConditionTemp);

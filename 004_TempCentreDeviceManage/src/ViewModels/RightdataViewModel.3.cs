@@ -19,6 +19,11 @@ using MessageBoxButton = System.Windows.MessageBoxButton;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using MessageBoxResult = System.Windows.MessageBoxResult;
 using Microsoft.Practices.Prism.Commands;
+using MarkList = TempCentre.Model.MarkList;
+using DigitalSignature = TempCentre.Model.DigitalSignature;
+using HistoryRecordData = TempCentre.Model.HistoryRecordData;
+using Device = TempCentre.BLL.Device;
+using OperationLog = TempCentre.BLL.OperationLog;
 namespace TempCentre.DeviceManage.ViewModels
 {
     public partial class RightdataViewModel : GraphViewModels

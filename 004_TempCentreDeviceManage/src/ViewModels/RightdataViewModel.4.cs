@@ -19,6 +19,9 @@ using C1.WPF.FlexGrid;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using C1.WPF.FlexGrid.Cells;
+using ReportEditor = TempCentre.Model.ReportEditor;
+using DigitalSignature = TempCentre.Model.DigitalSignature;
+using MarkList = TempCentre.Model.MarkList;
 
 namespace TempCentre.DeviceManage.ViewModels
 {
@@ -367,17 +370,17 @@ namespace TempCentre.DeviceManage.ViewModels
                         //是否保存此次剔除过的数据？
                         savedialog = DordaRelCommon.Utils.ShowMessageBox(String.Format(ThemResExt.GetThemeRes("Rightdata", "TrimMessg").ToString(),
                                                                            Device.SerialNumber + "_" + Device.TripNumber), System.Windows.Forms.MessageBoxIcon.Asterisk,
-                                                                           Model.GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+                                                                           GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
                     }
                     else if (DataType == 4)
                     {
                         savedialog = DordaRelCommon.Utils.ShowMessageBox(ThemResExt.GetThemeRes("ChangeAlarms", "ResetMessg").ToString(),
-                            System.Windows.Forms.MessageBoxIcon.Asterisk, Model.GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+                            System.Windows.Forms.MessageBoxIcon.Asterisk, GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
                     }
                     else
                     {
                         savedialog = DordaRelCommon.Utils.ShowMessageBox(ThemResExt.GetThemeRes("MainWindow", "beforeSave").ToString(),
-                            System.Windows.Forms.MessageBoxIcon.Asterisk, Model.GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+                            System.Windows.Forms.MessageBoxIcon.Asterisk, GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
                     }
                     if (savedialog == System.Windows.Forms.DialogResult.OK || savedialog == System.Windows.Forms.DialogResult.Yes)
                     {
@@ -422,17 +425,17 @@ namespace TempCentre.DeviceManage.ViewModels
                         //是否保存此次剔除过的数据？
                         savedialog = DordaRelCommon.Utils.ShowMessageBox(String.Format(ThemResExt.GetThemeRes("Rightdata", "TrimMessg").ToString(),
                                                                           Device.SerialNumber + "_" + Device.TripNumber), System.Windows.Forms.MessageBoxIcon.Asterisk,
-                                                                          Model.GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+                                                                          GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
                     }
                     else if (DataType == 4)
                     {
                         savedialog = DordaRelCommon.Utils.ShowMessageBox(ThemResExt.GetThemeRes("ChangeAlarms", "ResetMessg").ToString(),
-                            System.Windows.Forms.MessageBoxIcon.Asterisk, Model.GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+                            System.Windows.Forms.MessageBoxIcon.Asterisk, GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
                     }
                     else
                     {
                         savedialog = DordaRelCommon.Utils.ShowMessageBox(ThemResExt.GetThemeRes("MainWindow", "beforeSave").ToString(),
-                            System.Windows.Forms.MessageBoxIcon.Asterisk, Model.GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+                            System.Windows.Forms.MessageBoxIcon.Asterisk, GlobalCommon.isPro, System.Windows.Forms.MessageBoxButtons.YesNoCancel);
                     }
                     if (savedialog == System.Windows.Forms.DialogResult.OK || savedialog == System.Windows.Forms.DialogResult.Yes)
                     {

@@ -5,6 +5,7 @@ using TempCentre.DeviceManage.Models;
 using TempCentre.DeviceManage.ReportService;
 using ElroTia;
 using DordaRelCommon;
+using Localization = DordaRelCommon.Localization;
 
 namespace TempCentre.DeviceManage.ViewModels
 {
@@ -12,16 +13,13 @@ namespace TempCentre.DeviceManage.ViewModels
     /// View model behind the alarm summary table. It builds one AlarmsModel row per configured
     /// limit of the selected device and sets the alarm mode label in AlarmInformation.
     /// </summary>
-    public class RightdataViewModel : GraphViewModels
+    public partial class RightdataViewModel : GraphViewModels
     {
         public string DataAlarmStatus
         {
             get;
             set;
         }
-        public ISuperDevice Device { get; set; }
-        public string AlarmInformation { get; set; }
-        public ObservableCollection<AlarmsModel> AlarmsTabCollection { get; set; }
         #region ----Initial Method----
         /// <summary>
         /// Rebuilds AlarmsTabCollection from scratch for the given device. Temperature rows (CH1)

@@ -17,6 +17,7 @@ namespace TempCentre.DeviceManage.ViewModels
     using ElroTia;
     using System.Windows.Forms;
     using TempCentre.DeviceManage.Models;
+    using Services.Common;
     #endregion
     #region  事件代理
     public partial class RightdataViewModel : GraphViewModels
