@@ -4,15 +4,17 @@ using System.Diagnostics;
 namespace Services.Common
 {
     /// <summary>
-    /// 日志跟踪: the program's diagnostic log of one class (not the audit trail). Lines go to System.Diagnostics.Trace.
+    /// 日志跟踪: a named trace log; the program writes its errors to it (System.Diagnostics.Trace).
     /// </summary>
     public interface ITracing
     {
         void Error(string message);
+        void Error(string message, Exception ex);
+        void Info(string message);
     }
 
     /// <summary>
-    /// Gives the tracing of a class; each line names that class.
+    /// Hands out the trace log of a type, named after it.
     /// </summary>
     public static class TracingManager
     {
@@ -23,16 +25,26 @@ namespace Services.Common
 
         private class Tracing : ITracing
         {
-            private readonly string source;
+            private readonly string name;
 
-            public Tracing(string source)
+            public Tracing(string name)
             {
-                this.source = source;
+                this.name = name;
             }
 
             public void Error(string message)
             {
-                Trace.TraceError("{0}: {1}", source, message);
+                Trace.TraceError("{0}: {1}", name, message);
+            }
+
+            public void Error(string message, Exception ex)
+            {
+                Trace.TraceError("{0}: {1} {2}", name, message, ex);
+            }
+
+            public void Info(string message)
+            {
+                Trace.TraceInformation("{0}: {1}", name, message);
             }
         }
     }
