@@ -43,6 +43,7 @@ using System.Data;
 using System.Security.Cryptography;
 using System.Drawing.Printing;
 using System.Windows.Media.TextFormatting;
+using OperationLog = TempCentre.BLL.OperationLog;
 
 namespace TempCentre.DeviceManage.ViewModels
 {
@@ -533,13 +534,13 @@ namespace TempCentre.DeviceManage.ViewModels
 
                     WindowType = 0;
 
-                    ReadRightdataViewModel.FilterIsOpen = false;
-                    DBRightdataViewModel.FilterIsOpen = false;
+                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBDatabaseLeftMode.SetExpandData();
-                    DBRightdataViewModel.ExpandIsOpen = false;
+                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
 
                     GlobalCommon.WindowType = WindowType;
 
@@ -584,13 +585,13 @@ namespace TempCentre.DeviceManage.ViewModels
                     VisibilityDB = Visibility.Collapsed;
                     VisibilityTB = Visibility.Collapsed;
 
-                    ReadRightdataViewModel.FilterIsOpen = false;
-                    DBRightdataViewModel.FilterIsOpen = false;
+                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBDatabaseLeftMode.SetExpandData();
-                    DBRightdataViewModel.ExpandIsOpen = false;
+                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
 
                     VisibilityDBRight = Visibility.Collapsed;
 
@@ -669,12 +670,12 @@ namespace TempCentre.DeviceManage.ViewModels
 
                     WindowType = 2;
 
-                    ReadRightdataViewModel.FilterIsOpen = false;
-                    DBRightdataViewModel.FilterIsOpen = false;
+                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
-                    DBRightdataViewModel.ExpandIsOpen = false;
+                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
                     DBDatabaseLeftMode.SetExpandData();
 
 
@@ -717,12 +718,12 @@ namespace TempCentre.DeviceManage.ViewModels
 
                     VisibilityDBRight = Visibility.Collapsed;
 
-                    ReadRightdataViewModel.FilterIsOpen = false;
-                    DBRightdataViewModel.FilterIsOpen = false;
+                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
-                    DBRightdataViewModel.ExpandIsOpen = false;
+                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
                     DBDatabaseLeftMode.SetExpandData();
 
                     WindowType = 3;
@@ -1127,6 +1128,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             device = GlobalCommon.tempDevice.Clone(false);
                         }
                     }
+                    if (device == null) return;
 
                     string path = System.IO.Path.Combine(GlobalCommon.DataPach, "temp", string.Format("{0}.pdf", device.RecordName));
 
@@ -1318,6 +1320,7 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 return new DelegateCommand<Window>((W) =>
                 {
+                    LoginCheck.SignOut();
                     IsLoginOutCommand = true;
                     W.Close();
                     IsLoginOutCommand = false;
@@ -2370,7 +2373,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     {
                         ReadRightdataViewModel.VisibilityTrimData = Visibility.Visible;
                         ReadRightdataViewModel.VisibilityCancelTrimData = Visibility.Collapsed;
-                        ReadRightdataViewModel.FilterIsOpen = false;
+                        //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
                     }
                     ReadRightdataViewModel.SetISuperDevice(null, 0);
                     ConfigConfigViewModel.SetAdvanceConfig(null);
@@ -2583,7 +2586,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         return;
                     }
                     ReadRightdataViewModel.DataType = 0;
-                    ReadRightdataViewModel.tempdevice = null;
+                    //ReadRightdataViewModel.tempdevice = null; (RightdataViewModel has no public tempdevice yet)
                     //设备连接上更新界面信息
                     ReadRightdataViewModel.SetISuperDevice(GlobalCommon.Device, 0);
                     GlobalCommon.IsConnectCompletedUI = true;
