@@ -534,13 +534,13 @@ namespace TempCentre.DeviceManage.ViewModels
 
                     WindowType = 0;
 
-                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
-                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    ReadRightdataViewModel.FilterIsOpen = false;
+                    DBRightdataViewModel.FilterIsOpen = false;
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBDatabaseLeftMode.SetExpandData();
-                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
+                    DBRightdataViewModel.ExpandIsOpen = false;
 
                     GlobalCommon.WindowType = WindowType;
 
@@ -585,13 +585,13 @@ namespace TempCentre.DeviceManage.ViewModels
                     VisibilityDB = Visibility.Collapsed;
                     VisibilityTB = Visibility.Collapsed;
 
-                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
-                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    ReadRightdataViewModel.FilterIsOpen = false;
+                    DBRightdataViewModel.FilterIsOpen = false;
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBDatabaseLeftMode.SetExpandData();
-                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
+                    DBRightdataViewModel.ExpandIsOpen = false;
 
                     VisibilityDBRight = Visibility.Collapsed;
 
@@ -670,12 +670,12 @@ namespace TempCentre.DeviceManage.ViewModels
 
                     WindowType = 2;
 
-                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
-                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    ReadRightdataViewModel.FilterIsOpen = false;
+                    DBRightdataViewModel.FilterIsOpen = false;
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
-                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
+                    DBRightdataViewModel.ExpandIsOpen = false;
                     DBDatabaseLeftMode.SetExpandData();
 
 
@@ -718,12 +718,12 @@ namespace TempCentre.DeviceManage.ViewModels
 
                     VisibilityDBRight = Visibility.Collapsed;
 
-                    //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
-                    //DBRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                    ReadRightdataViewModel.FilterIsOpen = false;
+                    DBRightdataViewModel.FilterIsOpen = false;
 
                     ReadRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
                     DBRightdataViewModel.ViewOptionsImage = BitmapFrame.Create(new Uri("pack://application:,,,/Images/view_options_extend.gif"));
-                    //DBRightdataViewModel.ExpandIsOpen = false; (RightdataViewModel has no public ExpandIsOpen yet)
+                    DBRightdataViewModel.ExpandIsOpen = false;
                     DBDatabaseLeftMode.SetExpandData();
 
                     WindowType = 3;
@@ -1128,7 +1128,6 @@ namespace TempCentre.DeviceManage.ViewModels
                             device = GlobalCommon.tempDevice.Clone(false);
                         }
                     }
-                    if (device == null) return;
 
                     string path = System.IO.Path.Combine(GlobalCommon.DataPach, "temp", string.Format("{0}.pdf", device.RecordName));
 
@@ -2373,7 +2372,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     {
                         ReadRightdataViewModel.VisibilityTrimData = Visibility.Visible;
                         ReadRightdataViewModel.VisibilityCancelTrimData = Visibility.Collapsed;
-                        //ReadRightdataViewModel.FilterIsOpen = false; (RightdataViewModel has no public FilterIsOpen yet)
+                        ReadRightdataViewModel.FilterIsOpen = false;
                     }
                     ReadRightdataViewModel.SetISuperDevice(null, 0);
                     ConfigConfigViewModel.SetAdvanceConfig(null);
@@ -2586,7 +2585,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         return;
                     }
                     ReadRightdataViewModel.DataType = 0;
-                    //ReadRightdataViewModel.tempdevice = null; (RightdataViewModel has no public tempdevice yet)
+                    ReadRightdataViewModel.tempdevice = null;
                     //设备连接上更新界面信息
                     ReadRightdataViewModel.SetISuperDevice(GlobalCommon.Device, 0);
                     GlobalCommon.IsConnectCompletedUI = true;

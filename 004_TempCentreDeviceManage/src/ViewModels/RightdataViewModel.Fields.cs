@@ -117,12 +117,31 @@ namespace TempCentre.DeviceManage.ViewModels
         #endregion
 
         #region The record
+        private bool _FilterIsOpen;
+        /// <summary>
+        /// Whether the filter pop-up (FilterPopup) is open; the main window closes it when it changes view.
+        /// </summary>
+        public bool FilterIsOpen
+        {
+            get { return _FilterIsOpen; }
+            set { _FilterIsOpen = value; RaisePropertyChanged("FilterIsOpen"); }
+        }
+
+        private bool _ExpandIsOpen;
+        /// <summary>
+        /// Whether the records pop-up (PopupExpand) is open; the main window closes it when it changes view.
+        /// </summary>
+        public bool ExpandIsOpen
+        {
+            get { return _ExpandIsOpen; }
+            set { _ExpandIsOpen = value; RaisePropertyChanged("ExpandIsOpen"); }
+        }
         private ISuperDevice _Device;
         private List<ISuperDevice> _Devicelist;
         /// <summary>
         /// The record as it was before the first trimming, for Cancel trimming.
         /// </summary>
-        private ISuperDevice tempdevice;
+        public ISuperDevice tempdevice;
         /// <summary>
         /// What the record on screen is: 0 read or opened from the database, 1 trimmed, 2 passed in
         /// with its report data (SetData), 3 opened from a file, 4 with changed alarm settings.
