@@ -273,8 +273,8 @@ namespace TempCentre.DeviceManage
             if (!isPro) return;
             if (Policy.InactivityTime<=0)
             {
-                // Dropping the timer here does not detach handlers from an instance that is
-                // already running.
+                // The running timer is stopped before it is dropped, so the lock no longer fires.
+                if (_AppTimer != null) _AppTimer.Stop();
                 _AppTimer = null;
                 return;
             }
