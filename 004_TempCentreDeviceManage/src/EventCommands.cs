@@ -8,7 +8,8 @@ namespace TempCentre.DeviceManage
 {
     /// <summary>
     /// Runs a view model's command when an element raises an event (Loaded, Checked, Unchecked, LostFocus,
-    /// TextChanged, SelectionChanged), with the element's EventCommands.Parameter as the command parameter. In
+    /// TextChanged, SelectionChanged, MouseRightButtonDown), with the element's EventCommands.Parameter as the
+    /// command parameter; without a Parameter, a mouse event passes its event arguments and the others nothing. In
     /// XAML: c:EventCommands.Checked="{Binding THighCheckedCommand}" c:EventCommands.Parameter="{Binding ...}".
     /// </summary>
     public static class EventCommands
@@ -20,6 +21,7 @@ namespace TempCentre.DeviceManage
         public static readonly DependencyProperty LostFocusProperty = Register("LostFocus", UIElement.LostFocusEvent);
         public static readonly DependencyProperty TextChangedProperty = Register("TextChanged", TextBoxBase.TextChangedEvent);
         public static readonly DependencyProperty SelectionChangedProperty = Register("SelectionChanged", Selector.SelectionChangedEvent);
+        public static readonly DependencyProperty MouseRightButtonDownProperty = Register("MouseRightButtonDown", UIElement.PreviewMouseRightButtonDownEvent);
 
         public static object GetParameter(DependencyObject d) { return d.GetValue(ParameterProperty); }
         public static void SetParameter(DependencyObject d, object value) { d.SetValue(ParameterProperty, value); }
@@ -35,6 +37,8 @@ namespace TempCentre.DeviceManage
         public static void SetTextChanged(DependencyObject d, ICommand value) { d.SetValue(TextChangedProperty, value); }
         public static ICommand GetSelectionChanged(DependencyObject d) { return (ICommand)d.GetValue(SelectionChangedProperty); }
         public static void SetSelectionChanged(DependencyObject d, ICommand value) { d.SetValue(SelectionChangedProperty, value); }
+        public static ICommand GetMouseRightButtonDown(DependencyObject d) { return (ICommand)d.GetValue(MouseRightButtonDownProperty); }
+        public static void SetMouseRightButtonDown(DependencyObject d, ICommand value) { d.SetValue(MouseRightButtonDownProperty, value); }
 
         /// <summary>An attached command property that handles routedEvent on its element (one handler per element).</summary>
         private static DependencyProperty Register(string name, RoutedEvent routedEvent)
@@ -60,7 +64,7 @@ namespace TempCentre.DeviceManage
             {
                 DependencyObject element = (DependencyObject)sender;
                 ICommand command = (ICommand)element.GetValue(Property);
-                object parameter = GetParameter(element);
+                object parameter = element.ReadLocalValue(ParameterProperty) != DependencyProperty.UnsetValue ? GetParameter(element) : (e is MouseButtonEventArgs ? e : null);
                 if (command != null && command.CanExecute(parameter))
                     command.Execute(parameter);
             }
