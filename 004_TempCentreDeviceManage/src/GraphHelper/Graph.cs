@@ -7,6 +7,7 @@ using ElroTia;
 using OxyPlot;
 using OxyPlot.Axes;
 using TempCentre.DeviceManage.Models;
+using TempCentre.DeviceManage.ReportService;
 using TordeVex.DeviceManage.GraphHelper;
 
 namespace TempCentre.DeviceManage.GraphHelper
@@ -35,22 +36,6 @@ namespace TempCentre.DeviceManage.GraphHelper
     /// </summary>
     public class Graph
     {
-        /// <summary>
-        /// Colours of the records in a comparison graph: record n is drawn in entry n - 1, repeating
-        /// past the end. The same series as the comparison reports' record numbers
-        /// (PdfElementGenerator.RecordColours, ReportEditorExporterCompare.Colors), so the curves match
-        /// the record list.
-        /// </summary>
-        private static readonly string[] RecordColours =
-        {
-            "#FF0000", "#FFD700", "#0000FF", "#EEC591", "#EE1289",
-            "#E066FF", "#D2691E", "#CDCD00", "#CAFF70", "#C5C1AA",
-            "#C0FF3E", "#BF3EFF", "#B23AEE", "#AAAAAA", "#8B1A1A",
-            "#87CEEB", "#525252", "#4EEE94", "#0A0A0A", "#00FF00",
-            "#00CDCD", "#008B8B", "#6959CD", "#7CFC00", "#E066FF",
-            "#EE6A50", "#FF00FF", "#FF7F24", "#FFD700"
-        };
-
         private const string TemperatureAxisKey = "Y";
         private const string HumidityAxisKey = "Y1";
         /// <summary>GraphExtention ties every series to the bottom axis by this key.</summary>
@@ -402,7 +387,7 @@ namespace TempCentre.DeviceManage.GraphHelper
             foreach (CurveData curve in curves)
             {
                 OxyColor colour = recordColours
-                    ? OxyColor.Parse(RecordColours[curve.DeviceIndex % RecordColours.Length])
+                    ? OxyColor.Parse(PdfElementGenerator.RecordColours[curve.DeviceIndex % PdfElementGenerator.RecordColours.Length])
                     : ParseColour(curve.IsHumidity ? profile.Sensor2CurveRGB : profile.Sensor1CurveRGB, OxyColors.Blue);
                 string linear = curve.IsHumidity ? profile.Sensor2CurveLinear : profile.Sensor1CurveLinear;
                 model.AddLineSeries(curve.IsHumidity ? HumidityAxisKey : TemperatureAxisKey, colour, OxyColors.Transparent,
@@ -435,7 +420,7 @@ namespace TempCentre.DeviceManage.GraphHelper
             for (int i = 0; i < devices.Length; i++)
             {
                 ISuperDevice device = devices[i];
-                OxyColor colour = recordColours ? OxyColor.Parse(RecordColours[i % RecordColours.Length]) : MarkerColour;
+                OxyColor colour = recordColours ? OxyColor.Parse(PdfElementGenerator.RecordColours[i % PdfElementGenerator.RecordColours.Length]) : MarkerColour;
                 DateTime? origin = FirstReading(device);
                 if (origin == null) continue;
 
