@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DordaRelCommon;
 using DordarelLibHid;
 using ElroTia;
-using Newtonsoft.Json;
 using Xunit;
 
 namespace TempCentre.Tests
@@ -21,49 +19,28 @@ namespace TempCentre.Tests
     public class LoggerScreenTests : TestDatabase, IDisposable
     {
         private const string Account = "tester";
-        private static readonly DateTime Start = new DateTime(2026, 11, 20, 8, 0, 0, DateTimeKind.Utc);
-        private readonly string loggerFile;
+        private readonly SimulatedLogger logger = new SimulatedLogger();
 
         public LoggerScreenTests()
         {
-            ObjectManage.DeviceNew = null;
-            loggerFile = Path.Combine(Path.GetTempPath(), "TempCentreTests", "logger-" + Guid.NewGuid().ToString("N") + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(loggerFile));
-            LoggerMemory.FilePath = loggerFile;
-            File.WriteAllText(loggerFile, JsonConvert.SerializeObject(new LoggerMemory
-            {
-                VID = "1003", PID = "517", QModel = "0215", SerialNumber = "T30A0012345", FirmwareVersion = "V1.6", Battery = 85,
-                RunStatus = 5, StopReason = 1, ConfigureTime = Start.AddMinutes(-5), LoggingStart = Start,
-                TripNumber = "TRIP-1", Description = "cold chain", LogInterval = 60, TempUnit = "C", CH1AlarmMode = 1,
-                Alarms = new List<AlarmLevel>
-                {
-                    new AlarmLevel { Level = "High", Limit = 8.0 },
-                    new AlarmLevel { Level = "Low", Limit = 2.0 },
-                },
-                Readings = new List<double> { 4.2, 5.1, 7.3, 8.6, 9.1, 6.4, 3.6 },
-            }));
+            logger.Plug(SimulatedLogger.Tempod30(4.2, 5.1, 7.3, 8.6, 9.1, 6.4, 3.6));
         }
 
         void IDisposable.Dispose()
         {
-            ObjectManage.DeviceNew = null;
-            try { File.Delete(loggerFile); } catch (IOException) { }
+            logger.Dispose();
             Dispose();
         }
 
         private LoggerMemory LoggerFile()
         {
-            return JsonConvert.DeserializeObject<LoggerMemory>(File.ReadAllText(loggerFile));
+            return logger.Memory();
         }
 
         /// <summary>The record of the logger plugged in, read as MainWindowViewModel.AutoConnectDevice reads it.</summary>
-        private static ISuperDevice Connect()
+        private ISuperDevice Connect()
         {
-            Assert.True(ObjectManage.ExistDevice());
-            ConnectedInfo info = ObjectManage.GetConnectedInfoFromDevice(true);
-            ISuperDevice device = ObjectManage.GetDeviceInstance(info.deviceType);
-            Assert.True(device.Connect((int)info.deviceType));
-            return device;
+            return logger.Read();
         }
 
         private static List<Model.OperationLog> LogRows(string action)

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using DordaRelCommon;
 using DordarelLibHid;
 using ElroTia;
-using Newtonsoft.Json;
 using TempCentre.DeviceManage;
 using TempCentre.DeviceManage.ReportService;
 using Xunit;
@@ -26,57 +24,39 @@ namespace TempCentre.Tests
     /// </summary>
     public class RecordScreenTests : TestDatabase, IDisposable
     {
-        private static readonly DateTime Start = new DateTime(2026, 11, 20, 8, 0, 0, DateTimeKind.Utc);
+        private static readonly DateTime Start = SimulatedLogger.Start;
         private const string Account = "tester";
-        private readonly string loggerFile;
+        private readonly SimulatedLogger logger = new SimulatedLogger();
 
         public RecordScreenTests()
         {
-            ObjectManage.DeviceNew = null;
-            loggerFile = Path.Combine(Path.GetTempPath(), "TempCentreTests", "logger-" + Guid.NewGuid().ToString("N") + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(loggerFile));
-            LoggerMemory.FilePath = loggerFile;
             GlobalCommon.User = new Model.UserInfo { Userid = "tester-id", Account = Account, FullName = "Tester" };
             GlobalCommon.GlobalProfile = null;
         }
 
         public new void Dispose()
         {
-            ObjectManage.DeviceNew = null;
             GlobalCommon.GlobalProfile = null;
-            try { File.Delete(loggerFile); } catch (IOException) { }
+            logger.Dispose();
             base.Dispose();
         }
 
         #region The logger
-        /// <summary>A stopped Tempod 30 with a high/low alarm (8.0 / 2.0, no delay), one reading a minute.</summary>
+        /// <summary>SimulatedLogger's Tempod 30 with the given serial and trip numbers.</summary>
         private static LoggerMemory Tempod30Logger(string serialNumber, string tripNumber, params double[] readings)
         {
-            return new LoggerMemory
-            {
-                VID = "1003", PID = "517", QModel = "0215", SerialNumber = serialNumber, FirmwareVersion = "V1.6", Battery = 85,
-                RunStatus = 5, StopReason = 1, ConfigureTime = Start.AddMinutes(-5), LoggingStart = Start,
-                TripNumber = tripNumber, Description = "cold chain", LogInterval = 60, StartMode = 0, RunMode = 1, TempUnit = "C",
-                CH1AlarmMode = 1,
-                Alarms = new List<AlarmLevel>
-                {
-                    new AlarmLevel { Level = "High", Limit = 8.0, Delay = 0, Type = 0 },
-                    new AlarmLevel { Level = "Low", Limit = 2.0, Delay = 0, Type = 0 },
-                },
-                Readings = readings.ToList(),
-            };
+            LoggerMemory memory = SimulatedLogger.Tempod30(readings);
+            memory.SerialNumber = serialNumber;
+            memory.TripNumber = tripNumber;
+            return memory;
         }
 
         /// <summary>Plugs the logger in and reads it as MainWindowViewModel.AutoConnectDevice does.</summary>
         private ISuperDevice ReadLogger(LoggerMemory memory)
         {
-            File.WriteAllText(loggerFile, JsonConvert.SerializeObject(memory));
+            logger.Plug(memory);
             ObjectManage.DeviceNew = null;
-            Assert.True(ObjectManage.ExistDevice());
-            ConnectedInfo info = ObjectManage.GetConnectedInfoFromDevice(true);
-            ISuperDevice device = ObjectManage.GetDeviceInstance(info.deviceType);
-            Assert.True(device.Connect((int)info.deviceType));
-            return device;
+            return logger.Read();
         }
         #endregion
 
