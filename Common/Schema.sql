@@ -245,6 +245,13 @@ CREATE TABLE IF NOT EXISTS Policy (
 INSERT INTO Policy (PolicyID, MinPwdSize, InactivityTime, PwdExpiredDay, LockedTimes, ProfileFolder, Remark)
 VALUES ('1', 6, 0, 0, 0, '', 'Default policy');
 
+-- The built-in accounts (GlobalCommon.UserTempSen, GlobalCommon.UserSystem) have no UserInfo row, so they stay out
+-- of the user list; they get the rows every user has, keyed by the Userid LoginCheck gives them: every right, the
+-- default profile, the default column choice.
+INSERT INTO UserRight (UserRightID, UserName, Right) VALUES ('TempSen', 'TempSen', '0,1,2,3,4,5'), ('System', 'System', '0,1,2,3,4,5');
+INSERT INTO UserProfile (UserProfileID, UserID, TempUnit) VALUES ('TempSen', 'TempSen', 'C'), ('System', 'System', 'C');
+INSERT INTO ColumnConfiguration (ColumnConfigurationID, ColumnName, UserID) VALUES ('TempSen', '0,1,2,3,4,5,6', 'TempSen'), ('System', '0,1,2,3,4,5,6', 'System');
+
 -- The record list of the database screen: one row a stored record.
 CREATE VIEW IF NOT EXISTS HistoryRecordData AS
 SELECT d.ID AS RecordNameID,

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using AppState = TempCentre.DeviceManage.GlobalCommon;
 using TempCentre.DeviceManage.Page;
@@ -21,6 +22,7 @@ namespace TempCentre.Tests
         {
             AppState.Policy = null;
             AppState.User = new Model.UserInfo();
+            AppState.Versions = DeviceManage.SoftwareVersions.S;
             base.Dispose();
         }
 
@@ -54,6 +56,37 @@ namespace TempCentre.Tests
             // Locked: the right password no longer signs in.
             Assert.NotNull(LoginCheck.SignIn("bob", "secret1"));
             Assert.Single(new BLL.OperationLog().GetModelList("Action='LockUser'"));
+        }
+
+        [Fact]
+        public void TheBuiltInAccountsHaveEveryRightTheirProfileAndColumnsOnANewDatabase()
+        {
+            AppState.Versions = DeviceManage.SoftwareVersions.Pro;
+            foreach (var account in new[] { AppState.UserTempSen, AppState.UserSystem })
+            {
+                Assert.Null(LoginCheck.SignIn(account, account == AppState.UserSystem ? AppState.SystemPWD : AppState.TempSenPWD));
+                // What the main window (ISauthority) and Administration (profile, column choice) read at their start.
+                Assert.True(AppState.ISauthority("3"));
+                Assert.Equal("C", AppState.GetCurrentUserProfile().TempUnit);
+                Assert.Equal("0,1,2,3,4,5,6", new BLL.ColumnConfiguration().GetModel(AppState.User.Userid).ColumnName);
+            }
+            Assert.Equal(new[] { "bob" }, new BLL.UserInfo().GetAll().Select(u => u.Account).ToArray());
+        }
+
+        [Fact]
+        public void AnExpiredPasswordIsRefusedUntilAnAdministratorGivesANewOne()
+        {
+            var policy = new BLL.Policy().GetModel();
+            policy.PwdExpiredDay = 1;
+            Assert.True(new BLL.Policy().Update(policy));
+            new DAL.UserInfo().UpdatePwdChangeTime(DateTime.Now.AddDays(-10));
+
+            Assert.Equal(DordaRelCommon.Localization.ThemResExt.GetThemeRes("VerificationUser", "StrPwdExpired"), LoginCheck.SignIn("bob", "secret1"));
+            Assert.Equal(new[] { "bob:Failed" }, Logons());
+
+            var bob = new BLL.UserInfo().GetModelByAccount("bob");
+            Assert.True(new BLL.UserInfo().Edit(bob.Userid, bob.FullName, Utils.UserMd5("secret2"), bob.position, bob.RoleId, new Model.UserInfo { Account = "admin" }));
+            Assert.Null(LoginCheck.SignIn("bob", "secret2"));
         }
     }
 }

@@ -36,5 +36,15 @@ namespace TempCentre.DeviceManage.Page
             GlobalCommon.IsLockWindow = false;
             DialogResult = true;
         }
+
+        /// <summary>
+        /// 锁定时关闭: closing the inactivity lock without signing in ends the program, as closing it at the start does.
+        /// </summary>
+        protected override void OnClosed(System.EventArgs e)
+        {
+            base.OnClosed(e);
+            if (GlobalCommon.IsLockWindow && DialogResult != true)
+                Application.Current.Shutdown();
+        }
     }
 }

@@ -7,7 +7,7 @@ using Utils = TempSenCommon.Utils;
 namespace TempCentre.DeviceManage.Page
 {
     /// <summary>
-    /// 登录验证: the sign-in rules of the Login window (built-in accounts, password, lock after failed attempts).
+    /// 登录验证: the sign-in rules of the Login window (built-in accounts, password, lock after failed attempts, password validity).
     /// </summary>
     public static class LoginCheck
     {
@@ -19,6 +19,7 @@ namespace TempCentre.DeviceManage.Page
         /// <summary>
         /// 登录: sets GlobalCommon.User and writes the Logon row on success; returns null on success, else the message to show.
         /// A wrong password is counted; past Policy.LockedTimes (when above 0) the account is locked.
+        /// A password older than Policy.PwdExpiredDay days (when above 0) is refused until an administrator gives a new one.
         /// </summary>
         public static string SignIn(string account, string password)
         {
@@ -72,6 +73,13 @@ namespace TempCentre.DeviceManage.Page
             }
 
             failedTimes.Remove(user.Account);
+            // 密码有效期
+            int validity = GlobalCommon.Policy.PwdExpiredDay;
+            if (validity > 0 && user.LastPwdChangedTime.AddDays(validity) < DateTime.Now)
+            {
+                log.InsertLogonLog(user.Account, false);
+                return ThemResExt.GetThemeRes("VerificationUser", "StrPwdExpired").ToString();
+            }
             GlobalCommon.User = user;
             log.InsertLogonLog(user.Account, true);
             return null;
