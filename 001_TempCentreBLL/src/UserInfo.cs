@@ -114,8 +114,7 @@ namespace TempCentre.BLL
         /// </summary>
         public TempCentre.Model.UserInfo GetModelByAccount(string account)
         {
-            List<TempCentre.Model.UserInfo> list = GetModelList(string.Format("Account='{0}'", (account ?? string.Empty).Replace("'", "''")));
-            return list.Count > 0 ? list[0] : null;
+            return dal.GetModelByAccount(account);
         }
 
         /// <summary>

@@ -179,6 +179,30 @@ namespace TempCentre.DAL
 
 
         /// <summary>
+        /// 按账户得到一个对象实体
+        /// </summary>
+        public TempCentre.Model.UserInfo GetModelByAccount(string Account)
+        {
+            StringBuilder sbSql = new StringBuilder();
+            sbSql.Append("select Userid,Account,UserName,FullName,Description,Pwd,Disabled,Locked,RoleId,LastPwdChangedTime,Position,Remark,IsDisplay from UserInfo ");
+            sbSql.Append(" where Account=@Account ");
+            SQLiteParameter[] parameters = {
+					new SQLiteParameter("@Account", DbType.String)			};
+            parameters[0].Value = Account;
+
+            DataSet ds = SQLiteHelper.ExecuteDataSet(sbSql.ToString(), parameters);
+            if (ds.Tables[0].Rows.Count > 0)
+            {
+                return DataRowToModel(ds.Tables[0].Rows[0]);
+            }
+            else
+            {
+                return null;
+            }
+        }
+
+
+        /// <summary>
         /// 得到一个对象实体
         /// </summary>
         public TempCentre.Model.UserInfo DataRowToModel(DataRow row)
