@@ -78,6 +78,19 @@ namespace TempSenCommon
         }
 
         /// <summary>
+        /// 批量删除的 id 列表 ('a','b' 或 a,b) 拆成参数，每个 id 一个; names 为 in (...) 中的参数名
+        /// </summary>
+        public static SQLiteParameter[] IdListParameters(string idList, out string names)
+        {
+            string[] ids = idList.Split(',');
+            SQLiteParameter[] parameters = new SQLiteParameter[ids.Length];
+            for (int i = 0; i < ids.Length; i++)
+                parameters[i] = new SQLiteParameter("@ID" + i, ids[i].Trim().Trim('\''));
+            names = string.Join(",", Array.ConvertAll(parameters, p => p.ParameterName));
+            return parameters;
+        }
+
+        /// <summary>
         /// 是否存在 (the query returns a count)
         /// </summary>
         public static bool Exists(string sql, SQLiteParameter[] parameters)

@@ -223,8 +223,10 @@ namespace TempCentre.DAL
         {
             StringBuilder sbSql = new StringBuilder();
             sbSql.Append("delete from DigitalSignature ");
-            sbSql.Append(" where SignatureID in (" + SignatureIDlist + ")  ");
-            int rows = SQLiteHelper.ExecuteNonQuery(sbSql.ToString());
+            string names;
+            SQLiteParameter[] parameters = SQLiteHelper.IdListParameters(SignatureIDlist, out names);
+            sbSql.Append(" where SignatureID in (" + names + ")  ");
+            int rows = SQLiteHelper.ExecuteNonQuery(sbSql.ToString(), parameters);
             if (rows > 0)
             {
                 return true;
@@ -373,8 +375,13 @@ namespace TempCentre.DAL
                 sbSql.Append(" WHERE " + strWhere);
             }
             sbSql.Append(" ) TT");
-            sbSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
-            return SQLiteHelper.ExecuteDataSet(sbSql.ToString());
+            sbSql.Append(" WHERE TT.Row between @startIndex and @endIndex");
+            SQLiteParameter[] parameters = {
+					new SQLiteParameter("@startIndex", DbType.Int32,4),
+					new SQLiteParameter("@endIndex", DbType.Int32,4)};
+            parameters[0].Value = startIndex;
+            parameters[1].Value = endIndex;
+            return SQLiteHelper.ExecuteDataSet(sbSql.ToString(), parameters);
         }
 
         #endregion  BasicMethod

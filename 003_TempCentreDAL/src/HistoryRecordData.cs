@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
+using System.Data.SQLite;
 using System.Globalization;
 using TempSenCommon;
 using TempCentre.Model;
@@ -131,8 +132,13 @@ namespace TempCentre.DAL
                 sbSql.Append(" WHERE " + strWhere);
             }
             sbSql.Append(" ) TT");
-            sbSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
-            return SQLiteHelper.ExecuteDataSet(sbSql.ToString());
+            sbSql.Append(" WHERE TT.Row between @startIndex and @endIndex");
+            SQLiteParameter[] parameters = {
+					new SQLiteParameter("@startIndex", DbType.Int32,4),
+					new SQLiteParameter("@endIndex", DbType.Int32,4)};
+            parameters[0].Value = startIndex;
+            parameters[1].Value = endIndex;
+            return SQLiteHelper.ExecuteDataSet(sbSql.ToString(), parameters);
         }
 
         #endregion  BasicMethod
