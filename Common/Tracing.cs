@@ -10,7 +10,6 @@ namespace Services.Common
     {
         void Error(string message);
         void Error(string message, Exception ex);
-        void Info(string message);
     }
 
     /// <summary>
@@ -40,11 +39,6 @@ namespace Services.Common
             public void Error(string message, Exception ex)
             {
                 Trace.TraceError("{0}: {1} {2}", name, message, ex);
-            }
-
-            public void Info(string message)
-            {
-                Trace.TraceInformation("{0}: {1}", name, message);
             }
         }
     }
