@@ -94,9 +94,3 @@ namespace PDFView
         }
     }
 }
-
-namespace PDFView.Models
-{
-    /// <summary>Makes the namespace exist for RightdataViewModel.cs's using line; nothing in it is used.</summary>
-    public static class ModelsNamespace { }
-}

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TempCentre.Model;
 using TempCentre.BLL;
-using System.Windows.Interactivity;
 using ElroTia;
 
 namespace TempCentre.DeviceManage.Parts

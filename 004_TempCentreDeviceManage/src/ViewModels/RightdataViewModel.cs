@@ -20,7 +20,6 @@ using Xceed.Wpf.DataGrid;
 using System.Windows.Media.Effects;
 using System.Windows.Documents;
 using TempCentre.DeviceManage.Models;
-using PDFView.Models;
 using System.Windows.Media.TextFormatting;
 using ElroTia;
 namespace TempCentre.DeviceManage.ViewModels
