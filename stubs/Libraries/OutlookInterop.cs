@@ -40,8 +40,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private readonly List<Attachment> _items = new List<Attachment>();
 
-        public int Count => _items.Count;
-
         internal IReadOnlyList<Attachment> Items => _items;
 
         /// <summary>Attaches the file at the path Source; the other arguments are taken as Type.Missing.</summary>
@@ -58,15 +56,11 @@ namespace Microsoft.Office.Interop.Outlook
     {
         public Attachments Attachments { get; } = new Attachments();
 
-        /// <summary>The .eml file the last Display wrote, or null before that.</summary>
-        public string EmlPath { get; private set; }
-
         /// <summary>Writes the mail as an unsent .eml file into the temp folder.</summary>
         public void Display(object Modal = null)
         {
             string path = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N") + ".eml");
             File.WriteAllText(path, ToEml(), Encoding.ASCII);
-            EmlPath = path;
         }
 
         private string ToEml()
