@@ -24,8 +24,6 @@ namespace DordarelLibHid
         public int CalibrationValidPeriod { get; set; }
         public bool IsOpenCalibration { get; set; }
         public bool IsOriginalCalibration { get; set; } = true;
-        /// <summary>The device password (6 characters); "" means none.</summary>
-        public string DevicePassword { get; set; } = "";
 
         // State
         public int RunStatus { get; set; }
@@ -48,7 +46,7 @@ namespace DordarelLibHid
         public string TempUnit { get; set; } = "C";
         public string Language { get; set; } = "00";
         public string PDFReportTitle { get; set; } = "";
-        /// <summary>Access key; "FFFFFFFFFFFFFFFF" means none.</summary>
+        /// <summary>Access key (the six characters as typed); "FFFFFFFFFFFFFFFF" means none.</summary>
         public string Ciphertext { get; set; } = "FFFFFFFFFFFFFFFF";
 
         // Alarms (CH1, temperature): 0 off, 1 high/low, 2 multiple levels

@@ -123,9 +123,9 @@ namespace DordarelLibHid
         }
 
         /// <summary>
-        /// True when the logger has no password (DevicePassword "") or when <paramref name="key"/> equals the lower-case
-        /// hex MD5 of the UTF-8 bytes of DevicePassword + the challenge last returned by GetRandomNum. The challenge is
-        /// forgotten either way. False when there is no logger file.
+        /// True when the logger has no access key (Ciphertext empty or "FFFFFFFFFFFFFFFF", as the program reads it) or when
+        /// <paramref name="key"/> equals the lower-case hex MD5 of the UTF-8 bytes of Ciphertext + the challenge last
+        /// returned by GetRandomNum. The challenge is forgotten either way. False when there is no logger file.
         /// </summary>
         public bool CheckKey(string key)
         {
@@ -133,9 +133,9 @@ namespace DordarelLibHid
             challenge = null;
             LoggerMemory m = LoggerFile.Load();
             if (m == null) return false;
-            if (string.IsNullOrEmpty(m.DevicePassword)) return true;
+            if (string.IsNullOrWhiteSpace(m.Ciphertext) || m.Ciphertext.Contains("FFFFFFFFFFFFFFFF")) return true;
             if (c == null) return false;
-            byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(m.DevicePassword + c));
+            byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(m.Ciphertext + c));
             return key == Convert.ToHexString(hash).ToLowerInvariant();
         }
 

@@ -125,6 +125,28 @@ namespace TempCentre.Tests
         }
 
         [Fact]
+        public void AnAccessKeySetByTheConfigureJobIsAskedForAndAClearedOneIsNot()
+        {
+            // ConfigViewModel.SetDeviceSettings with the access-key box ticked and 123456 typed into its six boxes
+            // (ConfigAdvancedSettingViewModels, which holds WPF types and doesn't load here): the record's Ciphertext
+            ISuperDevice device = Connect().Clone(false);
+            device.Ciphertext = "123456";
+            Assert.True(device.SendSetting());
+
+            // Connected again (MainWindowViewModel.AutoConnectDevice), the key is asked for (CheckDevicePassword) and
+            // each attempt goes to the logger with a fresh challenge (WInputPassword's confirm)
+            ISuperDevice reread = Connect();
+            Assert.Equal("123456", reread.Ciphertext);
+            Assert.False(reread.RequestCheckKey("654321", reread.RequestRandomNum()));
+            Assert.True(reread.RequestCheckKey("123456", reread.RequestRandomNum()));
+
+            // The box cleared: SetDeviceSettings writes the "no key" value, and CheckDevicePassword asks for none
+            device.Ciphertext = "FFFFFFFFFFFFFFFF";
+            Assert.True(device.SendSetting());
+            Assert.Contains("FFFFFFFFFFFFFFFF", Connect().Ciphertext);
+        }
+
+        [Fact]
         public void AChangeOfAlarmLimitsOnAStoredRecordIsSavedAsANewRecordAndLogged()
         {
             ISuperDevice record = Connect();

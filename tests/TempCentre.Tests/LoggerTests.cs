@@ -149,20 +149,6 @@ namespace TempCentre.Tests
         }
 
         [Fact]
-        public void TheDevicePasswordIsCheckedByTheLogger()
-        {
-            LoggerMemory memory = SimulatedLogger.Tempod30(5.0, 5.1);
-            memory.DevicePassword = "123456";
-            logger.Plug(memory);
-            ISuperDevice device = logger.Read();
-
-            Assert.False(device.RequestCheckKey("654321", device.RequestRandomNum()));
-            string challenge = device.RequestRandomNum();
-            Assert.False(string.IsNullOrEmpty(challenge));
-            Assert.True(device.RequestCheckKey("123456", challenge));
-        }
-
-        [Fact]
         public void CloneToCelsiusConvertsAFahrenheitRecord()
         {
             LoggerMemory memory = SimulatedLogger.Tempod30(32.0, 50.0, 68.0, 41.0);
