@@ -399,6 +399,7 @@ namespace TempCentre.DeviceManage.ViewModels
             }
             device.LogStartDelay = DordaRelHelper.ConvertSencondToFormmatedTime((_StartDelayModel.TotalMinute * 60).ToString());
             device.DisableButtonStop = _configAdvancedSettingViewModels.IsCheckedDisableButtonStop ? 1 : 0;
+            device.Ciphertext = _configAdvancedSettingViewModels.EnableKeyIsChecked ? _configAdvancedSettingViewModels.pwdUc.Text : "FFFFFFFFFFFFFFFF";
             if (_configPdfOptionViewModels.PdfLanguageSelectedItem != null)
                 device.Language = _configPdfOptionViewModels.PdfLanguageSelectedItem.Value;
             device.PDFReportTitle = _configPdfOptionViewModels.PdfReportTitleText ?? "";
