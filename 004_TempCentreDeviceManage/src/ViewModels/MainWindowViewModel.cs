@@ -1192,7 +1192,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             editor = ReadRightdataViewModel.GetData(device);
                             List<TempCentre.Model.DigitalSignature> digitalSignatureList = digitalSignatureBll.GetModelList(string.Format("SN='{0}' and TN='{1}' ", SqlText(device.SerialNumber), SqlText(device.TripNumber)));
 
-                            IReportExportService pdf = new PDFReportSingleExporter(device, path, digitalSignatureList, editor, DBRightdataViewModel.EventsTabCollection);
+                            IReportExportService pdf = new PDFReportSingleExporter(device, path, digitalSignatureList, editor, ReadRightdataViewModel.EventsTabCollection);
                             pdf.GenerateReport();
                         }
                         else if (GlobalCommon.WindowType == 2)
@@ -1639,10 +1639,10 @@ namespace TempCentre.DeviceManage.ViewModels
                 reportEditor = new TempCentre.BLL.ReportEditor().GetModel(device.SerialNumber, device.TripNumber);
             }
 
-            export = new PDFReportSingleExporter(device, path, listdigitalSignature, reportEditor, ReadRightdataViewModel.EventsTabCollection);
+            export = new PDFReportSingleExporter(device, path, listdigitalSignature, reportEditor, (WindowType == 2 ? DBRightdataViewModel : ReadRightdataViewModel).EventsTabCollection);
 
             //获得IsDatalist
-            export.IsDatalist = ReadRightdataViewModel.report.GetIsDatalist();
+            export.IsDatalist = (WindowType == 2 ? DBRightdataViewModel : ReadRightdataViewModel).report.GetIsDatalist();
 
             export.GenerateReport();
         }
