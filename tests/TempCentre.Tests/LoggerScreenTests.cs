@@ -198,6 +198,12 @@ namespace TempCentre.Tests
             ConnectedInfo again = ObjectManage.GetConnectedInfoFromDevice(true);
             Assert.Equal(new DateTime(2028, 2, 29), again.CalibrationDate.AddDays(again.CalibrationValidPeriod));
             Assert.Equal("T30A0012345", LogRows("RenewCalibration").Single().Detail);
+
+            // ApplyCommand with the box ticked, then cleared: SetConnectedInfo shows IsOpenCalibration
+            Assert.True((device.Clone(false) as IShowDevice).OpenCalibration());
+            Assert.True(ObjectManage.GetConnectedInfoFromDevice(true).IsOpenCalibration);
+            Assert.True((device.Clone(false) as IShowDevice).CloseCalibration());
+            Assert.False(LoggerFile().IsOpenCalibration);
         }
     }
 }

@@ -256,26 +256,6 @@ namespace TempCentre.Tests
         }
 
         [Fact]
-        public void CalibrationSettingsReachTheLogger()
-        {
-            logger.Plug(SimulatedLogger.Tempod30(5.0, 5.2));
-            ISuperDevice device = logger.Read();
-            IShowDevice calibration = (IShowDevice)device.Clone(false);
-
-            DateTime calibrated = new DateTime(2027, 1, 15, 0, 0, 0, DateTimeKind.Utc);
-            Assert.True(calibration.CalibrationReminder(calibrated, 730));
-            Assert.True(calibration.OpenCalibration());
-
-            LoggerMemory memory = logger.Memory();
-            Assert.Equal(calibrated, memory.CalibrationDate.ToUniversalTime());
-            Assert.Equal(730, memory.CalibrationValidPeriod);
-            Assert.True(memory.IsOpenCalibration);
-
-            Assert.True(calibration.CloseCalibration());
-            Assert.False(logger.Memory().IsOpenCalibration);
-        }
-
-        [Fact]
         public void AVerifiedFirmwareFileIsWrittenToTheLogger()
         {
             logger.Plug(SimulatedLogger.Tempod30(5.0, 5.2));
