@@ -75,6 +75,7 @@ namespace TempCentre.Tests
             userRight.Right = string.Join(",", SelectedRights.Select(q => q.ID).ToArray());
             userRight.UserName = _URSelectedUser.Userid;
             Assert.True(new BLL.UserRight().Update(userRight, GlobalCommon.User.Account, _URSelectedUser.Account));
+            Assert.Equal(new[] { "carol: Added “Sign records”", "carol: Added “View audit trail”" }, Details("ChangeRights"));
 
             GlobalCommon.Versions = SoftwareVersions.Pro;
             GlobalCommon.User = _URSelectedUser;

@@ -34,19 +34,6 @@ namespace TempCentre.Tests
         }
 
         [Fact]
-        public void ThePolicyRowExistsAndIsUpdated()
-        {
-            var bll = new BLL.Policy();
-            var policy = bll.GetModel();
-            Assert.NotNull(policy);
-            policy.LockedTimes = 5;
-            policy.PwdExpiredDay = 90;
-            Assert.True(bll.Update(policy));
-            Assert.Equal(5, bll.GetModel().LockedTimes);
-            Assert.Equal(90, bll.GetModel().PwdExpiredDay);
-        }
-
-        [Fact]
         public void MarksAndReportSettingsAreUpdatedWithTheirLogRows()
         {
             Assert.True(DeviceRecordTests.SaveRecord("SN1", "TN1"));

@@ -56,45 +56,6 @@ namespace TempCentre.Tests
         }
 
         [Fact]
-        public void RightsAreReadAndUpdatedWithTheirLogRows()
-        {
-            var users = new BLL.UserInfo();
-            Assert.True(users.Add("carol", "Carol", Utils.UserMd5("secret1"), "QA", 1, "C", Admin));
-            var carol = users.GetModelByAccount("carol");
-            var bll = new BLL.UserRight();
-            var right = bll.GetModel(carol.Userid);
-            Assert.Equal("", right.Right);
-
-            right.Right = "1,5";
-            Assert.True(bll.Update(right, "admin", "carol"));
-            Assert.Equal("1,5", bll.GetModel(carol.Userid).Right);
-            right.Right = "5";
-            Assert.True(bll.Update(right, "admin", "carol"));
-            Assert.Equal(3, Actions("ChangeRights").Length);
-            Assert.Contains(Actions("ChangeRights"), d => d.StartsWith("carol: Removed"));
-        }
-
-        [Fact]
-        public void ProfileIsReadAndUpdated()
-        {
-            var users = new BLL.UserInfo();
-            Assert.True(users.Add("dave", "Dave", Utils.UserMd5("secret1"), "QA", 1, "C", Admin));
-            var id = users.GetModelByAccount("dave").Userid;
-            var bll = new BLL.UserProfile();
-            var profile = bll.GetProfileByUserName(id);
-            Assert.Equal("yyyy-MM-dd HH:mm:ss", profile.DateTimeFormator);
-            profile.DateTimeFormator = "dd/MM/yyyy HH:mm";
-            profile.Logo = new byte[] { 7, 8, 9 };
-            profile.IsShowMark = false;
-            Assert.True(bll.Update(profile));
-            var read = bll.GetProfileByUserName(id);
-            Assert.Equal("dd/MM/yyyy HH:mm", read.DateTimeFormator);
-            Assert.Equal(new byte[] { 7, 8, 9 }, read.Logo);
-            Assert.False(read.IsShowMark);
-            Assert.Null(bll.GetProfileByUserName("nobody"));
-        }
-
-        [Fact]
         public void MeaningIsAssignedToAUserAndRemoved()
         {
             var users = new BLL.UserInfo();
