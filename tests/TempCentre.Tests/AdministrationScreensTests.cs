@@ -126,24 +126,16 @@ namespace TempCentre.Tests
             Assert.True(new BLL.UserProfile().Update(profile));
             new BLL.OperationLog().InsertSaveRecordLog("alice", "SN1_TN1");
 
-            // AuditTrialViewModels.ExportCommand: every log the filters find (PageSize 0), the file chosen ending in .xls.
-            var vm = new AuditTrialViewModels();
-            var request = new Model.SearchPagedListRequest()
+            // AuditTrialViewModels.ExportCommand runs a SaveFileDialog (WinForms), so its search is made here with the
+            // request it builds on the screen as it opens: every log (PageSize 0) from a month back to the end of
+            // today, both log type boxes ticked (LogTypeList 0 and 1), no action, user or search text.
+            var response = new BLL.OperationLog().Search(new Model.SearchPagedListRequest
             {
-                PageIndex = vm.PageIndex,
-                PageSize = 0,
-                Action = vm.SelectedActionSource == null ? null : vm.SelectedActionSource.ID,
-                Detail = (vm.SearchText == (DordaRelCommon.Localization.ThemResExt.GetThemeRes("AuditTrialLeft", "SearchTrails")).ToString() ? "" : vm.SearchText),
-                StartDate = vm.StartDate.Date,
-                EndDate = vm.EndDate.Date.AddDays(1),
-                UserName = vm.SelectedUserSource == null ? null : vm.SelectedUserSource.Name
-            };
-            if (vm.SystemAuditTrialState) request.LogTypeList.Add(0);
-            if (vm.AnylasisAuditTrialState) request.LogTypeList.Add(1);
-            var response = new BLL.OperationLog().Search(request);
+                PageSize = 0, StartDate = DateTime.Today.AddMonths(-1), EndDate = DateTime.Today.AddDays(1), LogTypeList = new List<int> { 0, 1 },
+            });
             Assert.True(response.IsSuccess(), response.ErrorMessage);
             string file = TempFile(".xls");
-            vm.ExportToXls(response.PagedList.ToList(), file);
+            new AuditTrialViewModels().ExportToXls(response.PagedList.ToList(), file);
 
             ISheet sheet;
             using (FileStream stream = File.OpenRead(file)) sheet = new HSSFWorkbook(stream).GetSheetAt(0);
