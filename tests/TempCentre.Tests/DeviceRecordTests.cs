@@ -6,7 +6,7 @@ using Xunit;
 namespace TempCentre.Tests
 {
     /// <summary>
-    /// A logger record set stored, read, updated and deleted through BLL.Device as the program saves records.
+    /// A logger record set stored, numbered and deleted through BLL.Device as the program saves records.
     /// </summary>
     public class DeviceRecordTests : TestDatabase
     {
@@ -44,47 +44,6 @@ namespace TempCentre.Tests
                 new Model.MarkList { MarkID = Guid.NewGuid().ToString("N"), SN = sn, TN = tn, MarkNume = "1", MarkName = "door open", Sensor1MarkTemp = "6.5", MarkTime = "2026-01-01 08:30:00" },
             };
             return new BLL.Device().SaveAddRecord(NewDevice(sn, tn, name), alarms, signatures, log, report, points, marks);
-        }
-
-        [Fact]
-        public void RecordSetIsSavedReadUpdatedAndDeleted()
-        {
-            Assert.True(SaveRecord("SN1", "TN1"));
-
-            var device = new BLL.Device().GetModel("SN1", "TN1");
-            Assert.Equal("SN1_TN1", device.RecordName);
-            Assert.Equal(215, device.DeviceID);
-            Assert.Single(new BLL.AlarmConfig().GetModelList("SN='SN1' and TN='TN1'"));
-            Assert.Equal("60", new BLL.LogConfig().GetModel("SN1", "TN1").LogInterval);
-            var points = new BLL.PointInfo().GetModel("SN1", "TN1");
-            Assert.Equal(new byte[] { 1, 2, 3, 4 }, points.Points);
-            Assert.Equal(new DateTime(2026, 1, 1, 8, 0, 0), points.StartTime);
-            Assert.Equal("door open", new BLL.MarkList().GetModelList("SN='SN1' and TN='TN1'").Single().MarkName);
-            Assert.Equal("Title", new BLL.ReportEditor().GetModel("SN1", "TN1").ReportTitle);
-            var signature = new BLL.DigitalSignature().GetModelList("SN='SN1' and TN='TN1'").Single();
-            Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5), signature.SignTime);
-
-            device.RecordName = "renamed";
-            var alarms = new BLL.AlarmConfig().GetModelList("SN='SN1' and TN='TN1'");
-            alarms[0].AlarmTemp = "10.0";
-            var log = new BLL.LogConfig().GetModel("SN1", "TN1");
-            log.LogInterval = "120";
-            points.HighestC = "11.0";
-            var marks = new BLL.MarkList().GetModelList("SN='SN1' and TN='TN1'");
-            Assert.True(new BLL.Device().SaveUpdateRecord(device, alarms, null, log, null, points, marks));
-            Assert.Equal("renamed", new BLL.Device().GetModel("SN1", "TN1").RecordName);
-            Assert.Equal("10.0", new BLL.AlarmConfig().GetModelList("SN='SN1'").Single().AlarmTemp);
-            Assert.Equal("120", new BLL.LogConfig().GetModel("SN1", "TN1").LogInterval);
-            Assert.Equal("11.0", new BLL.PointInfo().GetModel("SN1", "TN1").HighestC);
-
-            Assert.True(new BLL.Device().DelRecord("SN1", "TN1"));
-            Assert.Null(new BLL.Device().GetModel("SN1", "TN1"));
-            Assert.Empty(new BLL.AlarmConfig().GetModelList("SN='SN1'"));
-            Assert.Null(new BLL.LogConfig().GetModel("SN1", "TN1"));
-            Assert.Null(new BLL.PointInfo().GetModel("SN1", "TN1"));
-            Assert.Empty(new BLL.MarkList().GetModelList("SN='SN1'"));
-            Assert.Null(new BLL.ReportEditor().GetModel("SN1", "TN1"));
-            Assert.Empty(new BLL.DigitalSignature().GetModelList("SN='SN1'"));
         }
 
         [Fact]

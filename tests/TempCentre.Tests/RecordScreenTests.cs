@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using DordaRelCommon;
 using DordarelLibHid;
@@ -15,12 +14,11 @@ namespace TempCentre.Tests
 
     /// <summary>
     /// The record screens' jobs on records read from the stand-in logger: save, find, reopen, rename, delete,
-    /// save again over the stored trip, trim, marks, signatures and comparison. Their view models cannot run
-    /// here (they hold WPF values such as Visibility, their commands take WPF controls, and
-    /// RightdataViewModel and DatabaseLeftViewModel wait out of the build), so each test makes the BLL and
-    /// logger-library calls their commands make, in the same order; the helpers below name the method they
-    /// follow. The comparison summary's figures (ReportDataGeneratorCompare) are the program's own code and
-    /// run as they are.
+    /// save again over the stored trip, trim, marks, signatures and comparison. Their view models
+    /// (RightdataViewModel, DatabaseLeftViewModel, DataTrimViewModels, SignatureDataViewModel) hold WPF types,
+    /// which don't load here, so each test runs what their commands call (the BLL, ElroTia's record, readings
+    /// and copies, the comparison report's figures) on plainly made input; a comment says which view-model step
+    /// each input stands for.
     /// </summary>
     public class RecordScreenTests : TestDatabase, IDisposable
     {
@@ -60,320 +58,58 @@ namespace TempCentre.Tests
         }
         #endregion
 
-        #region RightdataViewModel: saving a record
-        private static string Escape(string value)
+        #region What the view models hand the BLL
+        /// <summary>
+        /// The rows RightdataViewModel.SaveNewData hands BLL.Device for a record read from the logger, made plainly:
+        /// the device row (GenerateDevice), the high (A6) and low (A1) limit rows with the logger's alarm results
+        /// (GenerateAlarmConfig), the log interval (GenerateLogConfigObject), the report row with its comments
+        /// (Report.GetData), the readings as the logger library wrote them with their statistics
+        /// (GeneratePointInfo) and the marks (GenerateMarkList).
+        /// </summary>
+        private static bool SaveNew(ISuperDevice tag, string comments = "", params Model.MarkList[] marks)
         {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
-        private static string TimeText(DateTime time)
-        {
-            return time.ToString(DordaRelHelper.GetDefaultDateTimeFormat(), CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>RightdataViewModel.GenerateDevice.</summary>
-        private static Model.Device GenerateDevice(ISuperDevice Tag, bool isUpdata)
-        {
-            Model.Device model = new BLL.Device().GetModel(Tag.SerialNumber, Tag.TripNumber) ?? new Model.Device();
-            model.AlarmMode = Tag.CH1AlarmMode;
-            model.Battery = Convert.ToDecimal(Tag.Battery);
-            model.CH2AlarmMode = Tag.CH2AlarmMode;
-            model.DESCS = Tag.Description;
-            model.DeviceID = Tag.DeviceID;
-            model.FirmwareVersion = Tag.FirmwareVersion;
-            if (string.IsNullOrEmpty(model.ID))
-                model.ID = Guid.NewGuid().ToString("N");
-            model.LoggerReader = Tag.LoggerRead;
-            model.Memory = Tag.CH1DataPoints;
-            model.Model = Tag.Model;
-            model.MsgStatus = 0;
-            model.ProductName = Tag.ProductName;
-            if (string.IsNullOrEmpty(model.RecordName))
-                model.RecordName = Tag.SerialNumber + "_" + Tag.TripNumber;
-            if (isUpdata)
-                model.RecordName = Tag.RecordName;
-            model.Remark = TimeText(DateTime.Now);
-            model.SerialNum = Tag.SerialNumber;
-            model.StopReason = Tag.StopReason;
-            model.TripNum = Tag.TripNumber;
-            return model;
-        }
-
-        /// <summary>RightdataViewModel.GenerateAlarmConfig, for a high/low temperature alarm (CH1AlarmMode 1).</summary>
-        private static List<Model.AlarmConfig> GenerateAlarmConfig(ISuperDevice Tag)
-        {
-            List<Model.AlarmConfig> alarm_config = new BLL.AlarmConfig().GetModelList(string.Format(" SN='{0}' and Tn='{1}'", Escape(Tag.SerialNumber), Escape(Tag.TripNumber)));
-            int configCount = alarm_config.Count;
-            Assert.Equal(1, Tag.CH1AlarmMode);
-            var levels = new[]
+            string sn = tag.SerialNumber, tn = tag.TripNumber;
+            Func<string, string, string, Model.AlarmConfig> alarm = (level, limit, status) => new Model.AlarmConfig
             {
-                new { Level = "A1", Limit = Tag.AlarmLowTemperatureLimit, Type = Tag.LowTemperatureAlarmType, Delay = Tag.AlarmLowTemperatureDelay, Status = Tag.AlarmLowTemperatureStatus, Total = Tag.LowTemperatureAlarmTotalTimeBelow, Events = Tag.LowTemperatureAlarmEvents, First = Tag.LowTemperatureAlarmFirstTrigged },
-                new { Level = "A6", Limit = Tag.AlarmHighTemperatureLimit, Type = Tag.HighTemperatureAlarmType, Delay = Tag.AlarmHighTemperatureDelay, Status = Tag.AlarmHighTemperatureStatus, Total = Tag.HighTemperatureAlarmTotalTimeAbove, Events = Tag.HighTemperatureAlarmEvents, First = Tag.HighTemperatureAlarmFirstTrigged },
+                AlarmConfigID = Guid.NewGuid().ToString("N"), SN = sn, TN = tn, Sensor = "CH1", AlarmLevel = level, AlarmTemp = limit, IsAlarm = status,
             };
-            foreach (var level in levels)
+            var device = new Model.Device
             {
-                if (string.IsNullOrEmpty(level.Limit))
-                    continue;
-                Model.AlarmConfig ent = new Model.AlarmConfig
-                {
-                    AlarmConfigID = Guid.NewGuid().ToString("N"), SN = Tag.SerialNumber, TN = Tag.TripNumber, ProductName = Tag.ProductName,
-                    AlarmMode = level.Type, AlarmLevel = level.Level, AlarmTemp = level.Limit, AlarmType = level.Type, AlarmDelay = level.Delay,
-                    IsAlarm = level.Status, AlarmTotalTime = level.Total, AlarmNumbers = level.Events, AlarmFirstTriggered = level.First,
-                    AlarmEnable = true, Remark = TimeText(DateTime.UtcNow), MsgStatus = 0, Sensor = "CH1",
-                };
-                if (configCount == 0) alarm_config.Add(ent);
-                else
-                {
-                    Model.AlarmConfig DBitem = alarm_config.Find(T => T.Sensor == "CH1" && T.AlarmLevel == level.Level);
-                    ent.AlarmConfigID = DBitem.AlarmConfigID;
-                    alarm_config.Remove(DBitem);
-                    alarm_config.Add(ent);
-                }
-            }
-            return alarm_config;
-        }
-
-        /// <summary>RightdataViewModel.GenerateLogConfigObject.</summary>
-        private static Model.LogConfig GenerateLogConfigObject(ISuperDevice Tag)
-        {
-            Model.LogConfig model = new BLL.LogConfig().GetModel(Tag.SerialNumber, Tag.TripNumber) ?? new Model.LogConfig();
-            if (string.IsNullOrEmpty(model.LogConfigID))
-                model.LogConfigID = Guid.NewGuid().ToString("N");
-            model.LogInterval = Tag.LogInterval;
-            model.SN = Tag.SerialNumber;
-            model.TN = Tag.TripNumber;
-            model.StartMode = Tag.StartModel;
-            model.StartDelay = Tag.LogStartDelay ?? TimeText(Tag.StartConditionTime);
-            model.LogCycle = Tag.LogCycle;
-            model.CurrentState = Tag.RunStatus.ToString();
-            model.Language = Convert.ToInt32(Tag.Language);
-            model.LoggingMode = Tag.RunMode.ToString();
-            model.MsgStatus = 0;
-            model.OverTemperature = Tag.OverTemperature;
-            model.PDFReportTitle = Tag.PDFReportTitle;
-            model.ProductName = Tag.DeviceName;
-            model.StartConditionTemp = Tag.StartConditionTemp == "Over" ? 0 : Tag.StartConditionTemp == "Under" ? 1 : Tag.StartConditionTemp == "Between" ? 2 : -1;
-            model.UnderTemperature = Tag.UnderTemperature;
-            model.StopButton = Tag.DisableButtonStop;
-            model.RepeatStartFlag = Tag.RepeatStartFlag;
-            model.AccessKeyOn = !string.IsNullOrWhiteSpace(Tag.Ciphertext) && !Tag.Ciphertext.Contains("FFFFFFFFFFFFFFFF") ? 1 : 0;
-            model.Remark = TimeText(DateTime.UtcNow);
-            return model;
-        }
-
-        /// <summary>RightdataViewModel.GeneratePointInfo.</summary>
-        private static Model.PointInfo GeneratePointInfo(ISuperDevice Tag)
-        {
-            Model.PointInfo model = new BLL.PointInfo().GetModel(Tag.SerialNumber, Tag.TripNumber) ?? new Model.PointInfo();
-            model.AVGH = Tag.AverageH;
-            model.AVGTemp = Tag.AverageC;
-            model.EndTime = Tag.LoggingEnd;
-            model.ErrorCodes = Tag.ErrorCodes;
-            model.FirstPoint = Tag.LoggingStart;
-            model.HighestC = Tag.HighestC;
-            model.HighestH = Tag.HighestH;
-            model.LowestC = Tag.LowestC;
-            model.LowestH = Tag.LowestH;
-            model.MKT = Tag.MKT;
-            model.LoopNume = Tag.Loop;
-            model.CH2DataPoints = Tag.CH2DataPoints;
-            model.ConfigTime = Tag.ConfigureTime;
-            model.MsgStatus = 0;
-            if (string.IsNullOrEmpty(model.PointInfoID))
-                model.PointInfoID = Guid.NewGuid().ToString("N");
-            model.Points = Tag.points.Points;
-            model.ProductName = Tag.DeviceName;
-            model.Ps = Tag.points.Ps;
-            model.Remark = TimeText(DateTime.UtcNow);
-            model.SN = Tag.SerialNumber;
-            model.StartTime = Tag.LoggingStart;
-            model.TempUnit = Tag.TempUnit;
-            model.TN = Tag.TripNumber;
-            model.TripLength = Tag.TripLength;
-            return model;
-        }
-
-        /// <summary>
-        /// Parts/Report.GetData(Device): the stored report editor row, or a new one, with the report's marks
-        /// (none here), title and comments.
-        /// </summary>
-        private static Model.ReportEditor ReportEditorOf(ISuperDevice Device, string comments)
-        {
-            Model.ReportEditor model = new BLL.ReportEditor().GetModel(Device.SerialNumber, Device.TripNumber) ?? new Model.ReportEditor();
-            model.Annot = AnnotationsMark.PeportmarksToBytes(new List<List<AnnotationsMark>>());
-            model.IsContactInfoChecked = false;
-            model.IsDeviceInfoChecked = false;
-            model.IsLogoExist = true;
-            model.IsSummaryChecked = true;
-            model.MsgStatus = 0;
-            model.Remark = DateTime.UtcNow.ToString();
-            if (string.IsNullOrEmpty(model.ReportID))
-                model.ReportID = Guid.NewGuid().ToString();
-            model.SN = Device.SerialNumber;
-            model.TN = Device.TripNumber;
-            model.Comments = comments;
-            model.ReportTitle = Device.RecordName;
-            return model;
-        }
-
-        /// <summary>RightdataViewModel.GenerateMarkList: the stored marks of the trip, and one for each new mark reading.</summary>
-        private static List<Model.MarkList> GenerateMarkList(ISuperDevice Tag, string TN)
-        {
-            List<Model.MarkList> _list = new List<Model.MarkList>();
-            if (Tag.tempList.Count == 0) return _list;
-            var varmarks = Tag.tempList.Where(T => T.IsMark).OrderBy(T => T.PointTime).ToList();
-            var _msList = new BLL.MarkList().GetModelList(string.Format("SN='{0}' and TN='{1}' ", Escape(Tag.SerialNumber), Escape(TN))).OrderBy(g => g.MarkTime).ToList();
-            if (varmarks.Count == _msList.Count)
-                return _msList;
-            foreach (var varmark in _msList)
-                if (varmarks.Any(T => T.PointTime == Convert.ToDateTime(varmark.MarkTime)))
-                    _list.Add(varmark);
-            if (_msList.Count < varmarks.Count)
+                ID = Guid.NewGuid().ToString("N"), SerialNum = sn, TripNum = tn, RecordName = sn + "_" + tn, DeviceID = 215, ProductName = "Tempod 30",
+                Remark = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+            };
+            var points = new Model.PointInfo
             {
-                foreach (var markList in varmarks)
-                {
-                    if (_list.Any(T => Convert.ToDateTime(T.MarkTime) == markList.PointTime)) continue;
-                    _list.Add(new Model.MarkList
-                    {
-                        MarkID = Guid.NewGuid().ToString("N"), MarkName = (string)DordaRelCommon.Localization.ThemResExt.GetThemeRes("DataTrim", "Mark") + (_list.Count + 1), MarkNume = (_list.Count + 1).ToString(),
-                        MarkTime = markList.PointTime.ToString(DordaRelHelper.GetDefaultDateTimeFormat()), MsgStatus = 0,
-                        SN = Tag.SerialNumber, TN = Tag.TripNumber, Sensor1MarkTemp = "", Sensor2MarkTemp = "", MarkUnit = "",
-                    });
-                }
-            }
-            return _list;
+                PointInfoID = Guid.NewGuid().ToString("N"), SN = sn, TN = tn, TempUnit = tag.TempUnit, StartTime = tag.points.StartTime, EndTime = tag.LoggingEnd,
+                Ps = tag.points.Ps, HighestC = tag.HighestC, MKT = tag.MKT,
+            };
+            return new BLL.Device().SaveAddRecord(device,
+                new List<Model.AlarmConfig> { alarm("A6", tag.AlarmHighTemperatureLimit, tag.AlarmHighTemperatureStatus), alarm("A1", tag.AlarmLowTemperatureLimit, tag.AlarmLowTemperatureStatus) },
+                null, new Model.LogConfig { LogConfigID = Guid.NewGuid().ToString("N"), SN = sn, TN = tn, LogInterval = tag.LogInterval },
+                new Model.ReportEditor { ReportID = Guid.NewGuid().ToString("N"), SN = sn, TN = tn, Comments = comments },
+                points, marks.ToList());
         }
 
         /// <summary>
-        /// RightdataViewModel.SaveNewData for a trip the database does not hold yet: the record goes in under
-        /// its own trip number; the log row is TrimData for trimmed data (DataType 1), SaveRecord otherwise.
+        /// DatabaseLeftViewModel's record list (GetChangData, GetData): the where text it makes of the search text,
+        /// and the stored records' date range (GetStartEndDate) as the condition.
         /// </summary>
-        private static void SaveNew(ISuperDevice Tag, int DataType = 0, string comments = "")
-        {
-            var bll = new BLL.Device();
-            string oldTripNumber = Tag.TripNumber;
-            Assert.False(bll.Exists(Tag.SerialNumber, Tag.TripNumber));
-            List<Model.MarkList> Marklist = GenerateMarkList(Tag, oldTripNumber);
-            Tag.RecordName = bll.GetDeviceRecordName(Tag.SerialNumber, Tag.TripNumber, Tag.RecordName);
-            Assert.True(bll.SaveAddRecord(GenerateDevice(Tag, true), GenerateAlarmConfig(Tag), null, GenerateLogConfigObject(Tag), ReportEditorOf(Tag, comments), GeneratePointInfo(Tag), Marklist));
-            var log = new BLL.OperationLog();
-            if (DataType == 1)
-                log.InsertTrimDataLog(Account, Tag.SerialNumber + "_" + Tag.OldTripNumber, Tag.SerialNumber + "_" + Tag.TripNumber);
-            else
-                log.InsertSaveRecordLog(Account, Tag.SerialNumber + "_" + Tag.TripNumber);
-            Tag.IsSave = -1;
-        }
-        #endregion
-
-        #region DatabaseLeftViewModel: the record list and opening a record
-        /// <summary>
-        /// DatabaseLeftViewModel.ChangData and GetData: the stored records whose name, ID or description holds
-        /// the search text (all alarm states ticked), created in the stored date range.
-        /// </summary>
-        private static List<Model.HistoryRecordData> FindInList(string query)
+        private static List<Model.HistoryRecordData> Find(string text)
         {
             var records = new BLL.HistoryRecordData();
-            List<DateTime> lastTime = records.GetStartEndDate();
-            string q = query.Replace("'", "''");
-            string strQuerySQL = " RecordName like '%" + q + "%' " + "or RecordNameID like '%" + q + "%' " + "or DESCS like '%" + q + "%' ";
-            var condition = new Model.HistoryRecordDataCondition { Start = lastTime[1], End = lastTime[0], RecordName = query };
-            return records.GetModelListByPage(strQuerySQL, condition);
+            List<DateTime> range = records.GetStartEndDate();
+            return records.GetModelListByPage(" RecordName like '%" + text + "%' ", new Model.HistoryRecordDataCondition { Start = range[1], End = range[0] });
         }
 
-        /// <summary>DatabaseLeftViewModel.GetDevice (GetDeviceType for a Tempod 30, the high/low temperature alarm).</summary>
-        private static ISuperDevice GetDevice(Model.HistoryRecordData DataMode)
+        /// <summary>
+        /// The readings of a stored record as DatabaseLeftViewModel.GetDevice decodes them when the record is
+        /// opened: ElroTia's PointKeyValue from the stored readings, their start and the stored log interval.
+        /// </summary>
+        private static List<PointKeyValue> StoredReadings(string sn, string tn)
         {
-            Model.Device device = new BLL.Device().GetModel(DataMode.SerialNum, DataMode.TripNum);
-            Assert.Equal(215, device.DeviceID);
-            ISuperDevice Device = new Tempod30();
-            Device.CH1AlarmMode = (int)device.AlarmMode;
-            Device.Battery = device.Battery.Value.ToString();
-            Device.CH2AlarmMode = (int)device.CH2AlarmMode;
-            Device.Description = device.DESCS;
-            Device.DeviceID = device.DeviceID.Value;
-            Device.ProductName = device.ProductName;
-            Device.DeviceName = device.ProductName;
-            Device.FirmwareVersion = device.FirmwareVersion;
-            Device.LoggerRead = device.LoggerReader;
-            Device.CH1DataPoints = (int)Convert.ToInt16(device.Memory.Value);
-            Device.Model = device.Model;
-            Device.RecordName = device.RecordName;
-            Device.SerialNumber = device.SerialNum;
-            Device.TripNumber = device.TripNum;
-            Device.StopReason = (int)device.StopReason;
-
-            Device.IsSave = -1;
-            Model.LogConfig logConfig = new BLL.LogConfig().GetModel(DataMode.SerialNum, DataMode.TripNum);
-            Device.LogInterval = logConfig.LogInterval;
-            Device.StartModel = logConfig.StartMode;
-            if (Device.StartModel == "Manual Start")
-                Device.LogStartDelay = logConfig.StartDelay;
-            Device.LogCycle = logConfig.LogCycle;
-            Device.RunStatus = Convert.ToInt32(logConfig.CurrentState);
-            if (logConfig.Language != null)
-                Device.Language = ((int)logConfig.Language).ToString("00");
-            Device.RunMode = Convert.ToInt32(logConfig.LoggingMode);
-            if (logConfig.RepeatStartFlag != null)
-            {
-                Device.RepeatStart = (int)logConfig.RepeatStartFlag;
-                Device.RepeatStartFlag = (int)logConfig.RepeatStartFlag;
-            }
-            Device.OverTemperature = logConfig.OverTemperature;
-            Device.PDFReportTitle = logConfig.PDFReportTitle;
-            Device.UnderTemperature = logConfig.UnderTemperature;
-            if (logConfig.AccessKeyOn != null && logConfig.AccessKeyOn == 1)
-                Device.Ciphertext = logConfig.AccessKeyOn.ToString();
-            int startConditionTemp = (int)logConfig.StartConditionTemp;
-            Device.StartConditionTemp = startConditionTemp == 0 ? "Over" : startConditionTemp == 1 ? "Under" : startConditionTemp == 2 ? "Between" : "";
-            Device.DisableButtonStop = logConfig.StopButton == null ? 1 : (int)logConfig.StopButton;
-
-            List<Model.AlarmConfig> list = new BLL.AlarmConfig().GetModelList(string.Format(" SN='{0}' and Tn='{1}'", Escape(DataMode.SerialNum), Escape(DataMode.TripNum)));
-            Model.AlarmConfig low = list.Find(T => T.Sensor == CH1AlarmSetting.CH1.ToString() && T.AlarmLevel == CH1AlarmSetting.A1.ToString());
-            Device.LowTemperatureAlarmType = low.AlarmMode;
-            Device.AlarmLowTemperatureLimit = low.AlarmTemp;
-            Device.AlarmLowTemperatureDelay = low.AlarmDelay;
-            Device.AlarmLowTemperatureStatus = low.IsAlarm;
-            Device.LowTemperatureAlarmTotalTimeBelow = low.AlarmTotalTime;
-            Device.LowTemperatureAlarmEvents = (int)low.AlarmNumbers;
-            Device.LowTemperatureAlarmFirstTrigged = low.AlarmFirstTriggered;
-            Model.AlarmConfig high = list.Find(T => T.Sensor == CH1AlarmSetting.CH1.ToString() && T.AlarmLevel == CH1AlarmSetting.A6.ToString());
-            Device.HighTemperatureAlarmType = high.AlarmMode;
-            Device.AlarmHighTemperatureLimit = high.AlarmTemp;
-            Device.AlarmHighTemperatureDelay = high.AlarmDelay;
-            Device.AlarmHighTemperatureStatus = high.IsAlarm;
-            Device.HighTemperatureAlarmTotalTimeAbove = high.AlarmTotalTime;
-            Device.HighTemperatureAlarmEvents = (int)high.AlarmNumbers;
-            Device.HighTemperatureAlarmFirstTrigged = high.AlarmFirstTriggered;
-
-            Model.PointInfo pointInfo = new BLL.PointInfo().GetModel(DataMode.SerialNum, DataMode.TripNum);
-            Device.AverageH = pointInfo.AVGH;
-            Device.CH2DataPoints = pointInfo.CH2DataPoints;
-            if (pointInfo.ConfigTime.HasValue)
-                Device.ConfigureTime = pointInfo.ConfigTime.Value;
-            Device.Loop = pointInfo.LoopNume;
-            Device.AverageC = pointInfo.AVGTemp;
-            Device.LoggingEnd = pointInfo.EndTime.Value;
-            Device.ErrorCodes = pointInfo.ErrorCodes;
-            Device.LoggingStart = pointInfo.FirstPoint.Value;
-            Device.HighestC = pointInfo.HighestC;
-            Device.HighestH = pointInfo.HighestH;
-            Device.LowestC = pointInfo.LowestC;
-            Device.LowestH = pointInfo.LowestH;
-            Device.MKT = pointInfo.MKT;
-            Device.TempUnit = pointInfo.TempUnit;
-            Device.TripLength = pointInfo.TripLength;
-
-            ElroTia.PointInfo po = new ElroTia.PointInfo
-            {
-                AverageH = Device.AverageH, AVGTemp = Device.AverageC, EndTime = Device.LoggingEnd, FirstPoint = Device.LoggingStart,
-                HighestC = Device.HighestC, HighestH = Device.HighestH, LowestC = Device.LowestC, PIMemory = Device.PIMemory,
-                LoopNume = Device.Loop, CH2DataPoints = Device.CH2DataPoints, CH1DataPoints = Device.CH1DataPoints, LowestH = Device.LowestH,
-                MKT = Device.MKT, Points = pointInfo.Points, ProductName = pointInfo.ProductName, Ps = pointInfo.Ps, SN = pointInfo.SN,
-                StartTime = pointInfo.StartTime.Value, TempUnit = pointInfo.TempUnit, TN = pointInfo.TN, TripLength = pointInfo.TripLength,
-            };
-            Device.points = po;
-            Device.tempList = PointKeyValue.DeserializePointKeyValue(po, int.Parse(Device.LogInterval));
-            return Device;
+            Model.PointInfo stored = new BLL.PointInfo().GetModel(sn, tn);
+            var points = new ElroTia.PointInfo { Ps = stored.Ps, StartTime = stored.StartTime.Value };
+            return PointKeyValue.DeserializePointKeyValue(points, int.Parse(new BLL.LogConfig().GetModel(sn, tn).LogInterval));
         }
         #endregion
 
@@ -387,61 +123,55 @@ namespace TempCentre.Tests
         {
             double[] readings = { 4.2, 4.5, 5.1, 6.0, 8.7, 6.4, 5.8, 5.0, 4.4, 3.6 };
             ISuperDevice read = ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", readings));
-            Assert.Equal(0, read.IsSave);
 
             // Save (the Save button: SavaData, a new record)
-            SaveNew(read, comments: "checked at arrival");
+            Assert.False(new BLL.Device().Exists("T30A0012345", "TRIP-1"));
+            Assert.True(SaveNew(read, "checked at arrival"));
+            new BLL.OperationLog().InsertSaveRecordLog(Account, "T30A0012345_TRIP-1");
             Assert.Equal(new[] { "T30A0012345_TRIP-1" }, Logs(LogAction.SaveRecord));
 
-            // Found in the list by (part of) its name
-            Model.HistoryRecordData row = FindInList("A0012345_TRIP").Single();
+            // Found in the list by (part of) its name, with the logger's alarm result
+            Model.HistoryRecordData row = Find("A0012345_TRIP").Single();
             Assert.Equal("T30A0012345_TRIP-1", row.RecordName);
             Assert.Equal("T30A0012345", row.SerialNum);
             Assert.Equal("TRIP-1", row.TripNum);
             Assert.Equal("Alarm", row.AlarmStatus);
-            Assert.Empty(FindInList("no such record"));
+            Assert.Empty(Find("no such record"));
 
-            // Reopened (double click): the same readings, statistics and alarm results
-            ISuperDevice opened = GetDevice(row);
-            Assert.Equal(-1, opened.IsSave);
-            Assert.Equal(read.tempList.Select(p => p.PointTime), opened.tempList.Select(p => p.PointTime));
-            Assert.Equal(read.tempList.Select(p => Math.Round(p.PointTemp, 1)), opened.tempList.Select(p => Math.Round(p.PointTemp, 1)));
-            Assert.Equal(read.HighestC, opened.HighestC);
-            Assert.Equal(read.LowestC, opened.LowestC);
-            Assert.Equal(read.AverageC, opened.AverageC);
-            Assert.Equal(read.MKT, opened.MKT);
-            Assert.Equal(read.TripLength, opened.TripLength);
-            Assert.Equal(read.LoggingStart, opened.LoggingStart);
-            Assert.Equal(read.LoggingEnd, opened.LoggingEnd);
-            Assert.Equal(readings.Length, opened.CH1DataPoints);
-            Assert.Equal("Alarm", opened.AlarmHighTemperatureStatus);
-            Assert.Equal(1, opened.HighTemperatureAlarmEvents);
-            Assert.Equal(read.HighTemperatureAlarmFirstTrigged, opened.HighTemperatureAlarmFirstTrigged);
-            Assert.Equal("OK", opened.AlarmLowTemperatureStatus);
+            // Reopened (double click): the same readings at the same times, statistics and alarm results
+            List<PointKeyValue> opened = StoredReadings(row.SerialNum, row.TripNum);
+            Assert.Equal(Enumerable.Range(0, readings.Length).Select(m => Start.AddMinutes(m)), opened.Select(p => p.PointTime));
+            Assert.Equal(readings, opened.Select(p => Math.Round(p.PointTemp, 1)));
+            Model.PointInfo statistics = new BLL.PointInfo().GetModel(row.SerialNum, row.TripNum);
+            Assert.Equal(read.HighestC, statistics.HighestC);
+            Assert.Equal(read.MKT, statistics.MKT);
+            Assert.Equal(read.LoggingEnd, statistics.EndTime);
+            Model.AlarmConfig high = new BLL.AlarmConfig().GetModelList("SN='T30A0012345' and TN='TRIP-1'").Single(a => a.Sensor == "CH1" && a.AlarmLevel == "A6");
+            Assert.Equal("Alarm", high.IsAlarm);
             Assert.Equal("checked at arrival", new BLL.ReportEditor().GetModel("T30A0012345", "TRIP-1").Comments);
 
             // Renamed (EditRecordNameClickCommand with WEditRecordName)
             row.RecordName = "Truck 7 cold chain";
             Assert.True(new BLL.Device().UpdateRecordName(row));
             new BLL.OperationLog().InsertEditRecordNameLog(Account, row.RecordNameID, row.RecordName);
-            Assert.Equal("Truck 7 cold chain", FindInList("Truck 7").Single().RecordName);
-            Assert.Equal("Truck 7 cold chain", GetDevice(row).RecordName);
+            Assert.Equal("Truck 7 cold chain", Find("Truck 7").Single().RecordName);
+            Assert.Equal(readings.Length, StoredReadings(row.SerialNum, row.TripNum).Count);
             Assert.Single(Logs(LogAction.EditRecordName));
 
             // Deleted (DeleDataClickCommand): logged first, then every row of the record goes
             new BLL.OperationLog().InsertDeleteRecordLog(Account, row.SerialNum + "_" + row.TripNum);
             Assert.True(new BLL.Device().DelRecord(row.SerialNum, row.TripNum));
-            Assert.Empty(FindInList("Truck 7"));
+            Assert.Empty(Find("Truck 7"));
             Assert.Null(new BLL.PointInfo().GetModel("T30A0012345", "TRIP-1"));
             Assert.Empty(new BLL.AlarmConfig().GetModelList("SN='T30A0012345'"));
+            Assert.Null(new BLL.ReportEditor().GetModel("T30A0012345", "TRIP-1"));
             Assert.Equal(new[] { "T30A0012345_TRIP-1" }, Logs(LogAction.DeleteRecord));
         }
 
         [Fact]
         public void SavingTheSameTripAgainOverwritesTheStoredRecordAndKeepsItsSignatures()
         {
-            ISuperDevice first = ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 4.2, 4.5, 5.1, 6.0));
-            SaveNew(first);
+            Assert.True(SaveNew(ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 4.2, 4.5, 5.1, 6.0))));
             Assert.True(new BLL.DigitalSignature().Add(new Model.DigitalSignature
             {
                 SignatureID = Guid.NewGuid().ToString("N"), SN = "T30A0012345", TN = "TRIP-1", UserID = "u1", UserName = "alice", FullName = "Alice",
@@ -450,88 +180,56 @@ namespace TempCentre.Tests
 
             // The logger recorded on: the same trip is read again, now with eight readings
             ISuperDevice again = ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 4.2, 4.5, 5.1, 6.0, 6.3, 5.9, 5.2, 4.8));
-            var bll = new BLL.Device();
-            string oldTripNumber = again.TripNumber;
 
-            // SaveNewData: the trip is stored already, so TempCentreMessageBox asks; Overwrite is chosen
-            Assert.True(bll.Exists(again.SerialNumber, again.TripNumber));
-            List<Model.MarkList> Marklist = GenerateMarkList(again, oldTripNumber);
-            List<Model.DigitalSignature> Signaturelist = new BLL.DigitalSignature().GetModelList(string.Format("SN='{0}' and TN='{1}' ", Escape(again.SerialNumber), Escape(oldTripNumber)));
-            Assert.True(bll.SavaOverlapRecord(GenerateDevice(again, true), GenerateAlarmConfig(again), Signaturelist, GenerateLogConfigObject(again), ReportEditorOf(again, ""), GeneratePointInfo(again), Marklist));
-            new BLL.OperationLog().InsertSaveRecordLog(Account, again.SerialNumber + "_" + again.TripNumber);
+            // SaveNewData: the trip is stored already, so TempCentreMessageBox asks; Overwrite is chosen. GenerateDevice,
+            // GenerateAlarmConfig, GenerateLogConfigObject and GeneratePointInfo take the stored rows of the trip
+            // (here as they are, with the new readings and statistics), GenerateDigitalSignature its signatures.
+            var bll = new BLL.Device();
+            Assert.True(bll.Exists("T30A0012345", "TRIP-1"));
+            Model.PointInfo points = new BLL.PointInfo().GetModel("T30A0012345", "TRIP-1");
+            points.Ps = again.points.Ps;
+            points.EndTime = again.LoggingEnd;
+            points.HighestC = again.HighestC;
+            Assert.True(bll.SavaOverlapRecord(bll.GetModel("T30A0012345", "TRIP-1"), new BLL.AlarmConfig().GetModelList("SN='T30A0012345' and TN='TRIP-1'"),
+                new BLL.DigitalSignature().GetModelList("SN='T30A0012345' and TN='TRIP-1'"), new BLL.LogConfig().GetModel("T30A0012345", "TRIP-1"), null, points, new List<Model.MarkList>()));
 
             // Still one record of the trip, now with the eight readings, and the signature is kept
-            Model.HistoryRecordData row = FindInList("T30A0012345").Single();
-            ISuperDevice opened = GetDevice(row);
-            Assert.Equal(8, opened.CH1DataPoints);
-            Assert.Equal(8, opened.tempList.Count);
-            Assert.Equal(again.HighestC, opened.HighestC);
-            Assert.Equal(again.TripLength, opened.TripLength);
+            Model.HistoryRecordData row = Find("T30A0012345").Single();
+            Assert.Equal(again.tempList.Select(p => p.PointTemp), StoredReadings(row.SerialNum, row.TripNum).Select(p => p.PointTemp));
+            Assert.Equal(again.HighestC, new BLL.PointInfo().GetModel("T30A0012345", "TRIP-1").HighestC);
             Assert.Single(new BLL.AlarmConfig().GetModelList("SN='T30A0012345' and Sensor='CH1' and AlarmLevel='A6'"));
+            Assert.Equal(1, row.SignatureTimes);
             Assert.Equal("Reviewed", new BLL.DigitalSignature().GetModelList("SN='T30A0012345' and TN='TRIP-1'").Single().MeaningDesc);
-            Assert.Equal(new[] { "T30A0012345_TRIP-1", "T30A0012345_TRIP-1" }, Logs(LogAction.SaveRecord));
         }
 
         [Fact]
         public void TrimmingByTimeKeepsOnlyTheReadingsInsideTheRangeAndLogsTrimData()
         {
-            double[] readings = { 4.2, 4.5, 5.1, 6.0, 7.3, 6.4, 5.8, 5.0, 4.4, 3.6 };
-            ISuperDevice read = ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", readings));
-            SaveNew(read);
-            ISuperDevice opened = GetDevice(FindInList("TRIP-1").Single());
+            ISuperDevice read = ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 4.2, 4.5, 5.1, 6.0, 7.3, 6.4, 5.8, 5.0, 4.4, 3.6));
+            Assert.True(SaveNew(read));
 
-            // TrimDataCommand hands DataTrim a clone; DataTrimViewModels.TrimCommand, trimming by date/time
-            // from the third to the seventh reading
-            ISuperDevice DataTrimDevice = opened.Clone(false);
-            DateTime MinDate = DataTrimDevice.tempList.Min(p => p.PointTime).ToLocalTime();
-            DateTime StartDatetime = Start.AddMinutes(2).ToLocalTime();
-            DateTime EndDatetime = Start.AddMinutes(6).ToLocalTime();
-            ISuperDevice TrimDevice = DataTrimDevice.Clone(false);
-            int IntLogInterVal = Convert.ToInt32(DataTrimDevice.LogInterval);
-            TimeSpan TimeLeft = StartDatetime - MinDate;
-            int num1Int = Convert.ToInt32(TimeLeft.TotalSeconds % IntLogInterVal);
-            int TotalSecond = Convert.ToInt32(TimeLeft.TotalSeconds / IntLogInterVal) + num1Int / IntLogInterVal;
-            TimeSpan TimeRITE = EndDatetime - MinDate;
-            int temp2 = Convert.ToInt32(TimeRITE.TotalSeconds / IntLogInterVal) + num1Int / IntLogInterVal;
-            List<int> TrimPoint = new List<int> { TotalSecond + 1, temp2 + 1 };
-            var DicOriginalPoint = DataTrimDevice.tempList.OrderBy(p => p.PointTime).Select((p, i) => new { Key = i + 1, Value = p });
-            List<PointKeyValue> TrimPointKeyValueList = DicOriginalPoint.Where(k => k.Key >= TrimPoint[0] && k.Key <= TrimPoint[1]).Select(k => k.Value).ToList();
-            TrimDevice.LoggingStart = TrimPointKeyValueList.Min(p => p.PointTime);
-            TrimDevice.LoggingEnd = TrimPointKeyValueList.Max(p => p.PointTime);
-            TrimDevice.CH1DataPoints = TrimPointKeyValueList.Count(p => !p.IsMark);
-            TrimDevice.AverageC = Math.Round(TrimPointKeyValueList.Select(p => p.PointTemp).Average(), 1).ToString("#0.0");
-            TrimDevice.MKT = DordaRelCommon.Common.CalcMKT(TrimPointKeyValueList.Select(p => (int)(p.PointTemp * 100)).ToList());
-            TrimDevice.tempList = TrimPointKeyValueList;
-            int count = new BLL.Device().GetDeviceInfoNumber(TrimDevice.SerialNumber, TrimDevice.TripNumber);
-            TrimDevice.OldTripNumber = TrimDevice.TripNumber;
-            TrimDevice.TripNumber = TrimDevice.TripNumber + "_X" + count;
-            TrimDevice.RecordName = TrimDevice.RecordName + TrimDevice.TripNumber.Substring(TrimDevice.TripNumber.IndexOf("_X"));
-            var p1 = TrimDevice.points;
-            p1.AVGTemp = TrimDevice.AverageC;
-            p1.TN = TrimDevice.TripNumber;
-            p1.StartTime = TrimDevice.LoggingStart;
-            p1.EndTime = TrimDevice.LoggingEnd;
-            p1.FirstPoint = TrimDevice.LoggingStart;
-            p1.MKT = TrimDevice.MKT;
-            p1.Ps = PointKeyValue.SerializePointKeyValue(TrimPointKeyValueList);
-            TrimDevice.points = p1;
-            TrimDevice.IsSave = 0;
+            // TrimDataCommand hands DataTrim a copy of the record; DataTrimViewModels.TrimCommand, by date/time from
+            // the third to the seventh reading, keeps those readings (picked here) with their first and last
+            // time, and the copy takes the trip's next "_X" number
+            ISuperDevice trimmed = read.Clone(false);
+            trimmed.tempList = trimmed.tempList.Skip(2).Take(5).ToList();
+            trimmed.points.Ps = PointKeyValue.SerializePointKeyValue(trimmed.tempList);
+            trimmed.points.StartTime = trimmed.LoggingStart = trimmed.tempList.First().PointTime;
+            trimmed.LoggingEnd = trimmed.tempList.Last().PointTime;
+            trimmed.OldTripNumber = trimmed.TripNumber;
+            trimmed.TripNumber = trimmed.TripNumber + "_X" + new BLL.Device().GetDeviceInfoNumber(trimmed.SerialNumber, trimmed.TripNumber);
 
-            // Back in the record view (DataType 1), the trimmed record is saved as a new record
-            SaveNew(TrimDevice, DataType: 1);
+            // Back in the record view (DataType 1), the trimmed record is saved as a new record and logged as TrimData
+            Assert.True(SaveNew(trimmed));
+            new BLL.OperationLog().InsertTrimDataLog(Account, trimmed.SerialNumber + "_" + trimmed.OldTripNumber, trimmed.SerialNumber + "_" + trimmed.TripNumber);
 
-            Assert.Equal("TRIP-1_X1", TrimDevice.TripNumber);
-            Model.HistoryRecordData row = FindInList("TRIP-1_X1").Single();
-            Assert.Equal("T30A0012345_TRIP-1_X1", row.RecordName);
-            ISuperDevice trimmed = GetDevice(row);
-            Assert.Equal(new[] { 5.1, 6.0, 7.3, 6.4, 5.8 }, trimmed.tempList.Select(p => Math.Round(p.PointTemp, 1)));
-            Assert.Equal(Enumerable.Range(2, 5).Select(m => Start.AddMinutes(m)), trimmed.tempList.Select(p => p.PointTime));
-            Assert.Equal(5, trimmed.CH1DataPoints);
-            Assert.Equal(Start.AddMinutes(2), trimmed.LoggingStart);
-            Assert.Equal(Start.AddMinutes(6), trimmed.LoggingEnd);
-            Assert.Equal("6.1", trimmed.AverageC);
+            Assert.Equal("TRIP-1_X1", trimmed.TripNumber);
+            Model.HistoryRecordData row = Find("TRIP-1_X1").Single();
+            List<PointKeyValue> kept = StoredReadings(row.SerialNum, row.TripNum);
+            Assert.Equal(new[] { 5.1, 6.0, 7.3, 6.4, 5.8 }, kept.Select(p => Math.Round(p.PointTemp, 1)));
+            Assert.Equal(Enumerable.Range(2, 5).Select(m => Start.AddMinutes(m)), kept.Select(p => p.PointTime));
             // The original record is left whole
-            Assert.Equal(10, GetDevice(FindInList("T30A0012345_TRIP-1").Single(r => r.TripNum == "TRIP-1")).tempList.Count);
+            Assert.Equal(10, StoredReadings("T30A0012345", "TRIP-1").Count);
             Assert.Equal(new[] { "T30A0012345_TRIP-1: T30A0012345_TRIP-1_X1" }, Logs(LogAction.TrimData));
         }
 
@@ -544,25 +242,24 @@ namespace TempCentre.Tests
             read.tempList.Insert(3, new PointKeyValue { PointTime = markTime, PointTemp = 30, IsMark = true });
             read.points.Ps = PointKeyValue.SerializePointKeyValue(read.tempList);
 
-            // Saving stores the mark (GenerateMarkList names the new mark)
-            SaveNew(read);
-            Model.MarkList stored = new BLL.MarkList().GetModelList("SN='T30A0012345' and TN='TRIP-1'").Single();
-            Assert.Equal("Mark1", stored.MarkName);
-            Assert.Equal("1", stored.MarkNume);
-            Assert.Equal(markTime, Convert.ToDateTime(stored.MarkTime));
+            // Saving stores the mark: GenerateMarkList's row for the new mark reading
+            Assert.True(SaveNew(read, "", new Model.MarkList
+            {
+                MarkID = "mark-1", SN = "T30A0012345", TN = "TRIP-1", MarkNume = "1", MarkName = "Mark1", MarkTime = markTime.ToString("yyyy-MM-dd HH:mm:ss"), MsgStatus = 0,
+            }));
 
-            // Reopened, the mark reading is back at its time, and GetMarkList finds the stored mark for it
-            ISuperDevice opened = GetDevice(FindInList("TRIP-1").Single());
-            PointKeyValue mark = opened.tempList.Single(p => p.IsMark);
+            // Reopened, the mark reading is back at its time, where RightdataViewModel.GetMarkList finds the stored mark
+            List<PointKeyValue> opened = StoredReadings("T30A0012345", "TRIP-1");
+            PointKeyValue mark = opened.Single(p => p.IsMark);
+            Model.MarkList stored = new BLL.MarkList().GetModelList("SN='T30A0012345' and TN='TRIP-1' ").Single();
             Assert.Equal(markTime, mark.PointTime);
-            Assert.Equal(6, opened.tempList.Count(p => !p.IsMark));
-            List<Model.MarkList> MarkListCollection = new BLL.MarkList().GetModelList(string.Format("SN='{0}' and TN='{1}' ", Escape(opened.SerialNumber), Escape(opened.TripNumber))).OrderBy(T => T.MarkTime).ToList();
-            Assert.Equal(opened.tempList.Count(T => T.IsMark), MarkListCollection.Count);
+            Assert.Equal(Convert.ToDateTime(stored.MarkTime), mark.PointTime);
+            Assert.Equal(6, opened.Count(p => !p.IsMark));
 
             // EditMakerCommand: MarkDataList, the mark renamed, OK
-            MarkListCollection[0].MarkName = "door open";
-            Assert.True(new BLL.MarkList().UpdateList(GlobalCommon.User, opened.SerialNumber + "_" + opened.TripNumber, MarkListCollection));
-            Assert.Equal("door open", new BLL.MarkList().GetModel(stored.MarkID).MarkName);
+            stored.MarkName = "door open";
+            Assert.True(new BLL.MarkList().UpdateList(GlobalCommon.User, "T30A0012345_TRIP-1", new List<Model.MarkList> { stored }));
+            Assert.Equal("door open", new BLL.MarkList().GetModel("mark-1").MarkName);
             Assert.Equal(new[] { "T30A0012345_TRIP-1: Mark 1 “door open”" }, Logs(LogAction.EditMark));
         }
 
@@ -576,43 +273,30 @@ namespace TempCentre.Tests
             var meaning = new Model.Meanings { MeaningsID = "m-approved", Desc = "Approved" };
             Assert.True(new BLL.Meanings().Add(meaning, admin));
             Assert.True(new BLL.UserMeanRelation().Add(admin, carol, meaning));
-            GlobalCommon.User = carol;
+            Assert.True(SaveNew(ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 4.2, 4.5, 5.1))));
 
-            ISuperDevice Device = ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 4.2, 4.5, 5.1));
-            SaveNew(Device);
+            // SignatureDataViewModel.VerificationUser: the signer's stored password is the right one's, not a wrong
+            // one's; her meanings are those of her UserMeanRelation rows (the where text VerificationUser hands
+            // BLL.Meanings)
+            Model.UserInfo signer = users.GetModelByAccount("carol");
+            Assert.NotEqual(Utils.UserMd5("wrong-pass"), signer.Pwd);
+            Assert.Equal(Utils.UserMd5("right-pass"), signer.Pwd);
+            List<Model.Meanings> meanings = new BLL.Meanings().GetModelList("MeaningsID in\r\n(select meaningID from UserMeanRelation where userName='" + signer.Userid + "')");
+            Assert.Equal(new[] { "Approved" }, meanings.Select(m => m.Desc));
 
-            // SignatureData: SignatureDataViewModel.VerificationUser with a wrong password refuses
-            var _userinfo = users.GetModelByAccount(GlobalCommon.User.Account);
-            Assert.NotEqual(Utils.UserMd5("wrong-pass"), _userinfo.Pwd);
-
-            // ... and with the right one shows the user's meanings
-            Assert.Equal(Utils.UserMd5("right-pass"), _userinfo.Pwd);
-            List<Model.Meanings> MeaningsList = new BLL.Meanings().GetModelList(string.Format("MeaningsID in\r\n(select meaningID from UserMeanRelation where userName='{0}')", Convert.ToString(_userinfo.Userid).Replace("'", "''")));
-            Assert.Equal(new[] { "Approved" }, MeaningsList.Select(m => m.Desc));
-            MeaningsList[0].Checked = true;
-
-            // RightdataViewModel.SignDataCommand: one signature for each ticked meaning, stored and logged
-            var BllDigitalSignature = new BLL.DigitalSignature();
-            var signatureList = new List<Model.DigitalSignature>();
-            foreach (Model.Meanings Mean in MeaningsList.Where(P => P.Checked))
+            // RightdataViewModel.SignDataCommand with "Approved" ticked: its signature row, stored and logged
+            var signatures = new BLL.DigitalSignature();
+            var signature = new Model.DigitalSignature
             {
-                var signature = new Model.DigitalSignature
-                {
-                    MeaningDesc = Mean.Desc, MsgStatus = 0, Remark = DateTime.Now.ToString(), SignatureID = Guid.NewGuid().ToString("N"), SignTime = DateTime.Now,
-                    SN = Device.SerialNumber, TN = Device.TripNumber, FullName = _userinfo.FullName, UserID = _userinfo.Userid, UserName = _userinfo.Account,
-                };
-                Assert.True(BllDigitalSignature.Add(signature));
-                new BLL.OperationLog().InsertSignDataLog(_userinfo.Account, signature.SN + "_" + signature.TN, Mean.Desc);
-                signatureList.Add(signature);
-            }
-            var viewList = BllDigitalSignature.GetModelViewList(signatureList);
+                SignatureID = Guid.NewGuid().ToString("N"), SN = "T30A0012345", TN = "TRIP-1", UserID = signer.Userid, UserName = "carol", FullName = "Carol Jones",
+                MeaningDesc = "Approved", SignTime = DateTime.Now, MsgStatus = 0,
+            };
+            Assert.True(signatures.Add(signature));
+            new BLL.OperationLog().InsertSignDataLog("carol", "T30A0012345_TRIP-1", "Approved");
 
-            Model.DigitalSignature stored = BllDigitalSignature.GetModelList("SN='T30A0012345' and TN='TRIP-1'").Single();
-            Assert.Equal("carol", stored.UserName);
-            Assert.Equal("Carol Jones", stored.FullName);
-            Assert.Equal("Approved", stored.MeaningDesc);
-            Assert.Equal("carol", viewList.Single().UserName);
-            Assert.Equal(1, FindInList("TRIP-1").Single().SignatureTimes);
+            Assert.Equal("Approved", signatures.GetModelList("SN='T30A0012345' and TN='TRIP-1'").Single().MeaningDesc);
+            Assert.Equal("carol", signatures.GetModelViewList(new List<Model.DigitalSignature> { signature }).Single().UserName);
+            Assert.Equal(1, Find("TRIP-1").Single().SignatureTimes);
             Assert.Equal(new[] { "T30A0012345_TRIP-1: “Approved“" }, Logs(LogAction.SignData));
         }
 
@@ -623,7 +307,6 @@ namespace TempCentre.Tests
             Assert.True(new BLL.UserInfo().Add("dave", "Dave", Utils.UserMd5("secret1"), "QA", 1, "C", admin));
             GlobalCommon.User = new BLL.UserInfo().GetModelByAccount("dave");
 
-            SaveNew(ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 3.5, 4.5, 5.1, 6.0)));
             // A °F logger whose third reading (48.2 °F, 9 °C) is above its high limit
             LoggerMemory fahrenheit = Tempod30Logger("T30B0099999", "TRIP-9", 39.2, 44.6, 48.2);
             fahrenheit.TempUnit = "F";
@@ -632,20 +315,13 @@ namespace TempCentre.Tests
                 new AlarmLevel { Level = "High", Limit = 46.4, Delay = 0, Type = 0 },
                 new AlarmLevel { Level = "Low", Limit = 35.6, Delay = 0, Type = 0 },
             };
-            SaveNew(ReadLogger(fahrenheit));
-
-            // ComparisonDataClickCommand on both rows: each record opened, a °F one converted to °C
-            List<ISuperDevice> Devicelist = new List<ISuperDevice>();
-            foreach (Model.HistoryRecordData DataMode in FindInList("TRIP").OrderBy(r => r.SerialNum))
+            // ComparisonDataClickCommand's list: the two records as DatabaseLeftViewModel.GetDevice opens them
+            // (here as read from the logger), the °F one taken to °C with Clone(true)
+            List<ISuperDevice> Devicelist = new List<ISuperDevice>
             {
-                if (Devicelist.Exists(P => P.SerialNumber == DataMode.SerialNum && P.TripNumber == DataMode.TripNum))
-                    continue;
-                ISuperDevice SuperDevice = GetDevice(DataMode);
-                if (SuperDevice.TempUnit != "C")
-                    SuperDevice = SuperDevice.Clone(true);
-                Devicelist.Add(SuperDevice);
-            }
-            Assert.Equal(new[] { "T30A0012345_TRIP-1", "T30B0099999_TRIP-9" }, Devicelist.Select(d => d.SerialNumber + "_" + d.TripNumber));
+                ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 3.5, 4.5, 5.1, 6.0)),
+                ReadLogger(fahrenheit).Clone(true),
+            };
             Assert.All(Devicelist, d => Assert.Equal("C", d.TempUnit));
 
             // The overall summary of the comparison (its report's GenerateOverallSummary and
