@@ -169,7 +169,7 @@ namespace TempCentre.Tests
         }
 
         [Fact]
-        public void SavingTheSameTripAgainOverwritesTheStoredRecordAndKeepsItsSignatures()
+        public void SavingTheSameTripAgainOverwritesOrUpdatesTheStoredRecordAndKeepsItsSignatures()
         {
             Assert.True(SaveNew(ReadLogger(Tempod30Logger("T30A0012345", "TRIP-1", 4.2, 4.5, 5.1, 6.0))));
             Assert.True(new BLL.DigitalSignature().Add(new Model.DigitalSignature
@@ -200,6 +200,18 @@ namespace TempCentre.Tests
             Assert.Single(new BLL.AlarmConfig().GetModelList("SN='T30A0012345' and Sensor='CH1' and AlarmLevel='A6'"));
             Assert.Equal(1, row.SignatureTimes);
             Assert.Equal("Reviewed", new BLL.DigitalSignature().GetModelList("SN='T30A0012345' and TN='TRIP-1'").Single().MeaningDesc);
+
+            // Update is chosen the next time: SaveUpdateRecord gets no signature list and changes the stored rows in
+            // place (GenerateDevice and GenerateAlarmConfig stand here for a renamed record with a new high limit).
+            Model.Device stored = bll.GetModel("T30A0012345", "TRIP-1");
+            stored.RecordName = "renamed";
+            List<Model.AlarmConfig> limits = new BLL.AlarmConfig().GetModelList("SN='T30A0012345' and TN='TRIP-1'");
+            limits.Single(a => a.AlarmLevel == "A6").AlarmTemp = "9.0";
+            Assert.True(bll.SaveUpdateRecord(stored, limits, null, new BLL.LogConfig().GetModel("T30A0012345", "TRIP-1"), null,
+                new BLL.PointInfo().GetModel("T30A0012345", "TRIP-1"), new List<Model.MarkList>()));
+            row = Find("renamed").Single();
+            Assert.Equal(1, row.SignatureTimes);
+            Assert.Equal("9.0", new BLL.AlarmConfig().GetModelList("SN='T30A0012345' and TN='TRIP-1' and AlarmLevel='A6'").Single().AlarmTemp);
         }
 
         [Fact]
