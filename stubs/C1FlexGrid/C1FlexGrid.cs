@@ -199,9 +199,3 @@ namespace C1.WPF.FlexGrid
         }
     }
 }
-
-namespace C1.WPF.FlexGrid.Cells
-{
-    /// <summary>Makes the namespace exist for RightdataViewModel.4.cs's using line; nothing in it is used.</summary>
-    public static class CellsNamespace { }
-}

@@ -18,7 +18,6 @@ using System.Globalization;
 using C1.WPF.FlexGrid;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using C1.WPF.FlexGrid.Cells;
 using ReportEditor = TempCentre.Model.ReportEditor;
 using DigitalSignature = TempCentre.Model.DigitalSignature;
 using MarkList = TempCentre.Model.MarkList;
