@@ -1,7 +1,9 @@
 // Stand-in for ComponentOne's C1.WPF.FlexGrid (assembly C1.WPF.FlexGrid.4): the grid control and the
-// column, row, range and merge types the program's code and XAML (Parts/Rightdata.xaml,
-// Parts/SummaryCompared.xaml) use. Compile-only: it keeps the values the program sets and reads back
-// (columns, rows, header and cell values), but draws nothing.
+// column, row, range and merge types the program's code and XAML (Parts/DatabaseLeft.xaml,
+// Parts/Rightdata.xaml, Parts/SummaryCompared.xaml) use. A WPF DataGrid inside shows the items of
+// ItemsSource in the Columns given or, where the code fills Rows and ColumnHeaders itself, those cells
+// (merged cells are not drawn merged); the user's selection and header-click sorting reach the program
+// through the members it reads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +13,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 
@@ -73,7 +76,7 @@ namespace C1.WPF.FlexGrid
         public HorizontalAlignment? HeaderHorizontalAlignment { get; set; }
     }
 
-    public class ColumnCollection : Collection<Column>
+    public class ColumnCollection : ObservableCollection<Column>
     {
         /// <summary>The column with this ColumnName, or null.</summary>
         public Column this[string columnName] => this.FirstOrDefault(c => c.ColumnName == columnName);
@@ -98,19 +101,19 @@ namespace C1.WPF.FlexGrid
         public object this[int column]
         {
             get => Get(Grid.Columns[column]);
-            set => _cells[Grid.Columns[column]] = value;
+            set { _cells[Grid.Columns[column]] = value; Grid.Refresh(); }
         }
 
         public object this[string columnName]
         {
             get => Get(Grid.Columns[columnName]);
-            set => _cells[Grid.Columns[columnName] ?? throw new ArgumentException("No column named " + columnName, nameof(columnName))] = value;
+            set { _cells[Grid.Columns[columnName] ?? throw new ArgumentException("No column named " + columnName, nameof(columnName))] = value; Grid.Refresh(); }
         }
 
         private object Get(Column column) => column != null && _cells.TryGetValue(column, out var value) ? value : null;
     }
 
-    public class RowCollection : Collection<Row>
+    public class RowCollection : ObservableCollection<Row>
     {
         private readonly C1FlexGrid _grid;
 
@@ -143,11 +146,15 @@ namespace C1.WPF.FlexGrid
         }
     }
 
-    public class C1FlexGrid : Control
+    public class C1FlexGrid : UserControl
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
             nameof(ItemsSource), typeof(IEnumerable), typeof(C1FlexGrid),
             new PropertyMetadata(null, (d, e) => ((C1FlexGrid)d).OnItemsSourceChanged()));
+
+        /// <summary>What the user sees; Refresh makes its columns (and rows, without ItemsSource) again.</summary>
+        private readonly DataGrid _grid = new DataGrid { AutoGenerateColumns = false, IsReadOnly = true };
+        private bool _refreshQueued;
 
         public C1FlexGrid()
         {
@@ -155,6 +162,14 @@ namespace C1.WPF.FlexGrid
             Rows = new RowCollection(this);
             ColumnHeaders = new GridPanel(this);
             ColumnHeaders.Rows.Add(new Row());
+            Content = _grid;
+            Columns.CollectionChanged += (s, e) => Refresh();
+            Rows.CollectionChanged += (s, e) => Refresh();
+            // The selection is this grid's own; it does not reach a TabControl around it (Rightdata.xaml's).
+            _grid.SelectionChanged += (s, e) => e.Handled = true;
+            // A header click sorts CollectionView by that column; then SortedColumn tells the page which one.
+            _grid.Sorting += (s, e) => Dispatcher.BeginInvoke(new Action(() => SortedColumn?.Invoke(this,
+                new CellRangeEventArgs(new CellRange(0, Columns.IndexOf(Columns[e.Column.SortMemberPath]))))));
         }
 
         public IEnumerable ItemsSource
@@ -188,14 +203,61 @@ namespace C1.WPF.FlexGrid
         public Brush SelectionBackground { get; set; }
         public Brush CursorBackground { get; set; }
 
-        public int SelectedIndex { get; set; } = -1;
-        public object SelectedItem { get; set; }
-        public IList SelectedItems { get; } = new List<object>();
+        public int SelectedIndex { get => _grid.SelectedIndex; set => _grid.SelectedIndex = value; }
+        public object SelectedItem => _grid.SelectedItem;
+        public IList SelectedItems => _grid.SelectedItems;
 
         private void OnItemsSourceChanged()
         {
             CollectionView = ItemsSource == null ? null : CollectionViewSource.GetDefaultView(ItemsSource);
+            _grid.ItemsSource = ItemsSource;
             ItemsSourceChanged?.Invoke(this, EventArgs.Empty);
+            Refresh();
+        }
+
+        /// <summary>
+        /// Makes the DataGrid's columns again from the visible Columns (title: Header, else the
+        /// ColumnHeaders cells, else ColumnName) once the changes in hand are done. With ItemsSource
+        /// they show each item's ColumnName property; without it each visible row of Rows, as its cells.
+        /// </summary>
+        internal void Refresh()
+        {
+            if (_refreshQueued) return;
+            _refreshQueued = true;
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                _refreshQueued = false;
+                bool bound = ItemsSource != null;
+                _grid.Columns.Clear();
+                for (int i = 0; i < Columns.Count; i++)
+                {
+                    string title = string.Join("\n", ColumnHeaders.Rows.Select(r => r[i]).Where(h => h != null));
+                    if (Columns[i].Visible)
+                        _grid.Columns.Add(new DataGridTextColumn
+                        {
+                            Header = Columns[i].Header ?? (title == "" ? Columns[i].ColumnName : title),
+                            Binding = new Binding(bound ? Columns[i].ColumnName : "[" + i + "]"),
+                            SortMemberPath = Columns[i].ColumnName,
+                        });
+                }
+                _grid.CanUserSortColumns = bound;
+                _grid.ItemsSource = bound ? ItemsSource : Rows.Where(r => r.Visible).Select(r => Enumerable.Range(0, Columns.Count).Select(c => r[c]).ToArray()).ToList();
+            }));
+        }
+
+        /// <summary>
+        /// A DataGrid cell takes the mouse clicks on it for itself, so a double-click runs the
+        /// InputBindings (DatabaseLeft.xaml's) here, before the DataGrid gets it.
+        /// </summary>
+        protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            foreach (InputBinding binding in InputBindings)
+                if (binding.Gesture.Matches(this, e) && binding.Command?.CanExecute(binding.CommandParameter) == true)
+                {
+                    binding.Command.Execute(binding.CommandParameter);
+                    e.Handled = true;
+                }
+            base.OnPreviewMouseLeftButtonDown(e);
         }
     }
 }
