@@ -217,8 +217,9 @@ namespace C1.WPF.FlexGrid
 
         /// <summary>
         /// Makes the DataGrid's columns again from the visible Columns (title: Header, else the
-        /// ColumnHeaders cells, else ColumnName) once the changes in hand are done. With ItemsSource
-        /// they show each item's ColumnName property; without it each visible row of Rows, as its cells.
+        /// ColumnHeaders cells, else ColumnName; a fixed Width kept, else sized to the content) once the
+        /// changes in hand are done. With ItemsSource they show each item's ColumnName property; without
+        /// it each visible row of Rows, as its cells.
         /// </summary>
         internal void Refresh()
         {
@@ -238,6 +239,7 @@ namespace C1.WPF.FlexGrid
                             Header = Columns[i].Header ?? (title == "" ? Columns[i].ColumnName : title),
                             Binding = new Binding(bound ? Columns[i].ColumnName : "[" + i + "]"),
                             SortMemberPath = Columns[i].ColumnName,
+                            Width = Columns[i].Width.IsAbsolute ? new DataGridLength(Columns[i].Width.Value) : DataGridLength.Auto,
                         });
                 }
                 _grid.CanUserSortColumns = bound;

@@ -41,8 +41,10 @@ namespace Xceed.Wpf.DataGrid
 
         public DataGridControl()
         {
+            // Rows come and go through the view models only (Meanings.xaml gives the Delete key its own command).
             CanUserAddRows = false;
             CanUserDeleteRows = false;
+            ColumnWidth = DataGridLength.Auto;
             CellStyle = (Style)XamlReader.Parse(CellStyleXaml);
             // The selection is this grid's own; it does not reach a TabControl around it (Rightdata.xaml's).
             SelectionChanged += (s, e) => e.Handled = true;
