@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Security.Cryptography;
 using System.Text;
 using DordaRelCommon;
 using ElroTia;
-using iTextSharp.text.pdf;
-using iTextSharp.text.pdf.parser;
 using TempCentre.DeviceManage.Models;
 using TempCentre.DeviceManage.Page;
 using TempCentre.DeviceManage.ReportService;
@@ -21,11 +17,12 @@ namespace TempCentre.Tests
     /// <summary>
     /// The main window's own jobs, through the code it calls where that code touches no WPF type.
     /// MainWindowViewModel itself can't be loaded here (its fields of WPF's Visibility need PresentationCore), so
-    /// its own steps are followed in the test and named after it:
+    /// what its steps call is run here, named after the step:
     /// - the .tps save and open (SaveToTps, ReadFromTps) are instance methods of it: ExportTests already runs their
     ///   signature steps, so they are not repeated here;
-    /// - opening or importing a logger's PDF (ReadFromPDFGenerate) is followed step by step, with its
-    ///   ConvertToList (a static method of that class) followed too; the device's own SetModeVale runs.
+    /// - opening or importing a logger's PDF (ReadFromPDFGenerate): the device's own SetModeVale runs on a record
+    ///   made as ConvertToList gives it; the refusal of a PDF whose checksum no longer matches lives only in the
+    ///   view model and is not tested.
     /// </summary>
     public class MainWindowTests : TestDatabase
     {
@@ -92,149 +89,30 @@ namespace TempCentre.Tests
         }
 
         [Fact]
-        public void ALoggersPdfIsReadBackIntoItsRecordAndAChangedOneIsRefused()
+        public void ALoggersPdfRecordIsReadIntoTheDevice()
         {
             DateTime start = SimulatedLogger.Start;
-            byte[] data = Field("DvsMdl", 0x02, 0x05)
-                .Concat(Field("SN", Encoding.UTF8.GetBytes("T30A0012345")))
-                .Concat(Field("TrpNo", Encoding.UTF8.GetBytes("TRIP-7")))
-                .Concat(Field("Desc", Encoding.UTF8.GetBytes("cold chain")))
-                .Concat(Field("LogInt", 0, 0, 0, 60))
-                .Concat(Field("TempUnit", (byte)'C'))
-                .Concat(Field("C1AlmMod", 1))
-                .Concat(Field("C1AlmLmt", 0, 80, 0, 20))
-                .Concat(Field("C1AlmDly", 0, 0, 0, 0, 0, 0, 0, 0))
-                .Concat(Field("StrTm", BitConverter.GetBytes((int)new DateTimeOffset(start).ToUnixTimeSeconds()).Reverse().ToArray()))
-                .Concat(Field("C1Data", new[] { 4.2, 8.6, 5.1 }.SelectMany(t => new PointKeyValue { PointTemp = t }.ToBinary()).ToArray()))
-                .ToArray();
-            string pdf = Path.Combine(folder, "T30A0012345_TRIP-7.pdf");
-            WriteLoggerPdf(pdf, data, Md5(data));
+            // What MainWindowViewModel.ConvertToList hands on from a logger's PDF: each field the hex text of the
+            // bytes between its tags (readings: integer part little-endian, tenths digit, mark flag).
+            var mode = new PDFDataMode
+            {
+                DvsMdl = "0205",
+                SN = Convert.ToHexString(Encoding.UTF8.GetBytes("T30A0012345")),
+                TrpNo = Convert.ToHexString(Encoding.UTF8.GetBytes("TRIP-7")),
+                Desc = Convert.ToHexString(Encoding.UTF8.GetBytes("cold chain")),
+                LogInt = "0000003C",
+                StrTm = new DateTimeOffset(start).ToUnixTimeSeconds().ToString("X8"),
+                C1Data = "04000200" + "08000600" + "05000100",
+            };
+            // The "0205" branch of ReadFromPDFGenerate's switch on the model code, then its SetModeVale step.
+            ISuperDevice device = new Tempod30();
+            device.SetModeVale(mode);
 
-            ISuperDevice device = ReadFromPDFGenerate(pdf);
-
-            Assert.IsType<Tempod30>(device);
             Assert.Equal("T30A0012345", device.SerialNumber);
             Assert.Equal("TRIP-7", device.TripNumber);
             Assert.Equal("cold chain", device.Description);
             Assert.Equal(new[] { 4.2, 8.6, 5.1 }, device.tempList.Select(p => p.PointTemp));
-            Assert.Equal(start.AddMinutes(1), device.tempList[1].PointTime);
-
-            // The page's checksum no longer matches the data (DordaRelPDFModify).
-            WriteLoggerPdf(pdf, data, Md5(new byte[] { 1 }));
-            Assert.Null(ReadFromPDFGenerate(pdf));
-        }
-
-        /// <summary>A field of the logger's record: its bytes between &lt;name&gt; and &lt;/name&gt;.</summary>
-        private static IEnumerable<byte> Field(string name, params byte[] value)
-        {
-            return Encoding.UTF8.GetBytes("<" + name + ">").Concat(value).Concat(Encoding.UTF8.GetBytes("</" + name + ">"));
-        }
-
-        private static string Md5(byte[] bytes)
-        {
-            return Convert.ToHexString(MD5.HashData(bytes));
-        }
-
-        /// <summary>
-        /// A PDF in the form ReadFromPDFGenerate reads a logger's: the logger's encryption entries, object 1 naming
-        /// the record's stream (/Private ... /Data n 0 R), the stream ended by CR LF, and the page showing the
-        /// stream's MD5. (This file is not encrypted.)
-        /// </summary>
-        private static void WriteLoggerPdf(string path, byte[] data, string md5)
-        {
-            string page = "BT /F1 10 Tf 40 800 Td (" + md5 + ") Tj ET";
-            var pdf = new MemoryStream();
-            var offsets = new List<long>();
-            Action<string> text = s => { byte[] b = Encoding.ASCII.GetBytes(s); pdf.Write(b, 0, b.Length); };
-            Action<string> obj = s => { offsets.Add(pdf.Length); text(s); };
-            text("%PDF-1.4\n");
-            obj("1 0 obj\n<< /Type /Catalog /Pages 2 0 R /Private << /Type 1  /Version 1 /Data 5 0 R >> >>\nendobj\n");
-            obj("2 0 obj\n<< /Type /Pages /Kids [3 0 R] /Count 1 >>\nendobj\n");
-            obj("3 0 obj\n<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 4 0 R >> >> /Contents 6 0 R >>\nendobj\n");
-            obj("4 0 obj\n<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>\nendobj\n");
-            obj("5 0 obj\n<< /Length " + data.Length + " >>\nstream\n");
-            pdf.Write(data, 0, data.Length);
-            text("\r\nendstream\nendobj\n");
-            obj("6 0 obj\n<< /Length " + page.Length + " >>\nstream\n" + page + "\nendstream\nendobj\n");
-            obj("7 0 obj\n<< /Filter /Standard /V 2 /R 3 /Length 128 /P -1340 " + LoggerMark + " >>\nendobj\n");
-            long xref = pdf.Length;
-            text("xref\n0 8\n0000000000 65535 f \n");
-            foreach (long offset in offsets)
-                text(offset.ToString("0000000000") + " 00000 n \n");
-            text("trailer\n<< /Size 8 /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-            File.WriteAllBytes(path, pdf.ToArray());
-        }
-
-        /// <summary>
-        /// The steps of MainWindowViewModel.ReadFromPDFGenerate; null where it shows a message and gives null.
-        /// </summary>
-        private static ISuperDevice ReadFromPDFGenerate(string path)
-        {
-            byte[] buffer = File.ReadAllBytes(path);
-            string pdfHex = Utils.ToHexString(buffer);
-            string pdfString = File.ReadAllText(path);
-
-            if (pdfString.IndexOf(LoggerMark) == -1) return null;
-            int index = pdfString.IndexOf("1 0 obj");
-            if (index == -1) return null;
-            string temstring = pdfString.Substring(index + "1 0 obj".Length);
-            index = temstring.IndexOf("endobj");
-            if (index == -1) return null;
-            temstring = temstring.Substring(0, index);
-            string objPrivateDataStart = "/Private << /Type 1  /Version 1 /Data ";
-            index = temstring.IndexOf(objPrivateDataStart);
-            if (index == -1) return null;
-            temstring = temstring.Substring(index + objPrivateDataStart.Length);
-            index = temstring.IndexOf(" 0 R >> >>");
-            if (index == -1) return null;
-            temstring = temstring.Substring(0, index);
-            temstring = Utils.ValueStringToHex(temstring.Trim() + " 0 obj");
-
-            index = pdfHex.IndexOf(temstring);
-            string strTempObjPdf = pdfHex.Substring(index + 16);
-            index = strTempObjPdf.IndexOf("73747265616D"); //stream
-            strTempObjPdf = strTempObjPdf.Substring(index + 12);
-            index = strTempObjPdf.IndexOf("0A");
-            strTempObjPdf = strTempObjPdf.Substring(index + 2);
-            index = strTempObjPdf.IndexOf("656E6473747265616D"); //endstream
-            strTempObjPdf = strTempObjPdf.Substring(0, index - 4);
-
-            byte[] pdfBytearr = new byte[strTempObjPdf.Length / 2];
-            for (int i = 0; i < pdfBytearr.Length; i++)
-                pdfBytearr[i] = Convert.ToByte(strTempObjPdf.Substring(i * 2, 2), 16);
-            string md5pdftring = Md5(pdfBytearr);
-
-            StringBuilder pdfContent = new StringBuilder();
-            PdfReader pdfReader = new PdfReader(path);
-            for (int page = 1; page <= pdfReader.NumberOfPages; page++)
-                pdfContent.Append(PdfTextExtractor.GetTextFromPage(pdfReader, page, new SimpleTextExtractionStrategy()));
-            pdfReader.Close();
-            if (pdfContent.ToString().IndexOf(md5pdftring) == -1) return null;
-
-            PDFDataMode pdfmode = ConvertToList(strTempObjPdf);
-            // The model codes of the switch that this library has a class for.
-            ISuperDevice device = pdfmode.DvsMdl == "0205" ? new Tempod30() : null;
-            if (device == null) return null;
-            device.SetModeVale(pdfmode);
-            return device;
-        }
-
-        /// <summary>MainWindowViewModel.ConvertToList: each field's hex between the hex of its tags.</summary>
-        private static PDFDataMode ConvertToList(string str)
-        {
-            PDFDataMode model = new PDFDataMode();
-            foreach (PropertyInfo property in typeof(PDFDataMode).GetProperties())
-            {
-                string starttag = Utils.ValueStringToHex("<" + property.Name + ">");
-                string endtag = Utils.ValueStringToHex("</" + property.Name + ">");
-                int startindex = str.IndexOf(starttag);
-                int endindex = str.IndexOf(endtag);
-                if (!(startindex >= 0 && endindex >= 0) || endindex < startindex)
-                    property.SetValue(model, null, null);
-                else
-                    property.SetValue(model, str.Substring(startindex + starttag.Length, endindex - startindex - starttag.Length), null);
-            }
-            return model;
+            Assert.Equal(new[] { start, start.AddMinutes(1), start.AddMinutes(2) }, device.tempList.Select(p => p.PointTime));
         }
     }
 }
