@@ -152,12 +152,13 @@ namespace TempCentre.Tests
             ISuperDevice record = Connect();
             Assert.True(SaveRecord(record));
 
-            // ChangeAlarmsViewModels.ResetChangeAlarms: a copy under the next "_X" trip number with the new limits
+            // ChangeAlarmsViewModels.ResetChangeAlarms: the next "_X" number for the trip
+            Assert.Equal(1, new BLL.Device().GetDeviceInfoNumber(record.SerialNumber, record.TripNumber));
+            // and the copy it makes under trip number "TRIP-1" + "_X" + that number with the new limits, written out here
             ISuperDevice changed = record.Clone(false);
-            int rand = new BLL.Device().GetDeviceInfoNumber(changed.SerialNumber, changed.TripNumber);
-            changed.OldTripNumber = changed.TripNumber;
-            changed.TripNumber = changed.TripNumber + "_X" + rand;
-            changed.RecordName = changed.SerialNumber + "_" + changed.TripNumber;
+            changed.OldTripNumber = "TRIP-1";
+            changed.TripNumber = "TRIP-1_X1";
+            changed.RecordName = "T30A0012345_TRIP-1_X1";
             changed.CH1AlarmMode = 1;
             changed.AlarmHighTemperatureLimit = "9.0";
             changed.HighTemperatureAlarmType = "Single";
@@ -166,7 +167,6 @@ namespace TempCentre.Tests
             Assert.True(SaveRecord(changed));
             new BLL.OperationLog().InsertResetAlarmSettingsLog(Account, changed.SerialNumber + "_" + changed.OldTripNumber, changed.SerialNumber + "_" + changed.TripNumber);
 
-            Assert.Equal("TRIP-1_X1", changed.TripNumber);
             Assert.Equal("T30A0012345_TRIP-1_X1", new BLL.Device().GetModel("T30A0012345", "TRIP-1_X1").RecordName);
             Func<string, string> highLimit = tn => new BLL.AlarmConfig()
                 .GetModelList(string.Format("SN='T30A0012345' and TN='{0}'", tn)).Single(a => a.Sensor == "CH1" && a.AlarmLevel == "A6").AlarmTemp;
