@@ -24,6 +24,7 @@ namespace DordaRelCommon
         public const string DeleteMeaning = "DeleteMeaning";
         public const string DeleteRecord = "DeleteRecord";
         public const string EditComment = "EditComment";
+        public const string EditGraphicMarker = "EditGraphicMarker";
         public const string EditMark = "EditMark";
         public const string EditMeaning = "EditMeaning";
         public const string EditRecordName = "EditRecordName";
@@ -40,7 +41,7 @@ namespace DordaRelCommon
         private static readonly string[] Actions = {
             AddUser, ChangePassword, ChangeGroup, Logoff, LockUser, Logon, UnlockUser, EditUser,
             AssignMeaning, AddMeaning, ChangeRights, ChangeSecurityPolicies, ConfigureDevice, DeleteMeaning,
-            DeleteRecord, EditComment, EditMark, EditMeaning, EditRecordName, EditReportTitle, ImportRecord,
+            DeleteRecord, EditComment, EditGraphicMarker, EditMark, EditMeaning, EditRecordName, EditReportTitle, ImportRecord,
             RenewCalibration, ResetAlarmSettings, SaveRecord, SignData, SystemEvent, SystemUpdate, TrimData };
 
         /// <summary>

@@ -348,12 +348,13 @@ namespace TempCentre.BLL
         }
 
         /// <summary>
-        /// Action is never set, so the row keeps whatever default the model gives it.
+        /// Logs under the EditGraphicMarker action with the data id as Detail.
         /// </summary>
         public void InsertEditGraphicMarkerLog(string currentUserAccount, string dataId, System.Data.Common.DbTransaction tran = null)
         {
             TempCentre.Model.OperationLog model = new TempCentre.Model.OperationLog()
             {
+                Action = LogAction.EditGraphicMarker,
                 OperationLogID = Guid.NewGuid().ToString("N"),
                 Detail = dataId,
                 FullName = "",
