@@ -364,7 +364,9 @@ namespace TempCentre.DAL
 
             if (EndDate.Equals(DateTime.MinValue))
                 EndDate = DateTime.Now;
-            sbSql.Append(string.Format("and OperateTime between '{0:yyyy-MM-dd}' and '{1:yyyy-MM-dd}' ", StartDate, EndDate));
+            sbSql.Append("and OperateTime>=@StartDate and OperateTime<@EndDate ");
+            parameters.Add(new SQLiteParameter("@StartDate", StartDate.Date.ToUniversalTime()));
+            parameters.Add(new SQLiteParameter("@EndDate", EndDate.Date.AddDays(1).ToUniversalTime()));
 
             if (Action != "-1" && !string.IsNullOrEmpty(Action))
             {
