@@ -45,7 +45,9 @@ namespace TempCentre.DeviceManage.GraphHelper
             double BeginTimeDouble = DateTimeAxis.ToDouble(Device.tempList.Min(T => T.PointTime));
             double EndTimeDouble = DateTimeAxis.ToDouble(Device.tempList.Max(T => T.PointTime));
             model.AddDateTimeAxis(false, BeginTimeDouble, EndTimeDouble, "");
-            model.AddLineAxis("Y", BeginTimeDouble, EndTimeDouble, false, AxisPosition.Left);
+            double MinTempDouble = Convert.ToDouble(Device.tempList.Min(T => T.PointTemp));
+            double MaxTempDouble = Convert.ToDouble(Device.tempList.Max(T => T.PointTemp));
+            model.AddLineAxis("Y", MinTempDouble, MaxTempDouble, false, AxisPosition.Left);
             model.AddLineAxis("Y1", 0, 100, false, AxisPosition.Right);
             // A curve setting of 0-2 draws solid and 3 or more draws dashed, and the thickness is
             // the setting mod 3 plus 1. For example, 4 gives a dashed line of thickness 2.
@@ -90,7 +92,7 @@ namespace TempCentre.DeviceManage.GraphHelper
                     TripNumber = device.TripNumber,
                     IsMark = TrimData[i].IsMark
                 };
-                if (device.IsHumidity) data.PointRH = (double?)device.RHList[i].PointRH;
+                if (device.IsHumidity) data.PointRH = (double?)device.RHList[device.tempList.IndexOf(TrimData[i])].PointRH;
                 list.Add(data);
             }
             if (MinValue == int.MinValue)
