@@ -24,6 +24,7 @@ namespace TempCentre.DeviceManage.Page
             // text.
             strTitle = this.Title;
             MainWindowViewModel.OnExportPercentNotic += MainWindowViewModel_OnExportPercentNotic;
+            Closed += (s, e) => MainWindowViewModel.OnExportPercentNotic -= MainWindowViewModel_OnExportPercentNotic;
         }
 
         /// <summary>
@@ -36,8 +37,8 @@ namespace TempCentre.DeviceManage.Page
            {
                Title = strTitle + ": " + Content;
                progressBar1.Value = percent;
-               // Any percent above 99 closes the window; the handler stays subscribed to the
-               // static event after closing.
+               // Any percent above 99 closes the window; closing unsubscribes the handler from the
+               // static event.
                if (percent > 99)
                {
                    Close();
