@@ -32,6 +32,12 @@ namespace TempCentre.DeviceManage.Page
             RightdataViewModel.OnLoadingPercentNotic += RightdataViewModel_OnLoadingPercentNotic;
             DatabaseLeftViewModel.OnLoadingPercentNotic += RightdataViewModel_OnLoadingPercentNotic;
             ConfigViewModel.OnLoadingPercentNotic += RightdataViewModel_OnLoadingPercentNotic;
+            this.Closed += (s, e) =>
+            {
+                RightdataViewModel.OnLoadingPercentNotic -= RightdataViewModel_OnLoadingPercentNotic;
+                DatabaseLeftViewModel.OnLoadingPercentNotic -= RightdataViewModel_OnLoadingPercentNotic;
+                ConfigViewModel.OnLoadingPercentNotic -= RightdataViewModel_OnLoadingPercentNotic;
+            };
             TOT = new TimeOutTask();
             // If no progress arrives within 10000 ms the window closes itself so loading is never
             // blocked.
