@@ -22,8 +22,9 @@ namespace TempCentre.DeviceManage.Page
             Run = run;
             TimeOut = timeout;
             Runable = true;
+            int generation = ++_generation;
             // Background thread so a pending timeout does not keep the process alive at exit.
-            System.Threading.Thread td = new System.Threading.Thread(new System.Threading.ThreadStart(Do));
+            System.Threading.Thread td = new System.Threading.Thread(() => Do(generation));
             td.IsBackground = true;
             td.Start();
         }
@@ -38,24 +39,29 @@ namespace TempCentre.DeviceManage.Page
             Runable = false;
         }
 
+        private volatile int _generation;
+
         public void Do()
         {
-            int timesum = 0;
+            Do(_generation);
+        }
+
+        private void Do(int generation)
+        {
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             while (true)
             {
                 try
                 {
-                    timesum++;
-                    if (!Runable)
+                    if (!Runable || generation != _generation)
                         return;
-                    // Timeout counts loop passes of one Sleep(1) each, so actual elapsed time can
-                    // exceed TimeOut milliseconds.
+                    // Timeout is measured as elapsed wall-clock milliseconds, polled with Sleep(1).
                     System.Threading.Thread.Sleep(1);
-                    if (timesum >= TimeOut)
+                    if (sw.ElapsedMilliseconds >= TimeOut)
                     {
                         // Rechecked just before firing so a stop arriving during the last sleep
                         // still suppresses Run.
-                        if (!Runable)
+                        if (!Runable || generation != _generation)
                             return;
                         Run();
                         return;
