@@ -1776,9 +1776,8 @@ namespace TempCentre.DeviceManage.Page
                             }
                             else
                             {
-                                // Substring(0) returns the same text, so a leading zero stays when
-                                // the text is longer than one character.
-                                my.Text = my.Text.Substring(0);
+                                // Leading zeros are removed; text of only zeros becomes empty.
+                                my.Text = my.Text.TrimStart('0');
                             }
                         }
                     }
