@@ -381,7 +381,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         #region Methods
         private void InitData()
         {
-            if (TotalCount == 0)
+            if (TotalCount == 0 || PageSize < 1)
             {
                 PageCount = 1;
             }
