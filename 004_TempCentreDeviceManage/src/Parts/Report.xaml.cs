@@ -768,7 +768,7 @@ namespace TempCentre.DeviceManage.Parts
             {
                 bool hasReport = true;
                 // Run statuses that have no report yet clear the view: new devices use 0–3 and 9,
-                // older ones 0 and 1. The early return keeps the previous device and view model.
+                // older ones 0 and 1. The early return clears the stored device and keeps the view model.
                 if (Device.IsNewDevice)
                 {
                     if (Device.RunStatus == 0 || Device.RunStatus == 1 || Device.RunStatus == 2 || Device.RunStatus == 3 || Device.RunStatus == 9)
@@ -782,6 +782,7 @@ namespace TempCentre.DeviceManage.Parts
                 if (!hasReport)
                 {
                     reportCanvasPanel.Controls.Clear();
+                    this._device = null;
                     return;
                 }
                 SuperDevice = Device;
