@@ -101,7 +101,6 @@ namespace TempCentre.DeviceManage.Parts
                 if (UDTPickerModel.LogInterval < 10) UDTPickerModel.LogInterval = 10;
                 if (UDTPickerModel.MaxSec > 24 * 3600) UDTPickerModel.MaxSec = 24 * 3600;
                 int SelHData = UDTPickerModel.HSelectedValue;
-                int SelMData = UDTPickerModel.MSelectedValue;
                 Dictionary<int, int> Ms = new Dictionary<int, int>();
                 Dictionary<int, int> Ss = new Dictionary<int, int>();
                 // If the maximum is an hour or more, minutes 0 to 59 are all allowed; otherwise
@@ -151,7 +150,7 @@ namespace TempCentre.DeviceManage.Parts
                 SList.ForEach(P => { Observabledss.Add(P); });
                 // At 0 h 0 min with a 10 s interval, 0 s is removed so the duration cannot be
                 // zero.
-                if (SelHData == 0 && SelMData == 0 && UDTPickerModel.LogInterval == 10)
+                if (SelHData == 0 && MList[0] == 0 && UDTPickerModel.LogInterval == 10)
                 {
                     Observabledss.Remove(0);
                 }
