@@ -1361,7 +1361,7 @@ namespace TempCentre.DeviceManage.ReportService
                     // Inclusive comparison, matching the ≧ / ≦ signs that remain when no
                     // replacement is made.
                     case 1:
-                        ifgt = (p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit));
+                        ifgt = ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)));
 
                         break;
                     case 2:
@@ -1619,11 +1619,12 @@ namespace TempCentre.DeviceManage.ReportService
                                 cell = rowContent.CreateCell(1);
                                 // The value is a formula pointing at the readings sheet rather
                                 // than a copy. The sheet name is quoted because localized names
-                                // can contain spaces. The row is p + 2 because Excel rows are
-                                // 1-based and row 1 holds the headers, so p = 0 refers to C2. The
+                                // can contain spaces. The row is the reading number + 1 because
+                                // Excel rows are 1-based and row 1 holds the headers, so reading 1
+                                // refers to C2. The
                                 // name must resolve to the same text that GenerateReport used to
                                 // name that sheet.
-                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (p + 2));
+                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (LoggerTmpList[p].DataNamu + 1));
                                 if (lineIndex != columnNumber - 1)
                                     cell.CellStyle = cellStyle6;
                                 else
@@ -1652,8 +1653,8 @@ namespace TempCentre.DeviceManage.ReportService
                                 cell = rowContent.CreateCell(2);
 
                                 // Column D of the readings sheet holds humidity, and uses the same
-                                // p + 2 row rule as the temperature column.
-                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!D" + (p + 2));
+                                // row rule as the temperature column.
+                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!D" + (LoggerTmpList[p].DataNamu + 1));
                                 if (lineIndex != columnNumber - 1)
                                     cell.CellStyle = cellStyle6;
                                 else
@@ -1683,7 +1684,7 @@ namespace TempCentre.DeviceManage.ReportService
                             else
                             {
                                 cell = rowContent.CreateCell(1);
-                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (p + 2));
+                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (LoggerTmpList[p].DataNamu + 1));
                                 if (lineIndex != columnNumber - 1)
                                     cell.CellStyle = cellStyle6;
                                 else
@@ -1893,7 +1894,7 @@ namespace TempCentre.DeviceManage.ReportService
                             if (this._device.IsHumidity)
                             {
                                 cell = rowContent.CreateCell(tmpcolumns + 1);
-                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (p + 2));
+                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (LoggerTmpList[p].DataNamu + 1));
 
                                 if (j == columnNumber - 1)
                                     cell.CellStyle = cellStyle8;
@@ -1914,7 +1915,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 }
 
                                 cell = rowContent.CreateCell(tmpcolumns + 2);
-                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!D" + (p + 2));
+                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!D" + (LoggerTmpList[p].DataNamu + 1));
 
                                 if (j == columnNumber - 1)
                                     cell.CellStyle = cellStyle8;
@@ -1944,7 +1945,7 @@ namespace TempCentre.DeviceManage.ReportService
                             else
                             {
                                 cell = rowContent.CreateCell(tmpcolumns + 1);
-                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (p + 2));
+                                cell.SetCellFormula("'" + (ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") as string).ToString() + "'!C" + (LoggerTmpList[p].DataNamu + 1));
                                 if (j == columnNumber - 1)
                                     cell.CellStyle = cellStyle8;
                                 else
