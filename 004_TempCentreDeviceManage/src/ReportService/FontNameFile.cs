@@ -24,18 +24,20 @@ namespace TempCentre.DeviceManage.ReportService
 
         private static string getFontName(string fontfilename)
         {
-            PrivateFontCollection fonts = new PrivateFontCollection();
-            try
+            using (PrivateFontCollection fonts = new PrivateFontCollection())
             {
-                // Files that cannot be loaded as fonts return "" from here, so they never match a
-                // real family name.
-                fonts.AddFontFile(fontfilename);
+                try
+                {
+                    // Files that cannot be loaded as fonts return "" from here, so they never match a
+                    // real family name.
+                    fonts.AddFontFile(fontfilename);
+                }
+                catch (Exception)
+                {
+                    return "";
+                }
+                return fonts.Families[0].Name;
             }
-            catch (Exception)
-            {
-                return "";
-            }
-            return fonts.Families[0].Name;
         }
     }
 
