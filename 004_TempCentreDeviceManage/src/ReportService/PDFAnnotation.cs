@@ -199,7 +199,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     an = (PdfAnnotation)pDict;
                                     break;
                                 case 16:
-                                    an = PdfAnnotation.CreateMarkup(writer, rect, null, PdfAnnotation.MARKUP_HIGHLIGHT, null);
+                                    an = PdfAnnotation.CreateMarkup(writer, rect, null, PdfAnnotation.MARKUP_HIGHLIGHT, new float[] { rect.Left, rect.Top, rect.Right, rect.Top, rect.Left, rect.Bottom, rect.Right, rect.Bottom });
                                     break;
                                 // Type 3, and any type not listed, adds no annotation.
                                 case 3:
