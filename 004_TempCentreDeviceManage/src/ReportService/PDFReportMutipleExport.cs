@@ -535,8 +535,8 @@ namespace TempCentre.DeviceManage.ReportService
                 pdfTable.CalculateHeights(true);
                 pdfTable.WriteSelectedRows(0, -1, PixToPang(810F), document.PageSize.Height - PixToPang(81 + yMove), _writer.DirectContent);
                 // Any status other than "Alarm" or "OK" (compared without case) leaves submit as
-                // null, so the scaling below would throw.
-                if (device.AlarmStatus != "")
+                // null, and then no icon is drawn.
+                if (!string.IsNullOrEmpty(device.AlarmStatus))
                 {
                     iTextSharp.text.Image submit = null;
                     if (device.AlarmStatus == "Alarm")
@@ -547,10 +547,13 @@ namespace TempCentre.DeviceManage.ReportService
                     {
                         submit = PdfElementGenerator.getImage(Utils.CopyToBinary(reportOkSmall));
                     }
-                    submit.ScaleAbsoluteWidth(PixToPang(30F));
-                    submit.ScaleAbsoluteHeight(PixToPang(30F));
-                    submit.SetAbsolutePosition(PixToPang(826F), document.PageSize.Height - PixToPang(101F + yMove + 24F));
-                    document.Add(submit);
+                    if (submit != null)
+                    {
+                        submit.ScaleAbsoluteWidth(PixToPang(30F));
+                        submit.ScaleAbsoluteHeight(PixToPang(30F));
+                        submit.SetAbsolutePosition(PixToPang(826F), document.PageSize.Height - PixToPang(101F + yMove + 24F));
+                        document.Add(submit);
+                    }
                 }
                 PdfPTable insidePdfTable = PdfElementGenerator.createTable(new float[] { 0.3333F, 0.3333F }, true);
                 insidePdfTable.TotalWidth = PixToPang(553F);
