@@ -273,9 +273,9 @@ namespace TempCentre.DeviceManage.ReportService
             // NullReferenceException. GenerateReport's general catch handles that and returns
             // false.
             string tz = timeZone.Substring(0, timeZone.Length - 3);
-            // A "+" is added only when the setting contains "00:00". Settings with other minute
-            // values are written with whatever sign they already carry.
-            if (timeZone.Contains("00:00"))
+            // A "+" is added when the setting carries no sign of its own. Negative settings are
+            // written with the sign they already carry.
+            if (!timeZone.StartsWith("-") && !timeZone.StartsWith("+"))
             {
                 tz = "+" + tz;
             }
@@ -1237,7 +1237,11 @@ namespace TempCentre.DeviceManage.ReportService
                 {
                     case 1:
                         // Inclusive comparison: a value exactly on a limit counts as outside.
-                        conditionValue = p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit);
+                        if (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit))
+                            ret1 = p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit);
+                        if (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit))
+                            ret2 = p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit);
+                        conditionValue = ret1 || ret2;
                         break;
 
                     case 2:
