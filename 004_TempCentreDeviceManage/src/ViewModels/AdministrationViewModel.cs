@@ -516,6 +516,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     {
                         ListView LV = G.FindName("UserList") as ListView;
                         _MSelectedUser = LV.SelectedItem as Model.UserInfo;
+                        if (_MSelectedUser == null) return;
                         BLL.Meanings bll = new BLL.Meanings();
                         List<Model.Meanings> userMeanRelations = bll.GetListByUserId(_MSelectedUser.Userid);
                         List<Model.Meanings> MS = new List<Model.Meanings>();
@@ -805,7 +806,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         #region 保存用户权限
                         if (userRight != null)
                         {
-                            if (SelectedRights != null)
+                            if (SelectedRights != null && _URSelectedUser != null)
                             {
                                 userRight.Right = string.Join(",", SelectedRights.Select(q => q.ID).ToArray());
                                 userRight.UserName = _URSelectedUser.Userid;
