@@ -338,10 +338,13 @@ namespace TempCentre.DeviceManage.ViewModels
                         {
                             var dataList = searchPagedListResponse.PagedList.ToList();
                             // The PDF is written first and then read back by PDFReportPrinter,
-                            // which feeds the preview dialog. If ItextPdfTest fails silently, the
-                            // file may be missing, and the print exception handlers below absorb
-                            // the failure.
+                            // which feeds the preview dialog. If ItextPdfTest fails, it reports
+                            // the error and removes the file, and printing does not go ahead.
                             ItextPdfTest(dataList,strpath);
+                            if (!File.Exists(strpath))
+                            {
+                                return;
+                            }
                             try
                             {
                                 PDFReportPrinter pDFReportPrinter = new PDFReportPrinter(strpath);
@@ -663,9 +666,15 @@ namespace TempCentre.DeviceManage.ViewModels
                 }
                 #endregion
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                if (File.Exists(path))
+                {
+                    try { File.Delete(path); }
+                    catch (IOException) { }
+                    catch (UnauthorizedAccessException) { }
+                }
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
