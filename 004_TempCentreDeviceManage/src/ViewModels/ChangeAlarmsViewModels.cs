@@ -401,6 +401,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                                 THighIsValue = new Nullable<decimal>(Convert.ToDecimal(_device.AlarmHighTemperatureLimit));
                                 CobHightTSelectedValue = SetEvent(_device.HighTemperatureAlarmType);
                                 upTHightModel.TotalSec = Convert.ToInt32(TempSenHelper.GetSecondsFromFormatString(_device.AlarmHighTemperatureDelay));
+                                this.ucTHightModel.TotalMinute = Convert.ToInt32(TempSenHelper.GetSecondsFromFormatString(_device.AlarmHighTemperatureDelay)) / 60;
                             }
                             else {
                                 THighIsChecked = false;
@@ -411,6 +412,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                                 TLowIsValue = new Nullable<decimal>(Convert.ToDecimal(_device.AlarmLowTemperatureLimit));
                                 CobLowTSelectedValue = SetEvent(_device.LowTemperatureAlarmType);
                                 upTLowModel.TotalSec = Convert.ToInt32(TempSenHelper.GetSecondsFromFormatString(_device.AlarmLowTemperatureDelay));
+                                this.ucTLowModel.TotalMinute = Convert.ToInt32(TempSenHelper.GetSecondsFromFormatString(_device.AlarmLowTemperatureDelay)) / 60;
                             }
                             else {
                                 TLowIsChecked = false;
@@ -431,6 +433,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                                 // Multi-threshold delays are stored as plain seconds, unlike the
                                 // formatted text used for high/low.
                                 upA1Model.TotalSec = _device.AlarmDelayA1;
+                                this.ucA1Model.TotalMinute = _device.AlarmDelayA1 / 60;
                             }
                             else {
                                 A1IsChecked = false;
@@ -441,6 +444,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                                 A2Value = new Nullable<decimal>(Convert.ToDecimal(_device.A2));
                                 CobA2SelectedValue = SetEvent(_device.AlarmTypeA2);
                                 upA2Model.TotalSec = _device.AlarmDelayA2;
+                                this.ucA2Model.TotalMinute = _device.AlarmDelayA2 / 60;
                             }
                             else {
                                 A2IsChecked = false;
@@ -452,14 +456,17 @@ namespace TempCentre.DeviceManage.ViewModels {
                             A3Value = new Nullable<decimal>(Convert.ToDecimal(_device.A3));
                             CobA3SelectedValue = SetEvent(_device.AlarmTypeA3);
                             upA3Model.TotalSec = _device.AlarmDelayA3;
+                            this.ucA3Model.TotalMinute = _device.AlarmDelayA3 / 60;
                             A5Value = new Nullable<decimal>(Convert.ToDecimal(_device.A4));
                             CobA5SelectedValue = SetEvent(_device.AlarmTypeA4);
                             upA5Model.TotalSec = _device.AlarmDelayA4;
+                            this.ucA5Model.TotalMinute = _device.AlarmDelayA4 / 60;
 
                             if (!string.IsNullOrEmpty(_device.A5)) {
                                 A6Value = new Nullable<decimal>(Convert.ToDecimal(_device.A5));
                                 CobA6SelectedValue = SetEvent(_device.AlarmTypeA5);
                                 upA6Model.TotalSec = _device.AlarmDelayA5;
+                                this.ucA6Model.TotalMinute = _device.AlarmDelayA5 / 60;
                             }
                             else {
                                 A6IsChecked = false;
@@ -1871,7 +1878,7 @@ namespace TempCentre.DeviceManage.ViewModels {
             // The data is loaded before the limits are cleared; the filters below then read the
             // new limits back from _CAdevice, so each limit must be written before its
             // GtLtSymbolFun call.
-            List<TempCentreData> DataList = GetDataList(_CAdevice);
+            List<TempCentreData> DataList = GetDataList(_CAdevice) ?? new List<TempCentreData>();
             int LogInterval = Convert.ToInt32(_CAdevice.LogInterval);
 
             _CAdevice.A1 = "";
@@ -2165,8 +2172,8 @@ namespace TempCentre.DeviceManage.ViewModels {
         }
         #region  获取数据点及数据点集合
         /// <summary>
-        /// Returns null instead of an empty list when there are no points, and callers pass that
-        /// result on to the filters unchecked. Marked points are skipped without using up a number,
+        /// Returns null instead of an empty list when there are no points; ResetChangeAlarms swaps
+        /// that result for an empty list before filtering. Marked points are skipped without using up a number,
         /// so DataNamu stays consecutive across them.
         /// </summary>
         public List<TempCentreData> GetDataList(ISuperDevice _Device) {
@@ -2969,6 +2976,26 @@ namespace TempCentre.DeviceManage.ViewModels {
                                 StrImgA3 = HighLimitMoreThanLowLimit;
                                 ImgA3Visibility = Visibility.Visible;
                             }
+                        }
+                    }
+                    else {
+                        if (A1Value.Value <= A3Value.Value) {
+                            sb.AppendLine("A1: " + HighLimitMoreThanLowLimit);
+                            StrImgA1 = HighLimitMoreThanLowLimit;
+                            ImgA1Visibility = Visibility.Visible;
+                        }
+                        if (A3Value.Value <= A5Value.Value) {
+                            sb.AppendLine("A3: " + HighLimitMoreThanLowLimit);
+                            StrImgA3 = HighLimitMoreThanLowLimit;
+                            ImgA3Visibility = Visibility.Visible;
+                        }
+                        if (A6IsChecked && A6Value.Value >= A5Value.Value) {
+                            sb.AppendLine("A5: " + HighLimitMoreThanLowLimit);
+                            sb.AppendLine("A6: " + HighLimitMoreThanLowLimit);
+                            StrImgA5 = HighLimitMoreThanLowLimit;
+                            ImgA5Visibility = Visibility.Visible;
+                            StrImgA6 = HighLimitMoreThanLowLimit;
+                            ImgA6Visibility = Visibility.Visible;
                         }
                     }
                 }
