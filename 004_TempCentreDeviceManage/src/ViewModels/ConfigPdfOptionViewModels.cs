@@ -556,8 +556,7 @@ namespace TempCentre.DeviceManage.ViewModels
         public void SetPdfLanguage(string language)
         {
             // Picks the item whose Value equals the language code. Blank or unknown codes fall
-            // back to the first item, so the item list must hold at least one entry or the index
-            // throws.
+            // back to the first item, or to null when the item list is empty.
             if (!String.IsNullOrWhiteSpace(language))
             {
                 TimeZoneComBoxSource q = _PdfLanguageItemsSource.Where(T => T.Value == language).Take(1).FirstOrDefault();
@@ -568,13 +567,13 @@ namespace TempCentre.DeviceManage.ViewModels
                 }
                 else
                 {
-                    PdfLanguageSelectedItem = _PdfLanguageItemsSource[0];//不满足，指向设备语言列表的第一个项
+                    PdfLanguageSelectedItem = _PdfLanguageItemsSource.FirstOrDefault();//不满足，指向设备语言列表的第一个项
                 }
 
             }
             else//如果返回的反馈字段为空，将下拉框设置为设备语言列表的第一个项
             {
-                PdfLanguageSelectedItem = _PdfLanguageItemsSource[0];
+                PdfLanguageSelectedItem = _PdfLanguageItemsSource.FirstOrDefault();
             }
 
 
