@@ -294,8 +294,9 @@ namespace TempCentre.DeviceManage.ViewModels
                                     int m = 1;
                                     string MKName = "";
                                     
-                                    // DicMarkPoint is keyed by name, so a duplicate name, or a
-                                    // mark named like "Start" or "End", throws on Add. Running the
+                                    // DicMarkPoint is keyed by name, so a stored name already in
+                                    // use gets a numbered name instead. A mark named like "End"
+                                    // throws on Add, because "End" is added last. Running the
                                     // load command twice also throws, because these dictionaries
                                     // are never cleared.
                                     DicMarkPoint.Add(ThemResExt.GetThemeRes("DataTrim", "Start").ToString(), 1);
@@ -309,7 +310,7 @@ namespace TempCentre.DeviceManage.ViewModels
                                         if (p.IsMark == true)
                                         {
                                             MKName = GetMarkName(p.PointTime);
-                                            if (MKName== null)
+                                            if (MKName== null || DicMarkPoint.ContainsKey(MKName))
                                                 MKName = ThemResExt.GetThemeRes("DataTrim", "Mark").ToString() + m;
                                             DicMarkPoint.Add(MKName, z);
                                             m++;
@@ -413,7 +414,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             // s after MinDate gives num1Int 150 and 450/300 = 1.5, which rounds to
                             // 2, so the start position is 3.
                             DateTime tempDateTime = MinDate;
-                            TimeSpan TimeLeft = StartDatetime - tempDateTime;
+                            TimeSpan TimeLeft = StartDatetime.ToUniversalTime() - tempDateTime.ToUniversalTime();
                             int IntLogInterVal=Convert.ToInt32(DataTrimDevice.LogInterval);
                             int num1Int=Convert.ToInt32(TimeLeft.TotalSeconds % IntLogInterVal);
                             int TotalSecond = Convert.ToInt32(TimeLeft.TotalSeconds / IntLogInterVal);
@@ -422,7 +423,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             TotalSecond += num1Int / IntLogInterVal;
                             TrimPoint.Add(TotalSecond + 1);
                             DateTime MinDateTime = ManDate;
-                            TimeSpan TimeRITE = EndDatetime - tempDateTime;
+                            TimeSpan TimeRITE = EndDatetime.ToUniversalTime() - tempDateTime.ToUniversalTime();
                             int temp1 = Convert.ToInt32(TimeRITE.TotalSeconds % IntLogInterVal);
                             int temp2 = Convert.ToInt32(TimeRITE.TotalSeconds / IntLogInterVal);
                             // The end offset adds the start remainder (num1Int), not temp1.
