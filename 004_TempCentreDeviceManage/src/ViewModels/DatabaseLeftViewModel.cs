@@ -2372,9 +2372,9 @@ namespace TempCentre.DeviceManage.ViewModels
             if (StrQuery != "")
             {
                 string query = (StrQuery ?? "").Replace("'", "''");
-                strQuerySQL = " RecordName like '%" + query + "%' ";
+                strQuerySQL = " (RecordName like '%" + query + "%' ";
                 strQuerySQL += "or RecordNameID like '%" + query + "%' ";
-                strQuerySQL += "or DESCS like '%" + query + "%' ";
+                strQuerySQL += "or DESCS like '%" + query + "%') ";
             }
             else
             {
@@ -2895,11 +2895,11 @@ namespace TempCentre.DeviceManage.ViewModels
                                     isSuccess = true;
                                     break;
                                 case "xls":
-                                    exporter = new ExcelOutput(device, pach, GetDataViewModel().EventsTabCollection);
+                                    exporter = new ExcelOutput(device, pach, GetDataViewModel().GetEventsValue(device));
                                     isSuccess = exporter.GenerateReport();
                                     break;
                                 case "pdf":
-                                    exporter = new PDFReportSingleExporter( device, pach,signatureList, editor, GetDataViewModel().EventsTabCollection);
+                                    exporter = new PDFReportSingleExporter( device, pach,signatureList, editor, GetDataViewModel().GetEventsValue(device));
                                     isSuccess = exporter.GenerateReport();
                                     break;
                                 case "txt":
