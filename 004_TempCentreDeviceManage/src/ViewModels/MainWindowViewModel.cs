@@ -1129,6 +1129,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         }
                     }
 
+                    if (device == null) return;
                     string path = System.IO.Path.Combine(GlobalCommon.DataPach, "temp", string.Format("{0}.pdf", device.RecordName));
 
                     SaveToPDF(device, path, false);
@@ -2458,7 +2459,7 @@ namespace TempCentre.DeviceManage.ViewModels
             }
 
             System.Threading.Thread.Sleep(500);
-            while (!GlobalCommon.IsConnectCompleted && !AutoConnectWorker.CancellationPending)
+            while (!GlobalCommon.IsConnectCompleted && !((System.ComponentModel.BackgroundWorker)sender).CancellationPending)
             {
                 if (GlobalCommon.connectedInfo == null)
                 {
