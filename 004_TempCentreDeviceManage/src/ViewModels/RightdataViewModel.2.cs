@@ -131,11 +131,14 @@ namespace TempCentre.DeviceManage.ViewModels
                                     DordaRelCommon.Utils.ShowMessageBox(ThemResExt.GetThemeRes("SignatureData", "strSignedSucceeded").ToString(), System.Windows.Forms.MessageBoxIcon.Asterisk, GlobalCommon.isPro);
                                     log.InsertSignDataLog(ViewModel.LoginUser.Account, (signature.SN + "_" + signature.TN), Mean.Desc);
                                 }
-                                // The signature is added to the on-screen list whether or not Add
+                                // The signature is added to the on-screen list only when Add
                                 // succeeded.
-                                SingaturesSource.Add(signature);
+                                if (bol)
+                                {
+                                    SingaturesSource.Add(signature);
 
-                                signatureList.Add(signature);
+                                    signatureList.Add(signature);
+                                }
                             }
                             // Only the signatures created in this session are turned into view
                             // rows and appended, so rows already in SingaturesViewSource are not
