@@ -131,7 +131,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "A1")));
                             // The stored ID is reused so the row is updated in place instead of
                             // duplicated.
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             // The stored row is removed and the new one is appended, so the
                             // replaced levels end up at the end of the list.
                             alarm_config.Remove(DBitem);
@@ -164,7 +164,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "A6")));
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent);
                         }
@@ -200,7 +200,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "L3")));
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent);
                         }
@@ -230,7 +230,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "A5")));
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent);
                         }
@@ -260,7 +260,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "A4")));
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent);
                         }
@@ -290,7 +290,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "A3")));
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent);
                         }
@@ -320,7 +320,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "A2")));
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent);
                         }
@@ -354,7 +354,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH1") && (T.AlarmLevel == "A1")));
-                            ent.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent);
                         }
@@ -402,7 +402,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             // The match is on CH2 plus level. It must not pick the CH1 row with
                             // the same level name.
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH2") && (T.AlarmLevel == "A1")));
-                            ent1.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent1.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent1);
                         }
@@ -433,7 +433,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         else
                         {
                             AlarmConfig DBitem = alarm_config.Find(T => ((T.Sensor == "CH2") && (T.AlarmLevel == "A6")));
-                            ent2.AlarmConfigID = DBitem.AlarmConfigID;
+                            if (DBitem != null) ent2.AlarmConfigID = DBitem.AlarmConfigID;
                             alarm_config.Remove(DBitem);
                             alarm_config.Add(ent2);
                         }
