@@ -176,8 +176,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     }
                     if (!string.IsNullOrEmpty(_Device.L3))
                     {
-                        // Code 10 is handled only in the strict branch of GtLtSymbolFun; otherwise
-                        // null comes back.
+                        // Code 10 is handled in both branches of GtLtSymbolFun.
                         List<TempCentreData> ViolationLists = GtLtSymbolFun(list, _Device, 10);
 
                         AlarmLowerLimit = Convert.ToDouble(_Device.L3);
@@ -463,6 +462,8 @@ namespace TempCentre.DeviceManage.ViewModels
                         return list.Where(P => P.PointTemp <= Convert.ToDouble(_Device.A4)).ToList();
                     case 9:
                         return list.Where(P => P.PointTemp <= Convert.ToDouble(_Device.A5)).ToList();
+                    case 10:
+                        return list.Where(P => P.PointTemp <= Convert.ToDouble(_Device.L3)).ToList();
                     default:
                         return null;
                 }
