@@ -73,7 +73,7 @@ namespace ElroTia
 			}
 
 			//剩余的尾部即为升级数据
-			Int32 dataRemainHeadIndex = tailIndex + tailStr.Length;
+			Int32 dataRemainHeadIndex = IndexOfBytes(datas, Encoding.ASCII.GetBytes(tailStr)) + tailStr.Length;
 			Int32 dataLen = datas.Length - dataRemainHeadIndex;
 
 			//初始化固件数据并赋值
@@ -85,6 +85,19 @@ namespace ElroTia
 			//把Json字符串，解析到版本信息对象中
 			FirmwareVer = JsonConvert.DeserializeObject<FirmwareVersion>(verInfo);
 			return FirmwareVer;
+		}
+
+		private static Int32 IndexOfBytes(Byte[] data, Byte[] pattern)
+		{
+			for (int i = 0; i + pattern.Length <= data.Length; i++)
+			{
+				int j = 0;
+				while (j < pattern.Length && data[i + j] == pattern[j])
+					j++;
+				if (j == pattern.Length)
+					return i;
+			}
+			return -1;
 		}
 
 
