@@ -200,7 +200,7 @@ namespace ElroTia
                         p1.PointTemp = list[1].PointTemp;//修改报告中截点开始点为第二个点的温度值
                     else if (num == list.Count - 1 && num > 0)
                         p1.PointTemp = list[list.Count - 2].PointTemp;//修改报告中截点结束点为倒数第二个点的温度值
-                    else
+                    else if (num > 0)
                         p1.PointTemp = Convert.ToDouble(((list[num - 1].PointTemp + list[num + 1].PointTemp) / 2).ToString("f1"));
                 }
                 list1.Add(p1);
@@ -208,8 +208,8 @@ namespace ElroTia
             });
             
 
-            // Marks in the returned list still hold their offset in seconds in PointTemp.
-            return list;
+            // Marks in the returned list hold a temperature taken from neighbouring points in PointTemp.
+            return list1;
         }
         /// <summary>
         /// 反序列话，温度点序列化为byte[]
