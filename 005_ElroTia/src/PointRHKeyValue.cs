@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 namespace ElroTia
 {
@@ -48,7 +49,7 @@ namespace ElroTia
             byte[] vb = new byte[4];
             // Rounds to one decimal and splits the text at the dot. For example, 45.6 becomes the
             // bytes 45 and 6.
-            string[] strRhValue = _pointRH.ToString("0.0").Split(new char[] { '.' });
+            string[] strRhValue = _pointRH.ToString("0.0", CultureInfo.InvariantCulture).Split(new char[] { '.' });
             byte[] bt = new byte[2] { (byte)Convert.ToInt32(strRhValue[0]), (byte)Convert.ToInt32(strRhValue[1]) };
             byte ismark = (byte)((this.IsMark == true) ? 1 : 0);
             vb[0] = bt[0];
@@ -72,7 +73,7 @@ namespace ElroTia
             // The second byte is read as decimal digits after the dot. For example, 45 and 6 give
             // 45.6, and 45 and 12 give 45.12.
             string strRh = bs[0] + "." + bs[1];
-            p.PointRH = Convert.ToDouble(strRh);
+            p.PointRH = Convert.ToDouble(strRh, CultureInfo.InvariantCulture);
             // Byte 3 is never read.
             p.IsMark = bs[2] > 0;
 
