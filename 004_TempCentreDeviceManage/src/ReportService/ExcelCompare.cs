@@ -433,8 +433,8 @@ namespace TempCentre.DeviceManage.ReportService
                     //温度超温判断
                     case 1:
                         // Lifted comparisons with a null p are false, so a missing reading is
-                        // never flagged. A null limit string converts to 0.
-                        flag = p > Convert.ToDouble(_device.AlarmHighTemperatureLimit) || p < Convert.ToDouble(_device.AlarmLowTemperatureLimit);
+                        // never flagged. A null or empty limit is skipped.
+                        flag = (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && p > Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && p < Convert.ToDouble(_device.AlarmLowTemperatureLimit));
                         break;
                     //A3，A4判断超温
                     case 2:
@@ -454,7 +454,7 @@ namespace TempCentre.DeviceManage.ReportService
                 {
                     //温度超温判断
                     case 1:
-                        flag = p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit);
+                        flag = (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit));
                         break;
                     //A3，A4判断超温
                     case 2:

@@ -1328,12 +1328,12 @@ namespace TempCentre.DeviceManage.ReportService
                 switch (para)
                 {
                     case 1:
-                        // Only temperature mode 1 skips a limit that is null, so a missing limit
+                        // Only temperature mode 1 skips a limit that is null or empty, so a missing limit
                         // never triggers on that side. The other cases convert both limits
                         // unconditionally.
-                        if (_device.AlarmHighTemperatureLimit != null)
+                        if (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit))
                             ifgtb = p > Convert.ToDouble(_device.AlarmHighTemperatureLimit);
-                        if (_device.AlarmLowTemperatureLimit != null)
+                        if (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit))
                             ifgtc = p < Convert.ToDouble(_device.AlarmLowTemperatureLimit);
                         ifgt = ifgtb || ifgtc;
                         break;

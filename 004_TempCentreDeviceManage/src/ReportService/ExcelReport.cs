@@ -1326,14 +1326,14 @@ namespace TempCentre.DeviceManage.ReportService
                 switch (para)
                 {
                     case 1:
-                        // Only the temperature case skips a null limit, leaving that side false.
+                        // Only the temperature case skips a null or empty limit, leaving that side false.
                         // The other cases need both limits to parse.
-                        if (_device.AlarmHighTemperatureLimit != null)
+                        if (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit))
                         {
                             d = p > Convert.ToDouble(_device.AlarmHighTemperatureLimit);
 
                         }
-                        if (_device.AlarmLowTemperatureLimit != null)
+                        if (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit))
                         {
                             c = p < Convert.ToDouble(_device.AlarmLowTemperatureLimit);
                         }
@@ -1360,7 +1360,7 @@ namespace TempCentre.DeviceManage.ReportService
                 switch (para)
                 {
                     case 1:
-                        temp = p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit);
+                        temp = (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && p >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && p <= Convert.ToDouble(_device.AlarmLowTemperatureLimit));
                         break;
                     case 2:
                         temp = p >= Convert.ToDouble(_device.A3) || p <= Convert.ToDouble(_device.A4);

@@ -1211,9 +1211,9 @@ namespace TempCentre.DeviceManage.ReportService
                 switch (para)
                 {
                     case 1:
-                        if (_device.AlarmHighTemperatureLimit != null)
+                        if (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit))
                             ret1 = p > Convert.ToDouble(_device.AlarmHighTemperatureLimit);
-                        if (_device.AlarmLowTemperatureLimit != null)
+                        if (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit))
                             ret2 = p < Convert.ToDouble(_device.AlarmLowTemperatureLimit);
                         conditionValue = ret1 || ret2;
                         break;
