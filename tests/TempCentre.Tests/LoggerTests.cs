@@ -146,6 +146,12 @@ namespace TempCentre.Tests
             Assert.Equal(TimeText(Start.AddMinutes(1)), device.HighHumidityAlarmFirstTrigged);
             Assert.Equal("OK", device.AlarmLowHumidityStatus);
             Assert.Equal("Alarm", device.AlarmStatus);
+
+            // read again on a computer whose decimal separator is a comma: the same humidities
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal(new[] { 45.5, 61.2, 58.0, 50.3 }, logger.Read().RHList.Select(p => p.PointRH)); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]

@@ -266,6 +266,8 @@ namespace TempCentre.Tests
             Model.MarkList stored = new BLL.MarkList().GetModelList("SN='T30A0012345' and TN='TRIP-1' ").Single();
             Assert.Equal(markTime, mark.PointTime);
             Assert.Equal(Convert.ToDateTime(stored.MarkTime), mark.PointTime);
+            // the mark is drawn and reported at the temperature between its neighbours, not at its stored seconds
+            Assert.InRange(mark.PointTemp, 5.1, 6.0);
             Assert.Equal(6, opened.Count(p => !p.IsMark));
 
             // EditMakerCommand: MarkDataList, the mark renamed, OK
