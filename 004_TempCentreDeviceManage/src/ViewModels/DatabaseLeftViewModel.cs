@@ -1567,8 +1567,8 @@ namespace TempCentre.DeviceManage.ViewModels
                                 List<HistoryRecordData> list = new List<HistoryRecordData>();
                                 foreach (var d in lv.SelectedItems)
                                 {
-                                    HistoryRecordData kk = d as HistoryRecordData;
-                                    list.Add(kk);
+                                    HistoryRecordData record = d as HistoryRecordData;
+                                    list.Add(record);
                                 }
                                 ExportFile("tps", list);
 
@@ -1614,8 +1614,8 @@ namespace TempCentre.DeviceManage.ViewModels
                                 List<HistoryRecordData> list = new List<HistoryRecordData>();
                                 foreach (var d in lv.SelectedItems)
                                 {
-                                    HistoryRecordData kk = d as HistoryRecordData;
-                                    list.Add(kk);
+                                    HistoryRecordData record = d as HistoryRecordData;
+                                    list.Add(record);
                                 }
                                 ExportFile("pdf", list);
                             }
@@ -1657,8 +1657,8 @@ namespace TempCentre.DeviceManage.ViewModels
                                 List<HistoryRecordData> list = new List<HistoryRecordData>();
                                 foreach (var d in lv.SelectedItems)
                                 {
-                                    HistoryRecordData kk = d as HistoryRecordData;
-                                    list.Add(kk);
+                                    HistoryRecordData record = d as HistoryRecordData;
+                                    list.Add(record);
                                 }
                                 ExportFile("txt", list);
                             }
@@ -1701,8 +1701,8 @@ namespace TempCentre.DeviceManage.ViewModels
                                 List<HistoryRecordData> list = new List<HistoryRecordData>();
                                 foreach (var d in lv.SelectedItems)
                                 {
-                                    HistoryRecordData kk = d as HistoryRecordData;
-                                    list.Add(kk);
+                                    HistoryRecordData record = d as HistoryRecordData;
+                                    list.Add(record);
                                 }
                                 ExportFile("xls", list);
                             }
@@ -1738,18 +1738,18 @@ namespace TempCentre.DeviceManage.ViewModels
                             bool isSelected = false;
                             for (int i = 0; i < lv.SelectedItems.Count; i++)
                             {
-                                HistoryRecordData kpp = lv.SelectedItems[i] as HistoryRecordData;
+                                HistoryRecordData record = lv.SelectedItems[i] as HistoryRecordData;
                                 // Notes whether the record now open in the right panel is among
                                 // those deleted.
-                                if (kpp.isSelected)
+                                if (record.isSelected)
                                     isSelected = true;
 
                                 BLL.OperationLog operationLog = new BLL.OperationLog();
                                 // The delete is written to the operation log before the record is
                                 // removed, under the current user's account.
-                                operationLog.InsertDeleteRecordLog(GlobalCommon.User.Account, kpp.RecordNameID);
+                                operationLog.InsertDeleteRecordLog(GlobalCommon.User.Account, record.RecordNameID);
                                 //删除数据
-                                device.DelRecord(kpp.SerialNum, kpp.TripNum);
+                                device.DelRecord(record.SerialNum, record.TripNum);
 
                             }
                             // Reloads the list after all deletions so deleted rows disappear.
@@ -1759,12 +1759,12 @@ namespace TempCentre.DeviceManage.ViewModels
                             // counts refreshed so it does not show data that no longer exists.
                             if (isSelected)
                             {
-                                RightdataViewModel vv = GetDataViewModel();
+                                RightdataViewModel rightViewModel = GetDataViewModel();
                                 GlobalCommon.tempDevice = null;
 
                                 var allCount = GetRecordCount();
-                                vv.whereRecords = TotalCount + "/" + allCount;
-                                vv.SetISuperDevice(null, 1);
+                                rightViewModel.whereRecords = TotalCount + "/" + allCount;
+                                rightViewModel.SetISuperDevice(null, 1);
                             }
 
                         }
@@ -1935,8 +1935,8 @@ namespace TempCentre.DeviceManage.ViewModels
 
                         uc.Dispatcher.Invoke(new Action(() =>
                         {
-                            RightdataViewModel vv = GetDataViewModel();
-                            vv.SetISuperDeviceList(GlobalCommon.Devicelist);
+                            RightdataViewModel rightViewModel = GetDataViewModel();
+                            rightViewModel.SetISuperDeviceList(GlobalCommon.Devicelist);
 
                         }));
 
@@ -2014,14 +2014,14 @@ namespace TempCentre.DeviceManage.ViewModels
                         uc.Dispatcher.Invoke(new Action(() =>
                         {
 
-                            RightdataViewModel vv = GetDataViewModel();
+                            RightdataViewModel rightViewModel = GetDataViewModel();
 
-                            vv.SetISuperDeviceList(GlobalCommon.Devicelist);
+                            rightViewModel.SetISuperDeviceList(GlobalCommon.Devicelist);
                             // The right panel leaves comparison mode when no compared records
                             // remain.
                             if (GlobalCommon.Devicelist == null || GlobalCommon.Devicelist.Count == 0)
                             {
-                                vv.IsCompare = false;
+                                rightViewModel.IsCompare = false;
                             }
                         }));
                     });
@@ -2066,9 +2066,9 @@ namespace TempCentre.DeviceManage.ViewModels
                         GlobalCommon.IsCompare = false;
                         uc.Dispatcher.Invoke(new Action(() =>
                         {
-                            RightdataViewModel vv = GetDataViewModel();
-                            vv.SetISuperDeviceList(GlobalCommon.Devicelist);
-                            vv.IsCompare = false;
+                            RightdataViewModel rightViewModel = GetDataViewModel();
+                            rightViewModel.SetISuperDeviceList(GlobalCommon.Devicelist);
+                            rightViewModel.IsCompare = false;
                         }));
 
                     });
@@ -2216,9 +2216,9 @@ namespace TempCentre.DeviceManage.ViewModels
         /// </summary>
         public void SetRightData(ObservableCollection<HistoryRecordData> datalist, string whereRecords)
         {
-            RightdataViewModel vv = GetDataViewModel();
-            vv.RightRecordData = datalist;
-            vv.whereRecords = whereRecords;
+            RightdataViewModel rightViewModel = GetDataViewModel();
+            rightViewModel.RightRecordData = datalist;
+            rightViewModel.whereRecords = whereRecords;
         }
 
         /// <summary>
@@ -2228,7 +2228,7 @@ namespace TempCentre.DeviceManage.ViewModels
         {
             // Full reload used when the control loads and after deletion: dates go to the stored
             // range, the "all" time entry is chosen and every alarm state filter is applied.
-            RightdataViewModel vv = GetDataViewModel();
+            RightdataViewModel rightViewModel = GetDataViewModel();
 
             BLL.HistoryRecordData historyRecordData = new BLL.HistoryRecordData();
 
@@ -2288,9 +2288,9 @@ namespace TempCentre.DeviceManage.ViewModels
 
             // The right panel's pager shows 0 when there are no pages, otherwise starts at page 1.
             if (TotalPages == 0)
-                vv.CurrentPages = 0;
+                rightViewModel.CurrentPages = 0;
             else
-                vv.CurrentPages = 1;
+                rightViewModel.CurrentPages = 1;
         }
 
         /// <summary>
@@ -2380,46 +2380,46 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 strQuerySQL = " 1=1 ";
             }
-            RightdataViewModel vv = GetDataViewModel();
-            if (vv == null)
+            RightdataViewModel rightViewModel = GetDataViewModel();
+            if (rightViewModel == null)
                 return;
             // The right panel's preset range checkboxes are cleared with its isModify off so they
             // do not start their own query.
-            vv.isModify = false;
-            vv.SixMonthChecked = false;
-            vv.ThreeMonthChecked = false;
-            vv.OneMonthChecked = false;
-            vv.OnWeekChecked = false;
+            rightViewModel.isModify = false;
+            rightViewModel.SixMonthChecked = false;
+            rightViewModel.ThreeMonthChecked = false;
+            rightViewModel.OneMonthChecked = false;
+            rightViewModel.OnWeekChecked = false;
 
-            vv.isModify = true;
+            rightViewModel.isModify = true;
             // The alarm clause comes from the right panel's checkboxes here, not from this class's
             // own. All three checked adds no clause; none checked adds "1<>1", which matches
             // nothing.
-            if (!vv.OKChecked && !vv.AlarmChecked && !vv.NoAlarmSettingChecked)
+            if (!rightViewModel.OKChecked && !rightViewModel.AlarmChecked && !rightViewModel.NoAlarmSettingChecked)
             {
                 strQuerySQL += " and  1<>1 ";
             }
-            else if (vv.OKChecked && !vv.AlarmChecked && !vv.NoAlarmSettingChecked)
+            else if (rightViewModel.OKChecked && !rightViewModel.AlarmChecked && !rightViewModel.NoAlarmSettingChecked)
             {
                 strQuerySQL += " and AlarmStatus ='OK'";
             }
-            else if (!vv.OKChecked && vv.AlarmChecked && !vv.NoAlarmSettingChecked)
+            else if (!rightViewModel.OKChecked && rightViewModel.AlarmChecked && !rightViewModel.NoAlarmSettingChecked)
             {
                 strQuerySQL += " and AlarmStatus ='Alarm'";
             }
-            else if (!vv.OKChecked && !vv.AlarmChecked && vv.NoAlarmSettingChecked)
+            else if (!rightViewModel.OKChecked && !rightViewModel.AlarmChecked && rightViewModel.NoAlarmSettingChecked)
             {
                 strQuerySQL += " and AlarmStatus =''";
             }
-            else if (vv.OKChecked && vv.AlarmChecked && !vv.NoAlarmSettingChecked)
+            else if (rightViewModel.OKChecked && rightViewModel.AlarmChecked && !rightViewModel.NoAlarmSettingChecked)
             {
                 strQuerySQL += " and AlarmStatus <>''";
             }
-            else if (!vv.OKChecked && vv.AlarmChecked && vv.NoAlarmSettingChecked)
+            else if (!rightViewModel.OKChecked && rightViewModel.AlarmChecked && rightViewModel.NoAlarmSettingChecked)
             {
                 strQuerySQL += " and  AlarmStatus <>'OK'";
             }
-            else if (vv.OKChecked && !vv.AlarmChecked && vv.NoAlarmSettingChecked)
+            else if (rightViewModel.OKChecked && !rightViewModel.AlarmChecked && rightViewModel.NoAlarmSettingChecked)
             {
                 strQuerySQL += " and AlarmStatus <>'Alarm'";
             }
@@ -2455,9 +2455,9 @@ namespace TempCentre.DeviceManage.ViewModels
                 }
             }
 
-            vv.RightRecordData = LieftRecordData;
+            rightViewModel.RightRecordData = LieftRecordData;
             // The second number is the full stored count, queried again each time.
-            vv.whereRecords = TotalCount + "/" + GetRecordCount();
+            rightViewModel.whereRecords = TotalCount + "/" + GetRecordCount();
         }
         /// <summary>
         /// 筛选的查询条件变换
