@@ -65,7 +65,7 @@ namespace TempCentre.DeviceManage.ViewModels
 
         public void QueryBind()
         {
-            TempCentre.BLL.OperationLog oop = new TempCentre.BLL.OperationLog();
+            TempCentre.BLL.OperationLog operationLog = new TempCentre.BLL.OperationLog();
             SearchPagedListRequest searchPagedListRequest = new SearchPagedListRequest()
             {
                 PageIndex = this.PageIndex,
@@ -90,7 +90,7 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 searchPagedListRequest.LogTypeList.Add(2);
             }
-            SearchPagedListResponse searchPagedListResponse = oop.Search(searchPagedListRequest);
+            SearchPagedListResponse searchPagedListResponse = operationLog.Search(searchPagedListRequest);
             if (searchPagedListResponse.IsSuccess())
             {
                 RecordCount = searchPagedListResponse.TotalItemCount;

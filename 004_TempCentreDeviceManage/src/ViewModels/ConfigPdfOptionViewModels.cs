@@ -243,26 +243,26 @@ namespace TempCentre.DeviceManage.ViewModels
         private List<TimeZoneComBoxSource> _PdfLanguageItemsSource = GetPdfLanguageList();
         private static List<TimeZoneComBoxSource> GetPdfLanguageList()
         {
-            List<TimeZoneComBoxSource> Tszcs = new List<TimeZoneComBoxSource>();
-            Tszcs.Add(new TimeZoneComBoxSource(
+            List<TimeZoneComBoxSource> languageSources = new List<TimeZoneComBoxSource>();
+            languageSources.Add(new TimeZoneComBoxSource(
                           "Config".GetThemeRes("Language_en_us").ToString(),
                           "00"));
-            Tszcs.Add(new TimeZoneComBoxSource(
+            languageSources.Add(new TimeZoneComBoxSource(
                           "Config".GetThemeRes("Language_zh_cn").ToString(),
                           "01"));
-            Tszcs.Add(new TimeZoneComBoxSource(
+            languageSources.Add(new TimeZoneComBoxSource(
                          "Config".GetThemeRes("Language_de_de").ToString(),
                          "02"));
-            Tszcs.Add(new TimeZoneComBoxSource(
+            languageSources.Add(new TimeZoneComBoxSource(
                           "Config".GetThemeRes("Language_fr_fr").ToString(),
                           "03"));
-            Tszcs.Add(new TimeZoneComBoxSource(
+            languageSources.Add(new TimeZoneComBoxSource(
                           "Config".GetThemeRes("Language_es_es").ToString(),
                           "04"));
-            Tszcs.Add(new TimeZoneComBoxSource(
+            languageSources.Add(new TimeZoneComBoxSource(
                           "Config".GetThemeRes("Language_nl_nl").ToString(),
                           "05"));
-            return Tszcs;
+            return languageSources;
         }
         public List<TimeZoneComBoxSource> PdfLanguageItemsSource
         {
@@ -343,17 +343,17 @@ namespace TempCentre.DeviceManage.ViewModels
 
         private static List<TimeZoneComBoxSource> GetTimeZoneList()
         {
-            List<TimeZoneComBoxSource> Tszcs = new List<TimeZoneComBoxSource>();
+            List<TimeZoneComBoxSource> timeZoneSources = new List<TimeZoneComBoxSource>();
             foreach (TimeZoneInfo info in TimeZoneInfo.GetSystemTimeZones())
             {
-                TimeZoneComBoxSource Tszcsing = new TimeZoneComBoxSource();
-                Tszcsing.Key = info.DisplayName;
+                TimeZoneComBoxSource timeZoneSource = new TimeZoneComBoxSource();
+                timeZoneSource.Key = info.DisplayName;
                 // Only BaseUtcOffset is encoded, so daylight saving is not part of the value, and
                 // zones with the same base offset get equal values.
-                Tszcsing.Value = DordaRelHelper.Offset2TimezoneHex(info.BaseUtcOffset);
-                Tszcs.Add(Tszcsing);
+                timeZoneSource.Value = DordaRelHelper.Offset2TimezoneHex(info.BaseUtcOffset);
+                timeZoneSources.Add(timeZoneSource);
             }
-            return Tszcs;
+            return timeZoneSources;
         }
 
         public List<TimeZoneComBoxSource> TimeZoneItemsSource
