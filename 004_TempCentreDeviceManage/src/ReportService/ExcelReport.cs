@@ -1086,10 +1086,10 @@ namespace TempCentre.DeviceManage.ReportService
                 Uri uriQMS = new Uri(_device.AlarmStatus.ToLower().Equals("alarm") ? "/Images/Report_cross.jpg" : "/Images/Report_ok.jpg", UriKind.Relative);
                 // The image is loaded as a WPF pack resource. This needs a running WPF Application
                 // and a JPEG at that path.
-                System.Windows.Resources.StreamResourceInfo srAss = System.Windows.Application.GetResourceStream(uriQMS);
+                System.Windows.Resources.StreamResourceInfo imageResource = System.Windows.Application.GetResourceStream(uriQMS);
 
-                byte[] bytes = new byte[srAss.Stream.Length];
-                srAss.Stream.Read(bytes, 0, bytes.Length);
+                byte[] bytes = new byte[imageResource.Stream.Length];
+                imageResource.Stream.Read(bytes, 0, bytes.Length);
                 int index = workBook.AddPicture(bytes, NPOI.SS.UserModel.PictureType.JPEG);
                 var help = sheet.CreateDrawingPatriarch();
 

@@ -55,8 +55,8 @@ namespace TempCentre.DeviceManage.ReportService
         /// </summary>
         private float PixToPang(float pix)
         {
-            float rutine = 1.5294118F;
-            return pix / rutine;
+            float ratio = 1.5294118F;
+            return pix / ratio;
         }
 
         /// <summary>
