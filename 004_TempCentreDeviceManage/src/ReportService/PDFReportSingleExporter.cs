@@ -504,9 +504,9 @@ namespace TempCentre.DeviceManage.ReportService
             PdfPTable reportEvents = PdfElementGenerator.createTable(new float[] { 0.05f, 0.85f,0.15f }, true);
             reportEvents.TotalWidth = 829 * PoundTime;
             PdfPCell[] eventtableHeaders = new PdfPCell[3];
-            eventtableHeaders[0] = GetCell(((object)DordaRelCommon.Localization.ThemResExt.GetThemeRes("Event", "PoundSign")).ToString(),3);
-            eventtableHeaders[1] = GetCell(((object)DordaRelCommon.Localization.ThemResExt.GetThemeRes("Event", "Description")).ToString(), 3);
-            eventtableHeaders[2] = GetCell(((object)DordaRelCommon.Localization.ThemResExt.GetThemeRes("Event", "DateTime")).ToString(), 3);
+            eventtableHeaders[0] = GetCell(DordaRelCommon.Localization.ThemResExt.GetThemeRes("Event", "PoundSign").ToString(),3);
+            eventtableHeaders[1] = GetCell(DordaRelCommon.Localization.ThemResExt.GetThemeRes("Event", "Description").ToString(), 3);
+            eventtableHeaders[2] = GetCell(DordaRelCommon.Localization.ThemResExt.GetThemeRes("Event", "DateTime").ToString(), 3);
             foreach (PdfPCell cell in eventtableHeaders)
             {
                 cell.HorizontalAlignment = 0;
@@ -1207,9 +1207,8 @@ namespace TempCentre.DeviceManage.ReportService
         /// <returns></returns>
         public string GetAlarmSectionTitle()
         {
-            // The cast to object before ToString lets the theme resource be returned as whatever
-            // type GetThemeRes yields. This throws if the resource is missing and null comes back.
-            String str = ((object)DordaRelCommon.Localization.ThemResExt.GetThemeRes("Report", "AlarmSetting")).ToString();
+            // This throws if the resource is missing and null comes back.
+            String str = DordaRelCommon.Localization.ThemResExt.GetThemeRes("Report", "AlarmSetting").ToString();
             return str;
         }
 

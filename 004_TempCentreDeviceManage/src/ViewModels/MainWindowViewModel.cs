@@ -2202,7 +2202,7 @@ namespace TempCentre.DeviceManage.ViewModels
             Type oClassType = typeof(PDFDataMode);
             String strKey = String.Empty;
             PDFDataMode model = new PDFDataMode();
-            PropertyInfo[] oPropertyInfoItems = ((object)model).GetType().GetProperties();
+            PropertyInfo[] oPropertyInfoItems = model.GetType().GetProperties();
             string starttag = "";
             string endtag = "";
             int startindex = 0;

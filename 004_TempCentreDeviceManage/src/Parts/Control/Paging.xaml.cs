@@ -22,7 +22,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _Total = ((object)ThemResExt.GetThemeRes("Paging", "Total")).ToString();
+                _Total = ThemResExt.GetThemeRes("Paging", "Total").ToString();
                 return _Total;
             }
             set
@@ -36,7 +36,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _Recoreds = ((object)ThemResExt.GetThemeRes("Paging", "Recoreds")).ToString();
+                _Recoreds = ThemResExt.GetThemeRes("Paging", "Recoreds").ToString();
                 return _Recoreds;
             }
             set
@@ -50,7 +50,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _PerPage = ((object)ThemResExt.GetThemeRes("Paging", "PerPage")).ToString();
+                _PerPage = ThemResExt.GetThemeRes("Paging", "PerPage").ToString();
                 return _PerPage;
             }
             set
@@ -64,7 +64,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _Page = ((object)ThemResExt.GetThemeRes("Paging", "Page")).ToString();
+                _Page = ThemResExt.GetThemeRes("Paging", "Page").ToString();
                 return _Page;
             }
             set
@@ -78,7 +78,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _Index = ((object)ThemResExt.GetThemeRes("Paging", "Index")).ToString();
+                _Index = ThemResExt.GetThemeRes("Paging", "Index").ToString();
                 return _Index;
             }
             set
@@ -92,7 +92,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _Prev = ((object)ThemResExt.GetThemeRes("Paging", "Prev")).ToString();
+                _Prev = ThemResExt.GetThemeRes("Paging", "Prev").ToString();
                 return _Prev;
             }
             set
@@ -106,7 +106,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _Next = ((object)ThemResExt.GetThemeRes("Paging", "Next")).ToString();
+                _Next = ThemResExt.GetThemeRes("Paging", "Next").ToString();
                 return _Next;
             }
             set
@@ -120,7 +120,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _End = ((object)ThemResExt.GetThemeRes("Paging", "End")).ToString();
+                _End = ThemResExt.GetThemeRes("Paging", "End").ToString();
                 return _End;
             }
             set
@@ -134,7 +134,7 @@ namespace TempCentre.DeviceManage.Parts.Control
         {
             get
             {
-                _Goto = ((object)ThemResExt.GetThemeRes("Paging", "Goto")).ToString();
+                _Goto = ThemResExt.GetThemeRes("Paging", "Goto").ToString();
                 return _Goto;
             }
             set
