@@ -447,23 +447,23 @@ namespace TempCentre.DeviceManage.ReportService
             switch (type)
             {
                 case 0:
-                    cell.CellStyle = GetStyle(true, true, (int)1);
+                    cell.CellStyle = GetStyle(true, true, 1);
                     cell.SetCellValue(key.ToString());
                     break;
 
                 case 1:
                     cell = row.CreateCell(1);
-                    cell.CellStyle = GetStyle(true, true, (int)1);
+                    cell.CellStyle = GetStyle(true, true, 1);
                     cell.SetCellValue(key.ToString());
                     break;
 
                 case 2:
                     cell = row.CreateCell(2);
-                    cell.CellStyle = GetStyle(false, true, (int)1);
+                    cell.CellStyle = GetStyle(false, true, 1);
                     cell.SetCellValue(key.ToString());
 
                     cell = row.CreateCell(3);
-                    cell.CellStyle = GetStyle(false, true, (int)1);
+                    cell.CellStyle = GetStyle(false, true, 1);
                     cell.SetCellValue(value);
                     break;
             }
@@ -476,11 +476,11 @@ namespace TempCentre.DeviceManage.ReportService
 
             row = sheet.CreateRow(0);
             cell = row.CreateCell(0);
-            cell.CellStyle = GetStyle(false, true, (int)1);
+            cell.CellStyle = GetStyle(false, true, 1);
             cell.CellStyle.Alignment = HorizontalAlignment.Center;
             cell.SetCellValue(ThemResExt.GetThemeRes("Event", "PoundSign").ToString());
             cell = row.CreateCell(1);
-            cell.CellStyle = GetStyle(false, true, (int)1);
+            cell.CellStyle = GetStyle(false, true, 1);
             cell.CellStyle.Alignment = HorizontalAlignment.Center;
             cell.SetCellValue(ThemResExt.GetThemeRes("Event", "Description").ToString());
 
@@ -490,7 +490,7 @@ namespace TempCentre.DeviceManage.ReportService
             if (GlobalCommon.isPro)
             {
                 cell = row.CreateCell(2);
-                cell.CellStyle = GetStyle(false, true, (int)1);
+                cell.CellStyle = GetStyle(false, true, 1);
                 cell.CellStyle.Alignment = HorizontalAlignment.Center;
                 cell.SetCellValue(ThemResExt.GetThemeRes("Event", "User").ToString());
                 tempI++;
@@ -1268,7 +1268,7 @@ namespace TempCentre.DeviceManage.ReportService
         {
             // Every style is built once here and reused, because each GetStyle call adds a new
             // style to the workbook.
-            HSSFCellStyle cellStyle1 = GetStyle(false, true, (int)1);
+            HSSFCellStyle cellStyle1 = GetStyle(false, true, 1);
 
             HSSFCellStyle TitleStyle_first = GetStyle(false, true, true, true, false, 1);
             HSSFCellStyle TitleStyle = GetStyle(false, true, true, false, false, 1);
@@ -1281,13 +1281,13 @@ namespace TempCentre.DeviceManage.ReportService
             HSSFCellStyle PStyle_last = GetStyle(false, true, false, false, false, 1);
             HSSFCellStyle PStyle_last_right = GetStyle(false, true, false, false, true, 1);
 
-            HSSFCellStyle cellStyle4 = GetStyle(false, true, (int)4);
+            HSSFCellStyle cellStyle4 = GetStyle(false, true, 4);
             HSSFCellStyle MarkStyle_left = GetStyle(false, false, false, true, false, 4);
             HSSFCellStyle MarkStyle_last_left = GetStyle(false, true, false, true, false, 4);
             HSSFCellStyle MarkStyle_right = GetStyle(false, false, false, false, true, 4);
             HSSFCellStyle MarkStyle_last_time = GetStyle(false, true, false, true, false, 4);
 
-            HSSFCellStyle cellStyle3 = GetStyle(false, true, (int)3);
+            HSSFCellStyle cellStyle3 = GetStyle(false, true, 3);
 
             HSSFCellStyle hstyle = GetStyle(false, true, false, false, false, 3);
             HSSFCellStyle hstyle_first = GetStyle(false, false, true, false, false, 3);

@@ -442,11 +442,11 @@ namespace TempCentre.DeviceManage.ViewModels
             ISheet sheet = workBook.CreateSheet("导出的数据");
 
             // 设置表格宽度
-            sheet.SetColumnWidth(0, (int)(25 * 102));
-            sheet.SetColumnWidth(1, (int)(25 * 102));
-            sheet.SetColumnWidth(2, (int)(25 * 153));
-            sheet.SetColumnWidth(3, (int)(25 * 306));
-            sheet.SetColumnWidth(4, (int)(25 * 204));
+            sheet.SetColumnWidth(0, 25 * 102);
+            sheet.SetColumnWidth(1, 25 * 102);
+            sheet.SetColumnWidth(2, 25 * 153);
+            sheet.SetColumnWidth(3, 25 * 306);
+            sheet.SetColumnWidth(4, 25 * 204);
 
             HSSFCellStyle headerStyle = workBook.CreateCellStyle() as HSSFCellStyle;
             headerStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
