@@ -616,7 +616,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             C.Visibility = Visibility.Hidden;
                             return;
                         }
-                        if (TXT_Name.Text.ToString().Length > 64)
+                        if (TXT_Name.Text.Length > 64)
                         {
                             MessageBox.Show(ThemResExt.GetThemeRes("Administration", "StrAddMeaningLengthInfo").ToString());
                             return;

@@ -2742,7 +2742,7 @@ namespace TempCentre.DeviceManage.ViewModels
             // The folder part of the chosen path, up to the last backslash, is remembered for the
             // next dialog.
             Common.WriteNearestPath(GlobalCommon.DataPach, saveFile.FileName.Substring(0, saveFile.FileName.LastIndexOf("\\")));
-            string path = saveFile.FileName.ToString();
+            string path = saveFile.FileName;
 
             TempCentre.BLL.ReportEditor reportEditorBll = new TempCentre.BLL.ReportEditor();
 

@@ -1550,7 +1550,7 @@ namespace TempCentre.DeviceManage.ViewModels
 
             DordaRelCommon.Common.WriteNearestPath(GlobalCommon.DataPach, saveFileDialog.FileName.Substring(0, saveFileDialog.FileName.LastIndexOf("\\")));
 
-            string pach = saveFileDialog.FileName.ToString();
+            string pach = saveFileDialog.FileName;
 
             switch (reportType)
             {
@@ -1661,7 +1661,7 @@ namespace TempCentre.DeviceManage.ViewModels
             openFileDialog.Multiselect = isMulti;
             if (openFileDialog.ShowDialog().Value)
             {
-                string strpach = openFileDialog.FileName.ToString();
+                string strpach = openFileDialog.FileName;
                 DordaRelCommon.Common.WriteNearestPath(GlobalCommon.DataPach, openFileDialog.FileName.Substring(0, openFileDialog.FileName.LastIndexOf("\\")));
                 if (strpach.LastIndexOf('.') > -1)
                 {

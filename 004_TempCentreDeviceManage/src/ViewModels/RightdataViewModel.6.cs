@@ -447,7 +447,7 @@ namespace TempCentre.DeviceManage.ViewModels
             // A cancelled dialog returns early, before any report data is built.
             if (sfd.ShowDialog() != true) return;
 
-            string path = sfd.FileName.ToString();
+            string path = sfd.FileName;
 
             bool successed = false;
             ReportEditor _Editor = report.GetCompareData(devicelist);//报表编辑器
@@ -502,7 +502,7 @@ namespace TempCentre.DeviceManage.ViewModels
             sfd.FileName = device.RecordName;
             if (sfd.ShowDialog() != true) return;
 
-            string path = sfd.FileName.ToString();
+            string path = sfd.FileName;
             // The folder of the chosen file is stored as the nearest path for the next save
             // dialog; this expects a backslash in the chosen path.
             Common.WriteNearestPath(GlobalCommon.DataPach, sfd.FileName.Substring(0, sfd.FileName.LastIndexOf("\\")));
