@@ -595,8 +595,7 @@ namespace TempCentre.DeviceManage.ReportService
             // A null value is written as an empty string after the translated key, giving "label :
             // ".
             value = value == null ? "" : value;
-            string tmp = Translate(key) + " : " +value;
-            return tmp;
+            return Translate(key) + " : " +value;
         }
 
     }

@@ -1208,8 +1208,7 @@ namespace TempCentre.DeviceManage.ReportService
         public string GetAlarmSectionTitle()
         {
             // This throws if the resource is missing and null comes back.
-            String str = DordaRelCommon.Localization.ThemResExt.GetThemeRes("Report", "AlarmSetting").ToString();
-            return str;
+            return DordaRelCommon.Localization.ThemResExt.GetThemeRes("Report", "AlarmSetting").ToString();
         }
 
         /// <summary>

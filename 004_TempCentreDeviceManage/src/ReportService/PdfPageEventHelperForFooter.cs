@@ -23,8 +23,7 @@ namespace TempCentre.DeviceManage.ReportService
         {
             get
             {
-                Font font = FontFactory.GetFont("Arial", 8, Font.NORMAL, BaseColor.Black);
-                return font;
+                return FontFactory.GetFont("Arial", 8, Font.NORMAL, BaseColor.Black);
             }
         }
 

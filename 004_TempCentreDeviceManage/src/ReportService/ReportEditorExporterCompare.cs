@@ -140,8 +140,7 @@ namespace TempCentre.DeviceManage.ReportService
             var color = Colors[index];
             // OxyColor and System.Drawing.Color both hold ARGB bytes, so they convert one to one
             // for use on WinForms labels.
-            var outputc = System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
-            return outputc;
+            return System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
         private static readonly Font ReportTitleFont = new Font("Arial", 18, FontStyle.Bold, GraphicsUnit.Pixel);

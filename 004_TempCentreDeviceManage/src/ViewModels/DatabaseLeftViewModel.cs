@@ -2300,8 +2300,7 @@ namespace TempCentre.DeviceManage.ViewModels
         public int GetRecordCount()
         {
             // Counts all stored records, ignoring every filter.
-            var result = recordData.GetRecordCount("1=1");
-            return result;
+            return recordData.GetRecordCount("1=1");
         }
 
         /// <summary>
@@ -3199,8 +3198,7 @@ namespace TempCentre.DeviceManage.ViewModels
         private static PointInfo GeneratePointInfo(HistoryRecordData DataMode)
         {
             TempCentre.BLL.PointInfo data = new TempCentre.BLL.PointInfo();
-            PointInfo Pjj = data.GetModel(DataMode.SerialNum, DataMode.TripNum);
-            return Pjj;
+            return data.GetModel(DataMode.SerialNum, DataMode.TripNum);
 
         }
         /// <summary>
@@ -3210,8 +3208,7 @@ namespace TempCentre.DeviceManage.ViewModels
         private static List<AlarmConfig> GenerateAlarmConfig(HistoryRecordData DataMode)
         {
             TempCentre.BLL.AlarmConfig data = new TempCentre.BLL.AlarmConfig();
-            var lisk = data.GetModelList(string.Format(" SN='{0}' and Tn='{1}'", EscapeSqlText(DataMode.SerialNum), EscapeSqlText(DataMode.TripNum)));
-            return lisk;
+            return data.GetModelList(string.Format(" SN='{0}' and Tn='{1}'", EscapeSqlText(DataMode.SerialNum), EscapeSqlText(DataMode.TripNum)));
         }
 
         /// <summary>
@@ -3248,8 +3245,7 @@ namespace TempCentre.DeviceManage.ViewModels
         private static LogConfig GenerateLogConfigObject(HistoryRecordData DataMode)
         {
             TempCentre.BLL.LogConfig data = new TempCentre.BLL.LogConfig();
-            LogConfig logConfig = data.GetModel(DataMode.SerialNum, DataMode.TripNum);
-            return logConfig;
+            return data.GetModel(DataMode.SerialNum, DataMode.TripNum);
         }
         /// <summary>
         /// 按设备ID创建设备对象

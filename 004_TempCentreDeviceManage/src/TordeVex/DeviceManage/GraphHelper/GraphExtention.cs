@@ -347,8 +347,7 @@ namespace TordeVex.DeviceManage.GraphHelper
         public static  double RoundX(this double value, int decimals)
         {
             var mult = Math.Pow(10, decimals);
-            var result = (int)(value * mult + Math.Sign(value) * 0.5) / mult;
-            return result;
+            return (int)(value * mult + Math.Sign(value) * 0.5) / mult;
         }
         /// <summary>
         /// Builds a compact text such as 1d2h5s, leaving out zero parts. Milliseconds are ignored
