@@ -55,8 +55,8 @@ namespace TempCentre.DeviceManage.ReportService
         /// </summary>
         private float PixToPang(float pix)
         {
-            float rutine = 1.5294118F;
-            return pix / rutine;
+            float ratio = 1.5294118F;
+            return pix / ratio;
         }
 
         /// <summary>
@@ -595,8 +595,7 @@ namespace TempCentre.DeviceManage.ReportService
             // A null value is written as an empty string after the translated key, giving "label :
             // ".
             value = value == null ? "" : value;
-            string tmp = Translate(key) + " : " +value;
-            return tmp;
+            return Translate(key) + " : " +value;
         }
 
     }

@@ -65,7 +65,7 @@ namespace TempCentre.DeviceManage.ViewModels
 
         public void QueryBind()
         {
-            TempCentre.BLL.OperationLog oop = new TempCentre.BLL.OperationLog();
+            TempCentre.BLL.OperationLog operationLog = new TempCentre.BLL.OperationLog();
             SearchPagedListRequest searchPagedListRequest = new SearchPagedListRequest()
             {
                 PageIndex = this.PageIndex,
@@ -90,7 +90,7 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 searchPagedListRequest.LogTypeList.Add(2);
             }
-            SearchPagedListResponse searchPagedListResponse = oop.Search(searchPagedListRequest);
+            SearchPagedListResponse searchPagedListResponse = operationLog.Search(searchPagedListRequest);
             if (searchPagedListResponse.IsSuccess())
             {
                 RecordCount = searchPagedListResponse.TotalItemCount;
@@ -442,11 +442,11 @@ namespace TempCentre.DeviceManage.ViewModels
             ISheet sheet = workBook.CreateSheet("导出的数据");
 
             // 设置表格宽度
-            sheet.SetColumnWidth(0, (int)(25 * 102));
-            sheet.SetColumnWidth(1, (int)(25 * 102));
-            sheet.SetColumnWidth(2, (int)(25 * 153));
-            sheet.SetColumnWidth(3, (int)(25 * 306));
-            sheet.SetColumnWidth(4, (int)(25 * 204));
+            sheet.SetColumnWidth(0, 25 * 102);
+            sheet.SetColumnWidth(1, 25 * 102);
+            sheet.SetColumnWidth(2, 25 * 153);
+            sheet.SetColumnWidth(3, 25 * 306);
+            sheet.SetColumnWidth(4, 25 * 204);
 
             HSSFCellStyle headerStyle = workBook.CreateCellStyle() as HSSFCellStyle;
             headerStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
