@@ -436,7 +436,7 @@ namespace TempCentre.DeviceManage.ReportService
             cell.Padding = 0;
             cell.FixedHeight = Space;
             Graph Graph = new Graph();
-            Graph.XAxisType = 1;
+            Graph.XAxisType = XAxis.XAxisType.Date;
             Graph.IsShowElpasedTime = true;
             Graph.IsShowHumidity = false;
             Graph.IsShowIdealRange = false;
@@ -464,7 +464,7 @@ namespace TempCentre.DeviceManage.ReportService
                 cellHumidity.Padding = 0;
                 cellHumidity.FixedHeight = Space;
                 Graph GraphH = new Graph();
-                GraphH.XAxisType = 1;
+                GraphH.XAxisType = XAxis.XAxisType.Date;
                 GraphH.IsShowElpasedTime = true;
                 GraphH.IsShowLimitLine = true;
                 GraphH.IsShowLimitLineLabel = true;

@@ -654,7 +654,7 @@ namespace TempCentre.DeviceManage.ReportService
             // doubles any single quote so that a quote in either value cannot end the literal
             // early.
             List<TempCentre.Model.MarkList> Marklist = bllDevice.GetModelList("SN='" + EscapeSqlValue(_device.SerialNumber) + "' and TN='" + EscapeSqlValue(_device.TripNumber) + "'");
-            graph.XAxisType = 1;
+            graph.XAxisType = XAxis.XAxisType.Date;
             graph.IsShowElpasedTime = true;
             graph.IsShowHumidity = _device.IsHumidity;
             graph.IsShowIdealRange = false;

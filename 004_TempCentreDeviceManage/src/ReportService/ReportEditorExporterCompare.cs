@@ -882,7 +882,7 @@ namespace TempCentre.DeviceManage.ReportService
 
             var markList = new List<MarkList>();
             var graph = new TempCentre.DeviceManage.GraphHelper.Graph();
-            graph.XAxisType = 1;
+            graph.XAxisType = GraphHelper.XAxis.XAxisType.Date;
             graph.IsShowElpasedTime = true;
 
             graph.IsShowHumidity = false;

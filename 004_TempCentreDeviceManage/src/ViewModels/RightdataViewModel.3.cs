@@ -506,26 +506,26 @@ namespace TempCentre.DeviceManage.ViewModels
         {
             // Axis type 1 is date and time, 2 is elapsed time and 3 is data points; date and time
             // is the default when no option is checked.
-            int XAixsType = 1;
+            int XAixsType = GraphHelper.XAxis.XAxisType.Date;
             bool IsIsVisible = true;
             bool IsCHVisible = true;
             if (DatetimeIsChecked)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
             }
             else if (ElapsedtimeIsChecked)
             {
-                XAixsType = 2;
+                XAixsType = GraphHelper.XAxis.XAxisType.ElapsedTime;
             }
             else if (DatepointsIsChecked)
             {
-                XAixsType = 3;
+                XAixsType = GraphHelper.XAxis.XAxisType.DataPoints;
             }
             // With no devices, the chart falls back to date and time and uses the single-record
             // channel checkboxes.
             if (devices == null)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
                 DatetimeIsChecked = true;
                 IsIsVisible = IsCH1Checked;
                 IsCHVisible = IsCH2Checked;
@@ -536,9 +536,9 @@ namespace TempCentre.DeviceManage.ViewModels
                 // date and time, and the comparison channel checkboxes are used.
                 if (devices.Count > 1)
                 {
-                    if (XAixsType == 2)
+                    if (XAixsType == GraphHelper.XAxis.XAxisType.ElapsedTime)
                     {
-                        XAixsType = 1;
+                        XAixsType = GraphHelper.XAxis.XAxisType.Date;
                         DatetimeIsChecked = true;
                     }
 
@@ -573,24 +573,24 @@ namespace TempCentre.DeviceManage.ViewModels
         /// </summary>
         private void SetBindIsViewGraph(List<ISuperDevice> devices)
         {
-            int XAixsType = 1;
+            int XAixsType = GraphHelper.XAxis.XAxisType.Date;
             bool IsIsVisible = true;
             bool IsCHVisible = true;
             if (DatetimeIsChecked)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
             }
             else if (ElapsedtimeIsChecked)
             {
-                XAixsType = 2;
+                XAixsType = GraphHelper.XAxis.XAxisType.ElapsedTime;
             }
             else if (DatepointsIsChecked)
             {
-                XAixsType = 3;
+                XAixsType = GraphHelper.XAxis.XAxisType.DataPoints;
             }
             if (devices == null)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
                 DatetimeIsChecked = true;
                 IsIsVisible = IsCH1Checked;
                 IsCHVisible = IsCH2Checked;
@@ -599,9 +599,9 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 if (devices.Count > 1)
                 {
-                    if (XAixsType == 2)
+                    if (XAixsType == GraphHelper.XAxis.XAxisType.ElapsedTime)
                     {
-                        XAixsType = 1;
+                        XAixsType = GraphHelper.XAxis.XAxisType.Date;
                         DatetimeIsChecked = true;
                     }
 
@@ -628,24 +628,24 @@ namespace TempCentre.DeviceManage.ViewModels
         /// </summary>
         private void SetBindIsCHViewGraph(List<ISuperDevice> devices)
         {
-            int XAixsType = 1;
+            int XAixsType = GraphHelper.XAxis.XAxisType.Date;
             bool IsIsVisible = true;
             bool IsCHVisible = true;
             if (DatetimeIsChecked)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
             }
             else if (ElapsedtimeIsChecked)
             {
-                XAixsType = 2;
+                XAixsType = GraphHelper.XAxis.XAxisType.ElapsedTime;
             }
             else if (DatepointsIsChecked)
             {
-                XAixsType = 3;
+                XAixsType = GraphHelper.XAxis.XAxisType.DataPoints;
             }
             if (devices == null)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
                 DatetimeIsChecked = true;
                 IsIsVisible = IsCH1Checked;
                 IsCHVisible = IsCH2Checked;
@@ -654,9 +654,9 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 if (devices.Count > 1)
                 {
-                    if (XAixsType == 2)
+                    if (XAixsType == GraphHelper.XAxis.XAxisType.ElapsedTime)
                     {
-                        XAixsType = 1;
+                        XAixsType = GraphHelper.XAxis.XAxisType.Date;
                         DatetimeIsChecked = true;
                     }
 
@@ -683,24 +683,24 @@ namespace TempCentre.DeviceManage.ViewModels
         /// </summary>
         private void SetBindChangeTimeGraph(List<ISuperDevice> devices)
         {
-            int XAixsType = 1;
+            int XAixsType = GraphHelper.XAxis.XAxisType.Date;
             bool IsIsVisible = true;
             bool IsCHVisible = true;
             if (DatetimeIsChecked)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
             }
             else if (ElapsedtimeIsChecked)
             {
-                XAixsType = 2;
+                XAixsType = GraphHelper.XAxis.XAxisType.ElapsedTime;
             }
             else if (DatepointsIsChecked)
             {
-                XAixsType = 3;
+                XAixsType = GraphHelper.XAxis.XAxisType.DataPoints;
             }
             if (devices == null)
             {
-                XAixsType = 1;
+                XAixsType = GraphHelper.XAxis.XAxisType.Date;
                 DatetimeIsChecked = true;
                 IsIsVisible = IsCH1Checked;
                 IsCHVisible = IsCH2Checked;
@@ -709,9 +709,9 @@ namespace TempCentre.DeviceManage.ViewModels
             {
                 if (devices.Count > 1)
                 {
-                    if (XAixsType == 2)
+                    if (XAixsType == GraphHelper.XAxis.XAxisType.ElapsedTime)
                     {
-                        XAixsType = 1;
+                        XAixsType = GraphHelper.XAxis.XAxisType.Date;
                         DatetimeIsChecked = true;
                     }
 

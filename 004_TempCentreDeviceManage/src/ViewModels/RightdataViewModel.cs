@@ -90,7 +90,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         uc = UC;
                         datagr = uc.FindName("_dataGrid") as DataGridControl;
                         TotalCount = 5;
-                        XAxisType = 1;
+                        XAxisType = GraphHelper.XAxis.XAxisType.Date;
 
                         // Compare layout is used only when compare mode is on and this form is
                         // type 1. Index 1 selects the compare tab set and Index 0 the
