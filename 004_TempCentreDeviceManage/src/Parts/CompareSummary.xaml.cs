@@ -366,7 +366,7 @@ namespace TempCentre.DeviceManage.Parts
             // stopped state, and only when it is not empty.
             if (Device.IsNewDevice)
             {
-                if (Device.RunStatus == 5 && Device.StopReasonString != "")
+                if (Device.RunStatus == DeviceStatus.Stopped && Device.StopReasonString != "")
                 {
                     _CurStatus = Device.CurrentStatus + "[" + Device.StopReasonString + "]";
                 }
@@ -377,7 +377,7 @@ namespace TempCentre.DeviceManage.Parts
             }
             else
             {
-                if (Device.RunStatus == 3)
+                if (Device.RunStatus == DeviceStatus.USBStop)
                 {
                     if (Device.StopReasonString != "")
                         _CurStatus = Device.CurrentStatus + "[" + Device.StopReasonString + "]";

@@ -362,7 +362,7 @@ namespace TempCentre.DeviceManage.Parts
             // state, and only when it is not empty.
             if (Device.IsNewDevice)
             {
-                if (Device.RunStatus == 5 && Device.StopReasonString != "")
+                if (Device.RunStatus == DeviceStatus.Stopped && Device.StopReasonString != "")
                 {
                     val = Device.CurrentStatus + "[" + Device.StopReasonString + "]";
                 }
@@ -373,7 +373,7 @@ namespace TempCentre.DeviceManage.Parts
             }
             else
             {
-                if (Device.RunStatus == 3)
+                if (Device.RunStatus == DeviceStatus.USBStop)
                 {
                     if (Device.StopReasonString != "")
                         val = Device.CurrentStatus + "[" + Device.StopReasonString + "]";

@@ -765,7 +765,7 @@ namespace TempCentre.DeviceManage.ReportService
                 // devices and 3 for older ones.
                 if (_device.IsNewDevice)
                 {
-                    if (_device.RunStatus == 5)//虚拟设备RunStatus=5
+                    if (_device.RunStatus == DeviceStatus.Stopped)//虚拟设备RunStatus=5
                     {
                         if (_device.StopReasonString != "")
                             row14Str = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
@@ -779,7 +779,7 @@ namespace TempCentre.DeviceManage.ReportService
                 }
                 else
                 {
-                    if (_device.RunStatus == 3)
+                    if (_device.RunStatus == DeviceStatus.USBStop)
                     {
                         if (_device.StopReasonString != "")
                             row14Str = _device.CurrentStatus + "[" + _device.StopReasonString + "]";

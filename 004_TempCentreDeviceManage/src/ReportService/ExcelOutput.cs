@@ -439,7 +439,7 @@ namespace TempCentre.DeviceManage.ReportService
             // "Stopped[Button]".
             if (_device.IsNewDevice ==true)
             {
-                if (this._device.RunStatus == 5)
+                if (this._device.RunStatus == DeviceStatus.Stopped)
                 {
                     if (_device.StopReasonString != "") _currentStatus = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
                     else _currentStatus = _device.CurrentStatus;
@@ -451,7 +451,7 @@ namespace TempCentre.DeviceManage.ReportService
             }
             else
             {
-                if (this._device.RunStatus == 3)
+                if (this._device.RunStatus == DeviceStatus.USBStop)
                 {
                     if (_device.StopReasonString != "") _currentStatus = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
                     else _currentStatus = _device.CurrentStatus;

@@ -444,7 +444,7 @@ namespace TempCentre.DeviceManage.ReportService
             // non-empty stop reason added in brackets, for example "Stopped[Button]".
             if (_device.IsNewDevice)
             {
-                if (_device.RunStatus == 5)
+                if (_device.RunStatus == DeviceStatus.Stopped)
                 {
                     if (_device.StopReasonString != "")
                         state = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
@@ -458,7 +458,7 @@ namespace TempCentre.DeviceManage.ReportService
             }
             else
             {
-                if (_device.RunStatus == 3)
+                if (_device.RunStatus == DeviceStatus.USBStop)
                 {
                     if (_device.StopReasonString != "")
                         state = _device.CurrentStatus + "[" + _device.StopReasonString + "]";

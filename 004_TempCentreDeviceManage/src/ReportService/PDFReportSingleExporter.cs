@@ -1446,7 +1446,7 @@ namespace TempCentre.DeviceManage.ReportService
             // appended in brackets.
             if (_device.IsNewDevice)
             {
-                if (_device.RunStatus == 5)
+                if (_device.RunStatus == DeviceStatus.Stopped)
                 {
                     if (_device.StopReasonString != "")
                         str4 = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
@@ -1460,7 +1460,7 @@ namespace TempCentre.DeviceManage.ReportService
             }
             else
             {
-                if (_device.RunStatus == 3)
+                if (_device.RunStatus == DeviceStatus.USBStop)
                 {
                     if (_device.StopReasonString != "")
                         str4 = _device.CurrentStatus + "[" + _device.StopReasonString + "]";

@@ -315,7 +315,7 @@ namespace TempCentre.DeviceManage.ReportService
             // state, and only when it is not empty.
             if (_device.IsNewDevice)
             {
-                if (_device.RunStatus == 5)
+                if (_device.RunStatus == DeviceStatus.Stopped)
                 {
                     if (_device.StopReasonString != "")
                         strStatus = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
@@ -329,7 +329,7 @@ namespace TempCentre.DeviceManage.ReportService
             }
             else
             {
-                if (_device.RunStatus == 3)
+                if (_device.RunStatus == DeviceStatus.USBStop)
                 {
                     if (_device.StopReasonString != "")
                         strStatus = _device.CurrentStatus + "[" + _device.StopReasonString + "]";

@@ -509,7 +509,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     // new-format device, or 3 on an older one. For example, CurrentStatus
                     // "Stopped" with StopReasonString "Button" shows as "Stopped[Button]". Every
                     // other status shows CurrentStatus alone.
-                    if (Device.RunStatus == 5)
+                    if (Device.RunStatus == ElroTia.DeviceStatus.Stopped)
                     {
                         if (Device.StopReasonString != "")
                             strRunStatus = Device.CurrentStatus + "[" + Device.StopReasonString + "]";
@@ -526,7 +526,7 @@ namespace TempCentre.DeviceManage.ViewModels
                 {
                     // Older devices use 3 for the status that carries a stop reason, where
                     // new-format devices use 5. The two numbering schemes must not be merged.
-                    if (Device.RunStatus == 3)
+                    if (Device.RunStatus == ElroTia.DeviceStatus.USBStop)
                     {
                         if (Device.StopReasonString != "")
                             strRunStatus = Device.CurrentStatus + "[" + Device.StopReasonString + "]";
