@@ -107,12 +107,12 @@ namespace ElroTia
 
                 bool inRange = true;
                 settings.CH1AlarmMode = CH1AlarmMode;
-                if (CH1AlarmMode == 1)
+                if (CH1AlarmMode == Enums.AlarmMode.HighLow)
                 {
                     inRange &= AddAlarmLevel(settings.Alarms, "High", AlarmHighTemperatureLimit, Seconds(AlarmHighTemperatureDelay), HighTemperatureAlarmType, false);
                     inRange &= AddAlarmLevel(settings.Alarms, "Low", AlarmLowTemperatureLimit, Seconds(AlarmLowTemperatureDelay), LowTemperatureAlarmType, false);
                 }
-                else if (CH1AlarmMode == 2)
+                else if (CH1AlarmMode == Enums.AlarmMode.Multiple)
                 {
                     inRange &= AddAlarmLevel(settings.Alarms, "A1", A1, AlarmDelayA1, AlarmTypeA1, false);
                     inRange &= AddAlarmLevel(settings.Alarms, "A2", A2, AlarmDelayA2, AlarmTypeA2, false);
@@ -121,8 +121,8 @@ namespace ElroTia
                     inRange &= AddAlarmLevel(settings.Alarms, "A5", A5, AlarmDelayA5, AlarmTypeA5, false);
                     inRange &= AddAlarmLevel(settings.Alarms, "L3", L3, AlarmDelayL3, AlarmTypeL3, false);
                 }
-                settings.CH2AlarmMode = IsHumidity ? CH2AlarmMode : 0;
-                if (settings.CH2AlarmMode == 1)
+                settings.CH2AlarmMode = IsHumidity ? CH2AlarmMode : Enums.AlarmMode.Off;
+                if (settings.CH2AlarmMode == Enums.AlarmMode.HighLow)
                 {
                     inRange &= AddAlarmLevel(settings.HumidityAlarms, "High", AlarmHighHumidityLimit, Seconds(AlarmHighHumidityDelay), HighHumidityAlarmType, true);
                     inRange &= AddAlarmLevel(settings.HumidityAlarms, "Low", AlarmLowHumidityLimit, Seconds(AlarmLowHumidityDelay), LowHumidityAlarmType, true);
@@ -290,7 +290,7 @@ namespace ElroTia
             CH1AlarmMode = m.CH1AlarmMode;
             foreach (AlarmLevel level in m.Alarms ?? new List<AlarmLevel>())
                 SetAlarmLevel(level.Level, level.Limit, level.Delay, level.Type, false);
-            CH2AlarmMode = IsHumidity ? m.CH2AlarmMode : 0;
+            CH2AlarmMode = IsHumidity ? m.CH2AlarmMode : Enums.AlarmMode.Off;
             if (IsHumidity)
                 foreach (AlarmLevel level in m.HumidityAlarms ?? new List<AlarmLevel>())
                     SetAlarmLevel(level.Level, level.Limit, level.Delay, level.Type, true);

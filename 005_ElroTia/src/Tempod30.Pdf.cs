@@ -69,8 +69,8 @@ namespace ElroTia
             // Alarm limits
             ClearAlarms();
             CH1AlarmMode = (int)Number(mode.C1AlmMod);
-            ReadAlarmLevels(CH1AlarmMode == 2 ? MultipleLevels : HighLowLevels, mode.C1AlmTyp, mode.C1AlmLmt, mode.C1AlmDly, false);
-            CH2AlarmMode = IsHumidity ? (int)Number(mode.C2AlmMod) : 0;
+            ReadAlarmLevels(CH1AlarmMode == Enums.AlarmMode.Multiple ? MultipleLevels : HighLowLevels, mode.C1AlmTyp, mode.C1AlmLmt, mode.C1AlmDly, false);
+            CH2AlarmMode = IsHumidity ? (int)Number(mode.C2AlmMod) : Enums.AlarmMode.Off;
             if (IsHumidity)
                 ReadAlarmLevels(HighLowLevels, mode.C2AlmTyp, mode.C2AlmLmt, mode.C2AlmDly, true);
 

@@ -97,7 +97,7 @@ namespace ElroTia
         private void ComputeAlarms(List<KeyValuePair<DateTime, double>> temps, List<KeyValuePair<DateTime, double>> humidities, int interval)
         {
             LimitResult r;
-            if (CH1AlarmMode == 1)
+            if (CH1AlarmMode == Enums.AlarmMode.HighLow)
             {
                 if (EvaluateLimit(temps, AlarmHighTemperatureLimit, true, Seconds(AlarmHighTemperatureDelay), HighTemperatureAlarmType, interval, out r))
                 {
@@ -114,7 +114,7 @@ namespace ElroTia
                     LowTemperatureAlarmFirstTrigged = r.First;
                 }
             }
-            else if (CH1AlarmMode == 2)
+            else if (CH1AlarmMode == Enums.AlarmMode.Multiple)
             {
                 if (EvaluateLimit(temps, A1, true, AlarmDelayA1, AlarmTypeA1, interval, out r))
                 {
@@ -142,7 +142,7 @@ namespace ElroTia
                 }
             }
 
-            if (IsHumidity && CH2AlarmMode == 1)
+            if (IsHumidity && CH2AlarmMode == Enums.AlarmMode.HighLow)
             {
                 if (EvaluateLimit(humidities, AlarmHighHumidityLimit, true, Seconds(AlarmHighHumidityDelay), HighHumidityAlarmType, interval, out r))
                 {
@@ -302,7 +302,7 @@ namespace ElroTia
             string name = (level ?? "").Trim().ToUpperInvariant();
             if (humidity)
             {
-                if (CH2AlarmMode != 1) return;
+                if (CH2AlarmMode != Enums.AlarmMode.HighLow) return;
                 if (name == "HIGH")
                 {
                     AlarmHighHumidityLimit = text; AlarmHighHumidityDelay = Duration(delay); HighHumidityAlarmType = alarmType;
@@ -313,7 +313,7 @@ namespace ElroTia
                 }
                 return;
             }
-            if (CH1AlarmMode == 1)
+            if (CH1AlarmMode == Enums.AlarmMode.HighLow)
             {
                 if (name == "HIGH")
                 {
@@ -324,7 +324,7 @@ namespace ElroTia
                     AlarmLowTemperatureLimit = text; AlarmLowTemperatureDelay = Duration(delay); LowTemperatureAlarmType = alarmType;
                 }
             }
-            else if (CH1AlarmMode == 2)
+            else if (CH1AlarmMode == Enums.AlarmMode.Multiple)
             {
                 switch (name)
                 {

@@ -146,11 +146,11 @@ namespace ElroTia
             get
             {
                 List<string> statuses = new List<string>();
-                if (CH1AlarmMode == 1)
+                if (CH1AlarmMode == Enums.AlarmMode.HighLow)
                     statuses.AddRange(new[] { AlarmHighTemperatureStatus, AlarmLowTemperatureStatus });
-                else if (CH1AlarmMode == 2)
+                else if (CH1AlarmMode == Enums.AlarmMode.Multiple)
                     statuses.AddRange(new[] { AlarmA1Status, AlarmA2Status, AlarmA3Status, AlarmA4Status, AlarmA5Status, AlarmL3Status });
-                if (IsHumidity && CH2AlarmMode == 1)
+                if (IsHumidity && CH2AlarmMode == Enums.AlarmMode.HighLow)
                     statuses.AddRange(new[] { AlarmHighHumidityStatus, AlarmLowHumidityStatus });
                 if (statuses.Count == 0)
                     return "";

@@ -55,7 +55,7 @@ namespace TempCentre.DeviceManage.GraphHelper
                 TempData, Convert.ToInt32(GlobalCommon.GlobalProfile.Sensor1CurveLinear) < 3 ? LineStyle.Solid : LineStyle.Dash, Convert.ToInt32(GlobalCommon.GlobalProfile.Sensor1CurveLinear) % 3 + 1);
             // The humidity curve is plotted on the 0-100 right axis only when channel 2 alarm mode
             // is 1.
-            if (Device.CH2AlarmMode == 1)
+            if (Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 model.AddLineSeries("Y1", OxyColor.Parse(GlobalCommon.GlobalProfile.Sensor2AlarmLineRGB), OxyColors.White, "PointTime", "PointRH",
                     TempData, Convert.ToInt32(GlobalCommon.GlobalProfile.Sensor2CurveLinear) < 3 ? LineStyle.Solid : LineStyle.Dash, Convert.ToInt32(GlobalCommon.GlobalProfile.Sensor2CurveLinear) % 3 + 1);

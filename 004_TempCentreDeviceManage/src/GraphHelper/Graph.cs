@@ -329,7 +329,7 @@ namespace TempCentre.DeviceManage.GraphHelper
             foreach (ISuperDevice device in devices.Where(d => d != null))
             {
                 if (showTemperature) temperatureLimits.Add(Tuple.Create(device, UpperTemperatureLimits(device), LowerTemperatureLimits(device)));
-                if (showHumidity && device.IsHumidity && device.CH2AlarmMode == 1)
+                if (showHumidity && device.IsHumidity && device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                     humidityLimits.Add(Tuple.Create(device, ParseLimits(device.AlarmHighHumidityLimit), ParseLimits(device.AlarmLowHumidityLimit)));
             }
 
@@ -504,16 +504,16 @@ namespace TempCentre.DeviceManage.GraphHelper
         /// <summary>Upper alarm limits of channel 1: high (mode 1) or A1 to A3 (mode 2).</summary>
         private static List<double> UpperTemperatureLimits(ISuperDevice device)
         {
-            if (device.CH1AlarmMode == 1) return ParseLimits(device.AlarmHighTemperatureLimit);
-            if (device.CH1AlarmMode == 2) return ParseLimits(device.A1, device.A2, device.A3);
+            if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow) return ParseLimits(device.AlarmHighTemperatureLimit);
+            if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple) return ParseLimits(device.A1, device.A2, device.A3);
             return new List<double>();
         }
 
         /// <summary>Lower alarm limits of channel 1: low (mode 1) or A4, A5 and L3 (mode 2).</summary>
         private static List<double> LowerTemperatureLimits(ISuperDevice device)
         {
-            if (device.CH1AlarmMode == 1) return ParseLimits(device.AlarmLowTemperatureLimit);
-            if (device.CH1AlarmMode == 2) return ParseLimits(device.A4, device.A5, device.L3);
+            if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow) return ParseLimits(device.AlarmLowTemperatureLimit);
+            if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple) return ParseLimits(device.A4, device.A5, device.L3);
             return new List<double>();
         }
 

@@ -1631,7 +1631,7 @@ namespace TempCentre.DeviceManage.Page
 
                 // Mode 1 has one high and one low limit. Mode 2 has up to five limits: A1 to A3
                 // are tested as upper limits and A4 and A5 as lower limits.
-                if (TrimDevice.CH1AlarmMode == 1)
+                if (TrimDevice.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     int frequency;
                     DateTime? firstoverTime;
@@ -1653,7 +1653,7 @@ namespace TempCentre.DeviceManage.Page
                         TrimDevice.LowTemperatureAlarmFirstTrigged = "";
                     TrimDevice.AlarmLowTemperatureStatus = TrimDevice.LowTemperatureAlarmFirstTrigged == "" ? "OK" : "Alarm";
                 }
-                else if (TrimDevice.CH1AlarmMode == 2)
+                else if (TrimDevice.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                 {
                     if (!string.IsNullOrEmpty(TrimDevice.A1))
                     {

@@ -434,7 +434,7 @@ namespace TempCentre.DeviceManage.Parts
 
             }
             //high alarm温度报警 ALARM MODE 1温度报警 2 FDA 报警
-            if (Device.CH1AlarmMode == 1)//温度报警
+            if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)//温度报警
             {
                 // In mode 1, the high and low temperature alarms reuse rows 36 and 42, which are
                 // labelled A3 and A5. Mode 2 fills those same rows from A3 and A4, so only one
@@ -484,7 +484,7 @@ namespace TempCentre.DeviceManage.Parts
                     dgvSummary.Rows[47].Cells[serial + "_" + trip].Value = string.Format("{0}", Device.tempList.Count == 0 ? string.Empty : Device.AlarmLowTemperatureStatus);
                 }
             }
-            else if (Device.CH1AlarmMode == 2)//FDA
+            else if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)//FDA
             {
                 #region FDA 警报
                 //Alarm 1 Limit
@@ -598,7 +598,7 @@ namespace TempCentre.DeviceManage.Parts
             }
 
             //湿度                
-            if (Device.IsHumidity && Device.CH2AlarmMode == 1)
+            if (Device.IsHumidity && Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 //Alarm High Limit
                 if (!string.IsNullOrEmpty(Device.AlarmHighHumidityLimit))

@@ -414,7 +414,7 @@ namespace TempCentre.DeviceManage.Parts
             // Alarm mode 1 has only a single high and low limit. These reuse the A3 block (rows
             // 36-41) and the A5 block (rows 42-47), so mode 1 and mode 2 devices share rows. Mode
             // 2 writes its A4 limit into the same rows 42-47 as the mode 1 low limit.
-            if (Device.CH1AlarmMode == 1)
+            if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 // Highest
                 if (!string.IsNullOrEmpty(Device.AlarmHighTemperatureLimit))
@@ -442,7 +442,7 @@ namespace TempCentre.DeviceManage.Parts
                     flex.Rows[47][SerialNumber + "_" + TripNumber] = string.Format("{0}", Device.tempList.Count == 0 ? string.Empty : Device.AlarmLowTemperatureStatus);
                 }
             }
-            else if (Device.CH1AlarmMode == 2)
+            else if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
             {
                 //T A1
                 if (!string.IsNullOrEmpty(Device.A1))
@@ -499,7 +499,7 @@ namespace TempCentre.DeviceManage.Parts
             }
             // Humidity alarms are shown only for humidity devices in alarm mode 1. Any other
             // CH2AlarmMode leaves rows 54-65 empty.
-            if (Device.IsHumidity && Device.CH2AlarmMode == 1)
+            if (Device.IsHumidity && Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 // Highest
                 if (!string.IsNullOrEmpty(Device.AlarmHighHumidityLimit))

@@ -301,14 +301,14 @@ namespace TempCentre.DeviceManage.ReportService
                         row.GetCell(col).CellStyle = style1;
                         row.CreateCell(col + 1, CellType.Numeric).SetCellValue(DordaRelHelper.SetSymbol(tempDataWithHumidityList[i].PointTemp, GlobalCommon.GlobalProfile.symbol));
                         row.GetCell(col + 1).CellStyle = style1;
-                        if (Device.CH1AlarmMode == 1)
+                        if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                         {
                             if (this.GtLtEqualFun(Device, tempDataWithHumidityList[i].PointTemp, 1))
                             {
                                 row.GetCell(col + 1).CellStyle = style2;
                             }
                         }
-                        else if (Device.CH1AlarmMode == 2)
+                        else if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                         {
                             if (this.GtLtEqualFun(Device, tempDataWithHumidityList[i].PointTemp, 2))
                             {
@@ -320,7 +320,7 @@ namespace TempCentre.DeviceManage.ReportService
                             // PointRH.Value assumes every humidity reading has a value.
                             row.CreateCell(col + 2, CellType.Numeric).SetCellValue(DordaRelHelper.SetSymbol(tempDataWithHumidityList[i].PointRH.Value, GlobalCommon.GlobalProfile.symbol));
                             row.GetCell(col + 2).CellStyle = style1;
-                            if (Device.CH2AlarmMode == 1)
+                            if (Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (this.GtLtEqualFun(Device, tempDataWithHumidityList[i].PointRH, 3))
                                 {
@@ -370,14 +370,14 @@ namespace TempCentre.DeviceManage.ReportService
                             row.GetCell(1).CellStyle = style1;
                             row.CreateCell(2, CellType.Numeric).SetCellValue(DordaRelHelper.SetSymbol(p.PointTemp, GlobalCommon.GlobalProfile.symbol));
                             row.GetCell(2).CellStyle = style1;
-                            if (device.CH1AlarmMode == 1)
+                            if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (this.GtLtEqualFun(device, p.PointTemp, 1))
                                 {
                                     row.GetCell(2).CellStyle = style2;
                                 }
                             }
-                            else if (device.CH1AlarmMode == 2)
+                            else if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                             {
                                 if (this.GtLtEqualFun(device, p.PointTemp, 2))
                                 {
@@ -394,7 +394,7 @@ namespace TempCentre.DeviceManage.ReportService
                             {
                                 row.CreateCell(3).SetCellValue(DordaRelHelper.SetSymbol(p.PointRH.Value, GlobalCommon.GlobalProfile.symbol));
                                 row.GetCell(3).CellStyle = style1;
-                                if (device.CH2AlarmMode == 1)
+                                if (device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (this.GtLtEqualFun(device, p.PointRH, 3))
                                     {
@@ -821,7 +821,7 @@ namespace TempCentre.DeviceManage.ReportService
                 // Alarm mode 1 uses only the high and low limits. These are written into the A3
                 // and A4 blocks (rows 36 and 42), and every other block is blanked so the column
                 // has no missing cells.
-                if (_device.CH1AlarmMode == 1)
+                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     //高温
                     if (!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit))
@@ -863,7 +863,7 @@ namespace TempCentre.DeviceManage.ReportService
                         CreateLimitDataCell(summary, 60, col, RightStyle, RightStyleColor);
                     }
                 }
-                else if (_device.CH1AlarmMode == 2)
+                else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                 {
                     if (!string.IsNullOrEmpty(_device.A1))
                     {
@@ -950,7 +950,7 @@ namespace TempCentre.DeviceManage.ReportService
                     CreateLimitDataCell(summary, 60, col, RightStyle, RightStyleColor);
                 }
                 //高温湿 低温湿 
-                if (_device.IsHumidity && _device.CH2AlarmMode == 1)
+                if (_device.IsHumidity && _device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     //(温湿度)高温湿
                     if (!string.IsNullOrEmpty(_device.AlarmHighHumidityLimit))

@@ -666,7 +666,7 @@ namespace TempCentre.DeviceManage.ReportService
         private void Alarms(HSSFSheet sheet, int rowIndex)
         {
             int rowIndexTmp = rowIndex;
-            if (_device.CH1AlarmMode == 0)
+            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
             {
                 Console.WriteLine("no alarm");
                 return;
@@ -680,7 +680,7 @@ namespace TempCentre.DeviceManage.ReportService
             string strTime = string.Empty;
             // In mode 1 a limit is listed only when its limit string is non-empty, so a device
             // with only a high limit gets a single block.
-            if (_device.CH1AlarmMode == 1)
+            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
 
                 string name = string.Format("{0} {1}", (ThemResExt.GetThemeRes("ExcelReport", "strPrimarySensor") as string).ToString(), (ThemResExt.GetThemeRes("ExcelReport", "strTemperature") as string).ToString());
@@ -813,7 +813,7 @@ namespace TempCentre.DeviceManage.ReportService
                 }
 
             }
-            else if (_device.CH1AlarmMode == 2)
+            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
             {
                 string name = string.Format("{0} {1}", (ThemResExt.GetThemeRes("ExcelReport", "strPrimarySensor") as string).ToString(), (ThemResExt.GetThemeRes("ExcelReport", "strTemperature") as string).ToString());
                 AddCellContent(sheet, rowIndexTmp, name, "", 1);
@@ -1195,14 +1195,14 @@ namespace TempCentre.DeviceManage.ReportService
                     cell.SetCellValue(TempSenHelper.GetFormattedDateTime(_device.tempList[i].PointTime.ToLocalTime(), GlobalCommon.GlobalProfile.DateTimeFormator));
 
                     cell = row.CreateCell(2);
-                    if (this._device.CH1AlarmMode == 1)
+                    if (this._device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                     {
                         if (GtLtEqualFun(_device, _device.tempList[i].PointTemp, 1))
                             cell.CellStyle = cellStyleRed;//假设进入报警状态，则改成红色
                         else
                             cell.CellStyle = cellStyleCommon;
                     }
-                    else if (this._device.CH1AlarmMode == 2)
+                    else if (this._device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                     {
                         if (GtLtEqualFun(this._device, _device.tempList[i].PointTemp, 2))
                             cell.CellStyle = cellStyleRed;//假设进入报警状态，则改成红色
@@ -1219,7 +1219,7 @@ namespace TempCentre.DeviceManage.ReportService
                     {
                         cell = row.CreateCell(3);
 
-                        if (this._device.CH2AlarmMode == 1)
+                        if (this._device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                         {
                             // RHList is indexed with the same i as tempList, so both lists must be
                             // the same length and order. Humidity colouring applies only when
@@ -1634,7 +1634,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 // The red test here is inclusive (>= high or <= low) and does not
                                 // consult GlobalCommon.ifReplaceGtSymbol the way GtLtEqualFun
                                 // does. In the humidity layout only alarm mode 1 is checked.
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1660,7 +1660,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 else
                                     cell.CellStyle = cellStyle8;
 
-                                if (_device.CH2AlarmMode == 1)
+                                if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (LoggerTmpList[p].PointRH >= Convert.ToDouble(_device.AlarmHighHumidityLimit) || LoggerTmpList[p].PointRH <= Convert.ToDouble(_device.AlarmLowHumidityLimit))
                                     {
@@ -1690,7 +1690,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 else
                                     cell.CellStyle = cellStyle8;
 
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1709,7 +1709,7 @@ namespace TempCentre.DeviceManage.ReportService
                                             cell.CellStyle = cellStyle8;
                                     }
                                 }
-                                else if (_device.CH1AlarmMode == 2)
+                                else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                                 {
                                     // In alarm mode 2, only A3 (upper) and A4 (lower) decide the
                                     // colour. This matches case 2 of GtLtEqualFun.
@@ -1901,7 +1901,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 else
                                     cell.CellStyle = cellStyle6;
 
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1922,7 +1922,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 else
                                     cell.CellStyle = cellStyle6;
 
-                                if (_device.CH2AlarmMode == 1)
+                                if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (LoggerTmpList[p].PointRH >= Convert.ToDouble(_device.AlarmHighHumidityLimit) || LoggerTmpList[p].PointRH <= Convert.ToDouble(_device.AlarmLowHumidityLimit))
                                     {
@@ -1951,7 +1951,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 else
                                     cell.CellStyle = cellStyle6;
 
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1970,7 +1970,7 @@ namespace TempCentre.DeviceManage.ReportService
                                             cell.CellStyle = cellStyle6;
                                     }
                                 }
-                                else if (_device.CH1AlarmMode == 2)
+                                else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                                 {
                                     if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.A3) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.A4))
                                     {

@@ -669,19 +669,19 @@ namespace TempCentre.DeviceManage.ReportService
             cell8.CellStyle = GetStyle(true, false,1);
             // Mode 1 is the high/low layout and mode 2 is the multi-zone A1–A5 layout. The heading
             // reflects CH1AlarmMode first.
-            if (_device.CH1AlarmMode == 0)
+            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
             {
-                if (_device.CH2AlarmMode == 0)
+                if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.Off)
                 {
                     cell8.SetCellValue(((System.String)(DordaRelCommon.Localization.ThemResExt.GetThemeRes("ExcelReport", "NoAlarmSetting"))).ToString());
 
                 }
-                else if (_device.CH2AlarmMode == 0)
+                else if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.Off)
                 {
                     cell8.SetCellValue(((System.String)(DordaRelCommon.Localization.ThemResExt.GetThemeRes("ExcelReport", "strHighLowAlarm"))).ToString());
                 }
             }
-            else if (_device.CH1AlarmMode == 1)
+            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 cell8.SetCellValue(((System.String)(DordaRelCommon.Localization.ThemResExt.GetThemeRes("ExcelReport", "strHighLowAlarm"))).ToString());
             }
@@ -721,7 +721,7 @@ namespace TempCentre.DeviceManage.ReportService
             cell8.SetCellValue(((System.String)(DordaRelCommon.Localization.ThemResExt.GetThemeRes("ExcelReport", "strAlarmStatus"))).ToString());
 
             int index = rowIndex + 2;
-            if (_device.CH1AlarmMode == 1)
+            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 // Each high/low zone row is written only when its limit string is non-empty.
                 // Missing limits produce no row, not a blank row.
@@ -857,7 +857,7 @@ namespace TempCentre.DeviceManage.ReportService
                     }
                 }
             }
-            else if (_device.CH1AlarmMode == 2)
+            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
             {
                 // In multi-zone mode, A1, A2 and A5 are optional. A3, the A4 range row and A5's
                 // own row are always written.
@@ -1268,14 +1268,14 @@ namespace TempCentre.DeviceManage.ReportService
                         cellt2 = rowt2.CreateCell(2);
                         // A value is shown in the red right-hand style when it is beyond the
                         // limits of the active alarm mode. No alarm mode means no highlighting.
-                        if (_device.CH1AlarmMode == 1)
+                        if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                         {
                             if (GtLtEqualFun(_device, _device.tempList[i].PointTemp, 1))
                                 cellt2.CellStyle = styleRedRight;
                             else
                                 cellt2.CellStyle = styleCenter;
                         }
-                        else if (_device.CH1AlarmMode == 2)
+                        else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                         {
                             if (GtLtEqualFun(_device, _device.tempList[i].PointTemp, 2))
                                 cellt2.CellStyle = styleRedRight;
@@ -1290,7 +1290,7 @@ namespace TempCentre.DeviceManage.ReportService
                         {
                             cellt2 = rowt2.CreateCell(3);
 
-                            if (_device.CH2AlarmMode == 1)
+                            if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 // RHList is read at the same index as tempList, so both lists must
                                 // have the same length and order.
@@ -1630,7 +1630,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 // The highlight style replaces the normal one only when the value
                                 // is beyond the limits, and equality counts here. For the first
                                 // and last rows of a block it uses the matching border variant.
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1653,7 +1653,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = styleRight;
                                 else
                                     cellt2.CellStyle = TidleRight;
-                                if (_device.CH2AlarmMode == 1)
+                                if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (tempData[dataIndex].PointRH.Value >= Convert.ToDouble(_device.AlarmHighHumidityLimit) || tempData[dataIndex].PointRH.Value <= Convert.ToDouble(_device.AlarmLowHumidityLimit))
                                     {
@@ -1685,7 +1685,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = styleRight;
                                 else
                                     cellt2.CellStyle = TidleRight;
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1704,7 +1704,7 @@ namespace TempCentre.DeviceManage.ReportService
                                             cellt2.CellStyle = styleRight;
                                     }
                                 }
-                                else if (_device.CH1AlarmMode == 2)
+                                else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                                 {
                                     if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.A3) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.A4))
                                     {
@@ -1908,7 +1908,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = styleRight;
                                 else
                                     cellt2.CellStyle = TidleRight;
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1931,7 +1931,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = styleRight;
                                 else
                                     cellt2.CellStyle = TidleRight;
-                                if (_device.CH2AlarmMode == 1)
+                                if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (tempData[dataIndex].PointRH.Value >= Convert.ToDouble(_device.AlarmHighHumidityLimit) || tempData[dataIndex].PointRH.Value <= Convert.ToDouble(_device.AlarmLowHumidityLimit))
                                     {
@@ -1962,7 +1962,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = styleRight;
                                 else
                                     cellt2.CellStyle = TidleRight;
-                                if (_device.CH1AlarmMode == 1)
+                                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     {
@@ -1981,7 +1981,7 @@ namespace TempCentre.DeviceManage.ReportService
                                             cellt2.CellStyle = styleRight;
                                     }
                                 }
-                                else if (_device.CH1AlarmMode == 2)
+                                else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                                 {
                                     if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.A3) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.A4))
                                     {

@@ -724,10 +724,10 @@ namespace TempCentre.DeviceManage.ReportService
 
             // With CH1 mode 0 no temperature rows are shown, and the header row is added only if
             // the humidity group below needs it.
-            if (_device.CH1AlarmMode == 0)
+            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
             {
             }
-            else if (_device.CH1AlarmMode == 1)
+            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 SetPdfPCellValue(alarmsHeaderstr, AlarmsTable, true);
                 if (IsStringArrayNotEmpty(highRowContents))
@@ -739,7 +739,7 @@ namespace TempCentre.DeviceManage.ReportService
                     SetPdfPCellValue(lowRowContents, AlarmsTable, false);
                 }
             }
-            else if (_device.CH1AlarmMode == 2)
+            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
             {          
                 SetPdfPCellValue(alarmsHeaderstr, AlarmsTable, true);
                 if (IsStringArrayNotEmpty(a1RowContents))
@@ -771,11 +771,11 @@ namespace TempCentre.DeviceManage.ReportService
                     SetPdfPCellValue(l3RowContents, AlarmsTable, false);
                 }
             }
-            if (_device.IsHumidity && (_device.CH2AlarmMode == 1))
+            if (_device.IsHumidity && (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow))
             {
                 // This adds the header only when no temperature group has already added it, so the
                 // header never appears twice.
-                if (_device.CH1AlarmMode == 0)
+                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
                     SetPdfPCellValue(alarmsHeaderstr, AlarmsTable, true);
                 if (IsStringArrayNotEmpty(highHRowContents))
                 {
@@ -872,7 +872,7 @@ namespace TempCentre.DeviceManage.ReportService
             #region 如果有128H的设备，而且启用了Humidity
             // Humidity rows are filled only for humidity devices with CH2 alarm mode 1, which
             // matches the condition GenerateAlarms uses to print them.
-            if (device.IsHumidity&&device.CH2AlarmMode==1)//显示湿度
+            if (device.IsHumidity&&device.CH2AlarmMode==ElroTia.Enums.AlarmMode.HighLow)//显示湿度
             {
                 if (!string.IsNullOrEmpty(device.AlarmLowHumidityLimit))
                 {
@@ -930,7 +930,7 @@ namespace TempCentre.DeviceManage.ReportService
             #endregion
 
 
-            if (device.CH1AlarmMode == 1)
+            if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 #region Low
                 if (!string.IsNullOrEmpty(device.AlarmLowTemperatureLimit))
@@ -996,7 +996,7 @@ namespace TempCentre.DeviceManage.ReportService
                 #endregion
 
             }
-            else if (device.CH1AlarmMode == 2)
+            else if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
             {
                 #region a1
                 if (!string.IsNullOrEmpty(device.A1))
@@ -1686,7 +1686,7 @@ namespace TempCentre.DeviceManage.ReportService
             if (_device != null)
             {
                 // The alarm section flag is set only when both channels have alarm modes on.
-                if (_device.CH1AlarmMode != 0 && _device.CH2AlarmMode != 0)
+                if (_device.CH1AlarmMode != ElroTia.Enums.AlarmMode.Off && _device.CH2AlarmMode != ElroTia.Enums.AlarmMode.Off)
                 {
                     isAlarmShown = true;
                 }

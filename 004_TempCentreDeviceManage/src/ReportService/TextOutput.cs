@@ -723,7 +723,7 @@ namespace TempCentre.DeviceManage.ReportService
         {
             // Mode 0 writes nothing for the temperature alarms. Mode 1 writes the high/low pair.
             // Mode 2 writes the levels A1–A5 and L3.
-            if (_device.CH1AlarmMode == 0)
+            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
             {
                 Console.WriteLine("no alarm");
             }
@@ -731,7 +731,7 @@ namespace TempCentre.DeviceManage.ReportService
             {
                 string ret = string.Empty;
                 string temp = string.Empty;
-                if (_device.CH1AlarmMode == 1)
+                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     string num = string.Format("{0} {1}", ThemResExt.GetThemeRes("ExcelReport", "strPrimarySensor").ToString(), ThemResExt.GetThemeRes("ExcelReport", "strTemperature").ToString());
                     // In mode 1 each limit is written only when it is set.
@@ -800,7 +800,7 @@ namespace TempCentre.DeviceManage.ReportService
                         sw.WriteLine("\t");
                     }
                 }
-                else if (_device.CH1AlarmMode == 2)
+                else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                 {
                     string num = string.Format("{0} {1}", ThemResExt.GetThemeRes("ExcelReport", "strPrimarySensor").ToString(), ThemResExt.GetThemeRes("ExcelReport", "strTemperature").ToString());
 
@@ -1475,7 +1475,7 @@ namespace TempCentre.DeviceManage.ReportService
                             celle.CellStyle = isLast ? PStyle_last : PStyle_none;
                             // Highlighting uses inclusive comparison (>= and <=). A reading
                             // exactly on a limit is marked red.
-                            if (_device.CH1AlarmMode == 1)
+                            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     celle.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
@@ -1484,7 +1484,7 @@ namespace TempCentre.DeviceManage.ReportService
                             celle = rowe.CreateCell(2);
                             celle.SetCellFormula("'" + ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") + "'!D" + (ikey + 2));
                             celle.CellStyle = isLast ? PStyle_last : PStyle_none;
-                            if (_device.CH2AlarmMode == 1)
+                            if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 // PointRH is nullable. .Value throws when a humidity reading is
                                 // missing.
@@ -1501,12 +1501,12 @@ namespace TempCentre.DeviceManage.ReportService
                             celle = rowe.CreateCell(1);
                             celle.SetCellFormula("'" + ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") + "'!C" + (ikey + 2));
                             celle.CellStyle = isLast ? PStyle_last : PStyle_none;
-                            if (_device.CH1AlarmMode == 1)
+                            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     celle.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
                             }
-                            else if (_device.CH1AlarmMode == 2)
+                            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                             {
                                 // In mode 2 only the A3/A4 pair decides highlighting. The other
                                 // levels do not colour cells.
@@ -1631,7 +1631,7 @@ namespace TempCentre.DeviceManage.ReportService
                             cellf = rowf.CreateCell(index1Col + 1);
                             cellf.SetCellFormula("'" + ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") + "'!C" + (ikey + 2));
                             cellf.CellStyle = isLast ? PStyle_last : PStyle_none;
-                            if (_device.CH1AlarmMode == 1)
+                            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     cellf.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
@@ -1640,7 +1640,7 @@ namespace TempCentre.DeviceManage.ReportService
                             cellf = rowf.CreateCell(index1Col + 2);
                             cellf.SetCellFormula("'" + ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") + "'!D" + (ikey + 2));
                             cellf.CellStyle = isLast ? PStyle_last : PStyle_none;
-                            if (_device.CH2AlarmMode == 1)
+                            if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (itemList[ikey].PointRH.Value >= Convert.ToDouble(_device.AlarmHighHumidityLimit) || itemList[ikey].PointRH.Value <= Convert.ToDouble(_device.AlarmLowHumidityLimit))
                                     cellf.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
@@ -1655,12 +1655,12 @@ namespace TempCentre.DeviceManage.ReportService
                             cellf = rowf.CreateCell(index1Col + 1);
                             cellf.SetCellFormula("'" + ThemResExt.GetThemeRes("ExcelReport", "strDataTabular") + "'!C" + (ikey + 2));
                             cellf.CellStyle = isLast ? PStyle_last : PStyle_none;
-                            if (_device.CH1AlarmMode == 1)
+                            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
                                     cellf.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
                             }
-                            else if (_device.CH1AlarmMode == 2)
+                            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                             {
                                 if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.A3) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.A4))
                                     cellf.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);

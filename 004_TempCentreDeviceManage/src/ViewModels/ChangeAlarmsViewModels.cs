@@ -328,18 +328,18 @@ namespace TempCentre.DeviceManage.ViewModels {
                     if (_device.IsHumidity) {
                         // On a humidity device any non-zero channel mode selects high/low; a
                         // channel whose mode is 0 has both of its checkboxes cleared.
-                        if (_device.CH1AlarmMode != 0 || _device.CH2AlarmMode != 0) {//0代表不设置，另外的都是设置
+                        if (_device.CH1AlarmMode != ElroTia.Enums.AlarmMode.Off || _device.CH2AlarmMode != ElroTia.Enums.AlarmMode.Off) {//0代表不设置，另外的都是设置
                             NoAlarmSettingIsChecked = false;
                             HighLowIsChecked = true;
                             MultipleIsChecked = false;
                             VisibilityMultipleAlarms = System.Windows.Visibility.Collapsed;
                             VisibilityHighLowAlarm = System.Windows.Visibility.Visible;
                             VisibilityChecked = System.Windows.Visibility.Visible;
-                            if (_device.CH1AlarmMode == 0) {
+                            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off) {
                                 THighIsChecked = false;
                                 TLowIsChecked = false;
                             }
-                            if (_device.CH2AlarmMode == 0) {
+                            if (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.Off) {
                                 HHighIsChecked = false;
                                 HLowIsChecked = false;
                             }
@@ -390,7 +390,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                         }
                     }
                     else {//普温
-                        if (_device.CH1AlarmMode == 1) {//1代表高低
+                        if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow) {//1代表高低
                             NoAlarmSettingIsChecked = false;
                             HighLowIsChecked = true;
                             MultipleIsChecked = false;
@@ -419,7 +419,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                                 TLowIsEnabled = false;
                             }
                         }
-                        else if (_device.CH1AlarmMode == 2) { //2多阈值
+                        else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple) { //2多阈值
                             NoAlarmSettingIsChecked = false;
                             HighLowIsChecked = false;
                             MultipleIsChecked = true;
@@ -1924,22 +1924,22 @@ namespace TempCentre.DeviceManage.ViewModels {
             int totalSec = 0;
 
             if (NoAlarmSettingIsChecked) {
-                _CAdevice.CH1AlarmMode = 0;
-                _CAdevice.CH2AlarmMode = 0;
+                _CAdevice.CH1AlarmMode = ElroTia.Enums.AlarmMode.Off;
+                _CAdevice.CH2AlarmMode = ElroTia.Enums.AlarmMode.Off;
             } else if (HighLowIsChecked) {
                 if (_CAdevice.IsHumidity) {
                     // On humidity devices a channel's mode goes to 0 only when both of its
                     // checkboxes are off; any checked limit that has a value sets the mode back to
                     // 1 below.
                     if (!THighIsChecked && !TLowIsChecked) {
-                        _CAdevice.CH1AlarmMode = 0;
+                        _CAdevice.CH1AlarmMode = ElroTia.Enums.AlarmMode.Off;
                     }
                     if (!HHighIsChecked && !HLowIsChecked) {
-                        _CAdevice.CH2AlarmMode = 0;
+                        _CAdevice.CH2AlarmMode = ElroTia.Enums.AlarmMode.Off;
                     }
                     if (THighIsChecked && THighIsValue.HasValue) {
 
-                        _CAdevice.CH1AlarmMode = 1;
+                        _CAdevice.CH1AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                         _CAdevice.AlarmHighTemperatureLimit = THighIsValue.Value.ToString();
                         _CAdevice.HighTemperatureAlarmType = GetEvent(CobHightTSelectedValue);
                         // totalSec is reused for each limit in turn, so each block must set it
@@ -1960,7 +1960,7 @@ namespace TempCentre.DeviceManage.ViewModels {
 
                     }
                     if (TLowIsChecked && TLowIsValue.HasValue) {
-                        _CAdevice.CH1AlarmMode = 1;
+                        _CAdevice.CH1AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                         _CAdevice.AlarmLowTemperatureLimit = TLowIsValue.Value.ToString();
                         _CAdevice.LowTemperatureAlarmType = GetEvent(CobLowTSelectedValue);
                         totalSec = GetTotalTimeFromDiffModel(upTLowModel, _CAdevice, ucTLowModel);
@@ -1978,7 +1978,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                         _CAdevice.AlarmLowTemperatureStatus = _CAdevice.LowTemperatureAlarmFirstTrigged == "" ? "OK" : "Alarm";
                     }
                     if (HHighIsChecked && HHighValue.HasValue) {
-                        _CAdevice.CH2AlarmMode = 1;
+                        _CAdevice.CH2AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                         _CAdevice.AlarmHighHumidityLimit = HHighValue.Value.ToString();
                         _CAdevice.HighHumidityAlarmType = GetEvent(CobHightHSelectedValue);
                         totalSec = GetTotalTimeFromDiffModel(upHHighModel, _CAdevice, ucHHighModel);
@@ -1996,7 +1996,7 @@ namespace TempCentre.DeviceManage.ViewModels {
                         _CAdevice.AlarmHighHumidityStatus = _CAdevice.HighHumidityAlarmFirstTrigged == "" ? "OK" : "Alarm";
                     }
                     if (HLowIsChecked && HLowValue.HasValue) {
-                        _CAdevice.CH2AlarmMode = 1;
+                        _CAdevice.CH2AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                         _CAdevice.AlarmLowHumidityLimit = HLowValue.Value.ToString();
                         _CAdevice.LowHumidityAlarmType = GetEvent(CobLowHSelectedValue);
                         totalSec = GetTotalTimeFromDiffModel(upHLowModel, _CAdevice, ucHLowModel);
@@ -2017,8 +2017,8 @@ namespace TempCentre.DeviceManage.ViewModels {
                 else {
                     // A temperature-only device always saves mode 1 here, even if neither limit is
                     // written.
-                    _CAdevice.CH1AlarmMode = 1;
-                    _CAdevice.CH2AlarmMode = 0;
+                    _CAdevice.CH1AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
+                    _CAdevice.CH2AlarmMode = ElroTia.Enums.AlarmMode.Off;
                     if (THighIsChecked && THighIsValue.HasValue) {
                         _CAdevice.AlarmHighTemperatureLimit = THighIsValue.Value.ToString();
                         _CAdevice.HighTemperatureAlarmType = GetEvent(CobHightTSelectedValue);
@@ -2058,8 +2058,8 @@ namespace TempCentre.DeviceManage.ViewModels {
                 // Multi-threshold mode maps the dialog fields to the device fields with a shift:
                 // A5 here is device A4, and A6 here is device A5. A3 and A5 are written whenever
                 // they have a value, with no checkbox.
-                _CAdevice.CH1AlarmMode = 2;
-                _CAdevice.CH2AlarmMode = 0;
+                _CAdevice.CH1AlarmMode = ElroTia.Enums.AlarmMode.Multiple;
+                _CAdevice.CH2AlarmMode = ElroTia.Enums.AlarmMode.Off;
                 if (A1IsChecked && A1Value.HasValue) {
                     _CAdevice.A1 = A1Value.Value.ToString();
                     _CAdevice.AlarmTypeA1 = GetEvent(CobA1SelectedValue);

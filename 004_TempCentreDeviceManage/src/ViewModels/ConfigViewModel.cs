@@ -407,34 +407,34 @@ namespace TempCentre.DeviceManage.ViewModels
             device.AlarmHighTemperatureLimit = device.AlarmLowTemperatureLimit = "";
             device.AlarmHighHumidityLimit = device.AlarmLowHumidityLimit = "";
             device.A1 = device.A2 = device.A3 = device.A4 = device.A5 = device.L3 = "";
-            device.CH1AlarmMode = 0;
-            device.CH2AlarmMode = 0;
+            device.CH1AlarmMode = ElroTia.Enums.AlarmMode.Off;
+            device.CH2AlarmMode = ElroTia.Enums.AlarmMode.Off;
             if (m.HighLowIsChecked)
             {
                 if (m.CH1IsChecked && m.THighIsChecked && m.THighIsValue.HasValue)
                 {
-                    device.CH1AlarmMode = 1;
+                    device.CH1AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                     device.AlarmHighTemperatureLimit = m.THighIsValue.Value.ToString();
                     device.HighTemperatureAlarmType = GetEvent(m.CobHightTSelectedValue);
                     device.AlarmHighTemperatureDelay = DordaRelHelper.ConvertSencondToFormmatedTime(GetDelay(device, upTHightModel, ucTHightModel).ToString());
                 }
                 if (m.CH1IsChecked && m.TLowIsChecked && m.TLowIsValue.HasValue)
                 {
-                    device.CH1AlarmMode = 1;
+                    device.CH1AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                     device.AlarmLowTemperatureLimit = m.TLowIsValue.Value.ToString();
                     device.LowTemperatureAlarmType = GetEvent(m.CobLowTSelectedValue);
                     device.AlarmLowTemperatureDelay = DordaRelHelper.ConvertSencondToFormmatedTime(GetDelay(device, upTLowModel, ucTLowModel).ToString());
                 }
                 if (m.isHAisle && m.CH2IsChecked && m.HHighIsChecked && m.HHighValue.HasValue)
                 {
-                    device.CH2AlarmMode = 1;
+                    device.CH2AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                     device.AlarmHighHumidityLimit = m.HHighValue.Value.ToString();
                     device.HighHumidityAlarmType = GetEvent(m.CobHightHSelectedValue);
                     device.AlarmHighHumidityDelay = DordaRelHelper.ConvertSencondToFormmatedTime(GetDelay(device, upHHighModel, ucHHighModel).ToString());
                 }
                 if (m.isHAisle && m.CH2IsChecked && m.HLowIsChecked && m.HLowValue.HasValue)
                 {
-                    device.CH2AlarmMode = 1;
+                    device.CH2AlarmMode = ElroTia.Enums.AlarmMode.HighLow;
                     device.AlarmLowHumidityLimit = m.HLowValue.Value.ToString();
                     device.LowHumidityAlarmType = GetEvent(m.CobLowHSelectedValue);
                     device.AlarmLowHumidityDelay = DordaRelHelper.ConvertSencondToFormmatedTime(GetDelay(device, upHLowModel, ucHLowModel).ToString());
@@ -442,7 +442,7 @@ namespace TempCentre.DeviceManage.ViewModels
             }
             else if (m.MultipleIsChecked)
             {
-                device.CH1AlarmMode = 2;
+                device.CH1AlarmMode = ElroTia.Enums.AlarmMode.Multiple;
                 if (m.A1IsChecked && m.A1Value.HasValue)
                 {
                     device.A1 = m.A1Value.Value.ToString();

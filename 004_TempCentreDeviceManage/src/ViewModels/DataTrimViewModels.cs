@@ -617,7 +617,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             // A3 are high (at or above) and A4 to A5 are low (at or below), each
                             // with a delay already in seconds. An empty limit leaves that alarm's
                             // fields as cloned.
-                            if (TrimDevice.CH1AlarmMode == 1)
+                            if (TrimDevice.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
                                 if (!string.IsNullOrEmpty(TrimDevice.AlarmHighTemperatureLimit))
                                 {
@@ -650,7 +650,7 @@ namespace TempCentre.DeviceManage.ViewModels
 
                                 }
                             }
-                            else if (TrimDevice.CH1AlarmMode == 2)
+                            else if (TrimDevice.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                             {
                                 if (!string.IsNullOrEmpty(TrimDevice.A1))
                                 {
@@ -724,7 +724,7 @@ namespace TempCentre.DeviceManage.ViewModels
                                 TrimDevice.LowestH = MaxMinRHData(TrimPointRHKeyValueList, false);
                                 // Average() throws when no humidity points fall in the range.
                                 TrimDevice.AverageH = Math.Round(TrimPointRHKeyValueList.Select(p => p.PointRH).Average(), 1).ToString();
-                                if (TrimDevice.CH2AlarmMode == 1)
+                                if (TrimDevice.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
                                     if (!string.IsNullOrEmpty(TrimDevice.AlarmHighHumidityLimit))
                                     {

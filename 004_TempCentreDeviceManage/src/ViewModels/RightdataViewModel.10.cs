@@ -38,16 +38,16 @@ namespace TempCentre.DeviceManage.ViewModels
                 // CH1AlarmMode selects the temperature layout: 0 means no temperature rows, 1
                 // means high/low rows, 2 means multi-zone rows. No other value adds rows or
                 // changes AlarmInformation.
-                if (Device.CH1AlarmMode == 0)
+                if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
                 {
                     // With no temperature alarm but a humidity mode set, the summary still shows
                     // the high/low text, because humidity alarms are high/low rows.
-                    if (Device.CH2AlarmMode == 0)
+                    if (Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.Off)
                         AlarmInformation = ThemResExt.GetThemeRes("Summary", "StrNoAlarmSetting").ToString();
                     else
                         AlarmInformation = ThemResExt.GetThemeRes("Summary", "StrHighLowAlarm").ToString();
                 }
-                else if (Device.CH1AlarmMode == 1)
+                else if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     // IsHumidity only changes the labels here: THigh/TLow instead of High/Low. The
                     // values and counters are the same in both branches.
@@ -125,7 +125,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     // was added.
                     AlarmInformation = ThemResExt.GetThemeRes("Summary", "StrHighLowAlarm").ToString();
                 }
-                else if (Device.CH1AlarmMode == 2)
+                else if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                 {
                     AlarmInformation = ThemResExt.GetThemeRes("Summary", "StrMultipleAlarms").ToString();
                     // In multi-zone mode the rows are added in a fixed order: A1, A2, A3, ideal
@@ -227,7 +227,7 @@ namespace TempCentre.DeviceManage.ViewModels
                 }
                 // Humidity rows depend only on CH2AlarmMode and IsHumidity, not on the temperature
                 // mode. They are added after all temperature rows.
-                if (Device.CH2AlarmMode == 1)//湿度
+                if (Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)//湿度
                 {
                     if (Device.IsHumidity)
                     {

@@ -96,7 +96,7 @@ namespace TempCentre.DeviceManage.ViewModels
             // channel 1 rows.
             switch (Tag.CH1AlarmMode)
             {
-                case 1:
+                case ElroTia.Enums.AlarmMode.HighLow:
                     AlarmConfig ent = new AlarmConfig();
                     // The ID is set before the limit check. If the low limit is empty, this object
                     // is dropped and the ID is not used.
@@ -173,7 +173,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     break;
                 // Mode 2 maps the device thresholds L3 and A5 to A1 onto levels of the same names,
                 // all on CH1.
-                case 2:
+                case ElroTia.Enums.AlarmMode.Multiple:
                     ent = new AlarmConfig();
                     if (!string.IsNullOrEmpty(Tag.L3))
                     {
@@ -369,7 +369,7 @@ namespace TempCentre.DeviceManage.ViewModels
             // returned untouched.
             if (Tag.IsHumidity)
             {
-                if (Tag.CH2AlarmMode == 1)
+                if (Tag.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     // Humidity alarms reuse the temperature field names. AlarmTemp holds the
                     // humidity limit, and Sensor "CH2" tells the two channels apart.
@@ -457,7 +457,7 @@ namespace TempCentre.DeviceManage.ViewModels
             // levels A5 to A1 only, with no L3 row.
             switch (Tag.CH1AlarmMode)
             {
-                case 1:
+                case ElroTia.Enums.AlarmMode.HighLow:
                     AlarmConfig ent = new AlarmConfig();
                     ent.AlarmConfigID = Guid.NewGuid().ToString("N");
                     if (!string.IsNullOrEmpty(Tag.AlarmLowTemperatureLimit))
@@ -510,7 +510,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     }
                     break;
                 // L3 is not read on this path, even when the device reports it.
-                case 2:
+                case ElroTia.Enums.AlarmMode.Multiple:
                     ent = new AlarmConfig();
                     if (!string.IsNullOrEmpty(Tag.A5))
                     {
@@ -630,7 +630,7 @@ namespace TempCentre.DeviceManage.ViewModels
             // rows.
             if (Tag.IsHumidity)
             {
-                if (Tag.CH2AlarmMode == 1)
+                if (Tag.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     var ent1 = new AlarmConfig();
                     // The ID is created before the limit check and is discarded if the low

@@ -43,7 +43,7 @@ namespace TempCentre.DeviceManage.ViewModels
             // temperature-only loggers pick either the High mode or the ABCDE mode.
             if (_Device.IsHumidity)
             {
-                if (_Device.CH2AlarmMode != 0)
+                if (_Device.CH2AlarmMode != ElroTia.Enums.AlarmMode.Off)
                 {
                     if (!string.IsNullOrEmpty(_Device.AlarmHighHumidityLimit))
                     {
@@ -71,7 +71,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     }
                 }
 
-                if (_Device.CH1AlarmMode != 0)
+                if (_Device.CH1AlarmMode != ElroTia.Enums.AlarmMode.Off)
                 {
                     if (!string.IsNullOrEmpty(_Device.AlarmHighTemperatureLimit))
                     {

@@ -645,14 +645,14 @@ namespace TempCentre.DeviceManage.ViewModels
                 // CH2AlarmMode 0 means no alarm setting. CH1AlarmMode 0 with a non-zero
                 // CH2AlarmMode reports high/low alarms, even though this branch adds no channel 1
                 // rows.
-                if (Device.CH1AlarmMode == 0)
+                if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
                 {
-                    if (Device.CH2AlarmMode == 0)
+                    if (Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.Off)
                         AlarmInformation = TempSenCommon.Localization.ThemResExt.GetThemeRes("Summary", "StrNoAlarmSetting") as string;
                     else
                         AlarmInformation = TempSenCommon.Localization.ThemResExt.GetThemeRes("Summary", "StrHighLowAlarm") as string;
                 }
-                else if (Device.CH1AlarmMode == 1)
+                else if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
                     // Both branches build the same two temperature rows. Only the zone label key
                     // differs: "THigh"/"TLow" on humidity-capable devices, "High"/"Low" otherwise,
@@ -735,7 +735,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     AlarmInformation = TempSenCommon.Localization.ThemResExt.GetThemeRes("Summary", "StrHighLowAlarm") as string;
 
                 }
-                else if (Device.CH1AlarmMode == 2)
+                else if (Device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
                 {
                     // In multiple-alarm mode, rows are added in display order: A1, A2, A3, the
                     // ideal range, then the A5 and A6 labels. Only A1, A2 and A6 depend on their
@@ -837,7 +837,7 @@ namespace TempCentre.DeviceManage.ViewModels
 
                 }
                 //Humidity
-                if (Device.CH2AlarmMode == 1)
+                if (Device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                 {
 
                     if (Device.IsHumidity)//IsHumidity=1
