@@ -654,7 +654,7 @@ namespace TempCentre.DeviceManage.ReportService
             // doubles any single quote so that a quote in either value cannot end the literal
             // early.
             List<TempCentre.Model.MarkList> Marklist = bllDevice.GetModelList("SN='" + EscapeSqlValue(_device.SerialNumber) + "' and TN='" + EscapeSqlValue(_device.TripNumber) + "'");
-            graph.XAxisType = 1;
+            graph.XAxisType = XAxis.XAxisType.Date;
             graph.IsShowElpasedTime = true;
             graph.IsShowHumidity = _device.IsHumidity;
             graph.IsShowIdealRange = false;
@@ -724,10 +724,10 @@ namespace TempCentre.DeviceManage.ReportService
 
             // With CH1 mode 0 no temperature rows are shown, and the header row is added only if
             // the humidity group below needs it.
-            if (_device.CH1AlarmMode == 0)
+            if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
             {
             }
-            else if (_device.CH1AlarmMode == 1)
+            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 SetPdfPCellValue(alarmsHeaderstr, AlarmsTable, true);
                 if (IsStringArrayNotEmpty(highRowContents))
@@ -739,7 +739,7 @@ namespace TempCentre.DeviceManage.ReportService
                     SetPdfPCellValue(lowRowContents, AlarmsTable, false);
                 }
             }
-            else if (_device.CH1AlarmMode == 2)
+            else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
             {          
                 SetPdfPCellValue(alarmsHeaderstr, AlarmsTable, true);
                 if (IsStringArrayNotEmpty(a1RowContents))
@@ -771,11 +771,11 @@ namespace TempCentre.DeviceManage.ReportService
                     SetPdfPCellValue(l3RowContents, AlarmsTable, false);
                 }
             }
-            if (_device.IsHumidity && (_device.CH2AlarmMode == 1))
+            if (_device.IsHumidity && (_device.CH2AlarmMode == ElroTia.Enums.AlarmMode.HighLow))
             {
                 // This adds the header only when no temperature group has already added it, so the
                 // header never appears twice.
-                if (_device.CH1AlarmMode == 0)
+                if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Off)
                     SetPdfPCellValue(alarmsHeaderstr, AlarmsTable, true);
                 if (IsStringArrayNotEmpty(highHRowContents))
                 {
@@ -872,7 +872,7 @@ namespace TempCentre.DeviceManage.ReportService
             #region 如果有128H的设备，而且启用了Humidity
             // Humidity rows are filled only for humidity devices with CH2 alarm mode 1, which
             // matches the condition GenerateAlarms uses to print them.
-            if (device.IsHumidity&&device.CH2AlarmMode==1)//显示湿度
+            if (device.IsHumidity&&device.CH2AlarmMode==ElroTia.Enums.AlarmMode.HighLow)//显示湿度
             {
                 if (!string.IsNullOrEmpty(device.AlarmLowHumidityLimit))
                 {
@@ -930,7 +930,7 @@ namespace TempCentre.DeviceManage.ReportService
             #endregion
 
 
-            if (device.CH1AlarmMode == 1)
+            if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
             {
                 #region Low
                 if (!string.IsNullOrEmpty(device.AlarmLowTemperatureLimit))
@@ -996,7 +996,7 @@ namespace TempCentre.DeviceManage.ReportService
                 #endregion
 
             }
-            else if (device.CH1AlarmMode == 2)
+            else if (device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
             {
                 #region a1
                 if (!string.IsNullOrEmpty(device.A1))
@@ -1444,7 +1444,7 @@ namespace TempCentre.DeviceManage.ReportService
             // appended in brackets.
             if (_device.IsNewDevice)
             {
-                if (_device.RunStatus == 5)
+                if (_device.RunStatus == DeviceStatus.Stopped)
                 {
                     if (_device.StopReasonString != "")
                         str4 = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
@@ -1458,7 +1458,7 @@ namespace TempCentre.DeviceManage.ReportService
             }
             else
             {
-                if (_device.RunStatus == 3)
+                if (_device.RunStatus == DeviceStatus.USBStop)
                 {
                     if (_device.StopReasonString != "")
                         str4 = _device.CurrentStatus + "[" + _device.StopReasonString + "]";
@@ -1684,7 +1684,7 @@ namespace TempCentre.DeviceManage.ReportService
             if (_device != null)
             {
                 // The alarm section flag is set only when both channels have alarm modes on.
-                if (_device.CH1AlarmMode != 0 && _device.CH2AlarmMode != 0)
+                if (_device.CH1AlarmMode != ElroTia.Enums.AlarmMode.Off && _device.CH2AlarmMode != ElroTia.Enums.AlarmMode.Off)
                 {
                     isAlarmShown = true;
                 }
