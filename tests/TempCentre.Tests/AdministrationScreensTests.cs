@@ -18,7 +18,7 @@ namespace TempCentre.Tests
     using GlobalCommon = TempCentre.DeviceManage.GlobalCommon;
 
     /// <summary>
-    /// The administration, audit-trail and update screens (004): through their view models where those touch
+    /// The administration, audit-trail and update screens (TempCentre.DeviceManage): through their view models where those touch
     /// no WPF type, else through the BLL calls the view models make, made as they make them.
     /// </summary>
     public class AdministrationScreensTests : TestDatabase, IDisposable
