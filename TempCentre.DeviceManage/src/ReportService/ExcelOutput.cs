@@ -1636,7 +1636,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 // does. In the humidity layout only alarm mode 1 is checked.
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         // Red variants keep the border of the position. The first
                                         // line takes the top-bordered red style, the last line the
@@ -1692,7 +1692,7 @@ namespace TempCentre.DeviceManage.ReportService
 
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         if (lineIndex == 0)
                                             cell.CellStyle = cellStyle4Red;
@@ -1903,7 +1903,7 @@ namespace TempCentre.DeviceManage.ReportService
 
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         if (j == 0)
                                             cell.CellStyle = cellStyle4Red;
@@ -1953,7 +1953,7 @@ namespace TempCentre.DeviceManage.ReportService
 
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && LoggerTmpList[p].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && LoggerTmpList[p].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         if (j == 0)
                                             cell.CellStyle = cellStyle4Red;

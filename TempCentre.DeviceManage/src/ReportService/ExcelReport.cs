@@ -1632,7 +1632,7 @@ namespace TempCentre.DeviceManage.ReportService
                                 // and last rows of a block it uses the matching border variant.
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         if (row == 0)
                                             cellt2.CellStyle = TidleRedLeftt_left_blue;
@@ -1687,7 +1687,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = TidleRight;
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         if (row == 0)
                                             cellt2.CellStyle = TidleRedLeftt_left_blue;
@@ -1910,7 +1910,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = TidleRight;
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         if (row == 0)
                                             cellt2.CellStyle = TidleRedLeftt_left_blue;
@@ -1964,7 +1964,7 @@ namespace TempCentre.DeviceManage.ReportService
                                     cellt2.CellStyle = TidleRight;
                                 if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                                 {
-                                    if (tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                    if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && tempData[dataIndex].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && tempData[dataIndex].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     {
                                         if (row == 0)
                                             cellt2.CellStyle = TidleRedLeftt_left_blue;

@@ -1477,7 +1477,7 @@ namespace TempCentre.DeviceManage.ReportService
                             // exactly on a limit is marked red.
                             if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
-                                if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     celle.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
                             }
 
@@ -1503,7 +1503,7 @@ namespace TempCentre.DeviceManage.ReportService
                             celle.CellStyle = isLast ? PStyle_last : PStyle_none;
                             if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
-                                if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     celle.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
                             }
                             else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
@@ -1633,7 +1633,7 @@ namespace TempCentre.DeviceManage.ReportService
                             cellf.CellStyle = isLast ? PStyle_last : PStyle_none;
                             if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
-                                if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     cellf.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
                             }
 
@@ -1657,7 +1657,7 @@ namespace TempCentre.DeviceManage.ReportService
                             cellf.CellStyle = isLast ? PStyle_last : PStyle_none;
                             if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.HighLow)
                             {
-                                if (itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit) || itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit))
+                                if ((!string.IsNullOrEmpty(_device.AlarmHighTemperatureLimit) && itemList[ikey].PointTemp >= Convert.ToDouble(_device.AlarmHighTemperatureLimit)) || (!string.IsNullOrEmpty(_device.AlarmLowTemperatureLimit) && itemList[ikey].PointTemp <= Convert.ToDouble(_device.AlarmLowTemperatureLimit)))
                                     cellf.CellStyle = i == 0 ? hstyle_first : (isLast ? hstyle : hstyle_itype);
                             }
                             else if (_device.CH1AlarmMode == ElroTia.Enums.AlarmMode.Multiple)
