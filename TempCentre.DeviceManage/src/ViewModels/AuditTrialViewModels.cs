@@ -313,7 +313,7 @@ namespace TempCentre.DeviceManage.ViewModels
                         //query数据
                         DordaRelHelper.DeleteTempFiles(GlobalCommon.DataPach, "print");
                         PrintPreviewDialog printDialog = Utils.GetPrintPreviewDialogue();
-                        var olduser = new TempCentre.BLL.OperationLog();
+                        var operationLog = new TempCentre.BLL.OperationLog();
                         SearchPagedListRequest searchPagedListRequest = new SearchPagedListRequest()
                         {
                             PageIndex = this.PageIndex,
@@ -333,7 +333,7 @@ namespace TempCentre.DeviceManage.ViewModels
                             searchPagedListRequest.LogTypeList.Add(1);
                         }
                         if (!AnylasisAuditTrialState && !SystemAuditTrialState) searchPagedListRequest.LogTypeList.Add(2);
-                        SearchPagedListResponse searchPagedListResponse = olduser.Search(searchPagedListRequest);
+                        SearchPagedListResponse searchPagedListResponse = operationLog.Search(searchPagedListRequest);
                         if (searchPagedListResponse.IsSuccess())
                         {
                             var dataList = searchPagedListResponse.PagedList.ToList();
@@ -380,7 +380,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     _ExportCommand = new DelegateCommand(() =>
                         {
                             //导出
-                            var olduser = new TempCentre.BLL.OperationLog();
+                            var operationLog = new TempCentre.BLL.OperationLog();
                             SearchPagedListRequest searchPagedListRequest = new SearchPagedListRequest()
                             {
                                 PageIndex = this.PageIndex,
@@ -400,7 +400,7 @@ namespace TempCentre.DeviceManage.ViewModels
                                 searchPagedListRequest.LogTypeList.Add(1);
                             }
                             if (!AnylasisAuditTrialState && !SystemAuditTrialState) searchPagedListRequest.LogTypeList.Add(2);
-                            SearchPagedListResponse searchPagedListResponse = olduser.Search(searchPagedListRequest);
+                            SearchPagedListResponse searchPagedListResponse = operationLog.Search(searchPagedListRequest);
                             if (searchPagedListResponse.IsSuccess())
                             {
                                 List<OperationLog> operationLogList = searchPagedListResponse.PagedList.ToList();
