@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Text;
@@ -87,8 +89,9 @@ namespace DordaRelCommon
 
         /// <summary>
         /// 二进制反序列化: the object SerializeToBinary wrote; default(T) when it is not of the expected type
-        /// (type, which may be an interface such as ISuperDevice). Damaged data, or a type that no longer
-        /// exists, throws (SerializationException; its message names the missing assembly).
+        /// (type, which may be an interface such as ISuperDevice). Damaged data, a type that no longer
+        /// exists, or a type that is not the program's own nor a plain value or list of them, throws
+        /// (SerializationException; its message names the assembly) before anything is made.
         /// </summary>
         public static T DeserializeFromBinary<T>(byte[] data, Type type)
         {
@@ -96,10 +99,37 @@ namespace DordaRelCommon
                 return default(T);
             object obj;
             using (MemoryStream stream = new MemoryStream(data))
-                obj = new BinaryFormatter().Deserialize(stream);
+                obj = new BinaryFormatter() { Binder = new OwnTypesBinder() }.Deserialize(stream);
             if (obj is T && (type == null || type.IsInstanceOfType(obj)))
                 return (T)obj;
             return default(T);
+        }
+
+        /// <summary>
+        /// Lets BinaryFormatter make only the program's own types (ElroTia, DordaRelCommon, TempCentre.*)
+        /// and the plain values, rectangles (marks), arrays, lists and nullables they hold.
+        /// </summary>
+        private class OwnTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException(string.Format("The data holds the type {0}, {1}, which cannot be read.", typeName, assemblyName));
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                    return IsAllowed(type.GetGenericTypeDefinition()) && Array.TrueForAll(type.GetGenericArguments(), IsAllowed);
+                string name = type.Assembly.GetName().Name;
+                return name == "ElroTia" || name == "DordaRelCommon" || name.StartsWith("TempCentre")
+                    || type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                    || type == typeof(TimeSpan) || type == typeof(Guid) || type == typeof(RectangleF) || type == typeof(List<>) || type == typeof(Nullable<>);
+            }
         }
 
         /// <summary>

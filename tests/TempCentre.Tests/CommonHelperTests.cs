@@ -120,6 +120,8 @@ namespace TempCentre.Tests
 
             Assert.Null(Utils.DeserializeFromBinary<OtherRecord>(bytes, typeof(OtherRecord)));
             Assert.Throws<SerializationException>(() => Utils.DeserializeFromBinary<SampleRecord>(new byte[] { 0, 1, 2, 3, 4 }, typeof(SampleRecord)));
+            // a type that is neither the program's own nor a plain value is not made at all
+            Assert.Throws<SerializationException>(() => Utils.DeserializeFromBinary<object>(Utils.SerializeToBinary(new Version(1, 2)), null));
         }
 
         [Theory]
