@@ -2030,15 +2030,16 @@ namespace TempCentre.DeviceManage.ReportService
 
             PointKeyValue b = new PointKeyValue();
             // This sorts tempList and RHList themselves, not copies, so every later reader sees
-            // the new order.
-            Reverser<PointKeyValue> TimeReverser = new Reverser<PointKeyValue>(b.GetType(), "PointTime", ReverserInfo.Direction.Descending);
+            // the new order: earliest first, as the reading sheet lists them, so that the Channel
+            // sheet's formulas point at the rows of the same readings.
+            Reverser<PointKeyValue> TimeReverser = new Reverser<PointKeyValue>(b.GetType(), "PointTime", ReverserInfo.Direction.Ascending);
             Device.tempList.Sort(TimeReverser);
 
             if (Device.IsHumidity==true)
             {
                 PointRHKeyValue RHb = new PointRHKeyValue();
 
-                Reverser<PointRHKeyValue> RHTimeReverser = new Reverser<PointRHKeyValue>(RHb.GetType(), "PointTime", ReverserInfo.Direction.Descending);
+                Reverser<PointRHKeyValue> RHTimeReverser = new Reverser<PointRHKeyValue>(RHb.GetType(), "PointTime", ReverserInfo.Direction.Ascending);
                 Device.RHList.Sort(RHTimeReverser);
             }
 
