@@ -34,6 +34,10 @@ namespace TempCentre.DeviceManage.ViewModels
             this.AlarmsCheckedCommand = new ActionCommand(AlarmsChecked);
             this.HighLowAlarmsCheckedCommand = new ActionCommand(HighLowAlarms);
             this.MultipleCheckedCommand = new ActionCommand(MultipleChecked);
+            this.CH1CheckedCommand = new ActionCommand(CH1Checked);
+            this.CH2CheckedCommand = new ActionCommand(CH2Checked);
+            this.CH1UncheckedCommand = new ActionCommand(CH1Unchecked);
+            this.CH2UncheckedCommand = new ActionCommand(CH2Unchecked);
 
             this.THighCheckedCommand = new ActionCommand(THighChecked);
             this.TLowCheckedCommand = new ActionCommand(TLowChecked);
@@ -278,11 +282,15 @@ namespace TempCentre.DeviceManage.ViewModels
             model.VisibilityChannelT = Visibility.Collapsed;
 
             // At least one of CH1 and CH2 must stay checked. When CH2 is also off, the CH1 uncheck
-            // is reverted and the localized message is shown. The hidden rows and collapsed
-            // visibilities set above are not restored in this case.
+            // is reverted, its rows and block shown again, and the localized message is shown.
             if (!model.CH2IsChecked)//CH1和CH2不全为空
             {
                 model.CH1IsChecked = true;
+                model.HUpRow = 4;
+                model.LineRow = 5;
+                model.HDownRow = 6;
+                model.VisibilityT = Visibility.Visible;
+                model.VisibilityChannelT = Visibility.Visible;
                 MessageBox.Show(ThemResExt.GetThemeRes("Config", "CHCheckedMessage").ToString());
             }
         }
@@ -299,11 +307,13 @@ namespace TempCentre.DeviceManage.ViewModels
             ConfigAlarmsModel model = arg as ConfigAlarmsModel;
             model.VisibilityH = Visibility.Collapsed;
             model.VisibilityChannelH = Visibility.Collapsed;
-            // Mirror of the CH1 rule: if CH1 is already off, CH2 is forced back on and the same
-            // message is shown.
+            // Mirror of the CH1 rule: if CH1 is already off, CH2 is forced back on, its block shown
+            // again, and the same message is shown.
             if (!model.CH1IsChecked)//CH1和CH2不全为空
             {
                 model.CH2IsChecked = true;
+                model.VisibilityH = Visibility.Visible;
+                model.VisibilityChannelH = Visibility.Visible;
                 MessageBox.Show(ThemResExt.GetThemeRes("Config", "CHCheckedMessage").ToString());
             }
         }
