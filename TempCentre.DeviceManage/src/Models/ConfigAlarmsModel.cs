@@ -1300,6 +1300,9 @@ namespace TempCentre.DeviceManage.Models
             //A6
             if (A6Value != null)
                 A6Value = Convert.ToDecimal(DordaRelHelper.TransferTemp(strUnit, A6Value.Value.ToString()));
+            //L3
+            if (L3Value != null)
+                L3Value = Convert.ToDecimal(DordaRelHelper.TransferTemp(strUnit, L3Value.Value.ToString()));
         }
 
         /// <summary>
