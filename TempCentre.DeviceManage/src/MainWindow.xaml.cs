@@ -18,7 +18,7 @@ namespace TempCentre.DeviceManage
 
         private void Win_Closing(object sender, CancelEventArgs e)
         {
-            (this.DataContext as MainWindowViewModel).OnClosingCommand.Execute(this);
+            (this.DataContext as MainWindowViewModel).OnClosingCommand.Execute(e);
         }
 
         private void Win_Closed(object sender, System.EventArgs e)

@@ -352,12 +352,13 @@ namespace TempCentre.DeviceManage.ViewModels
         public ICommand OnClosingCommand
         {
             get {
-                return _OnClosingCommand ?? (_OnClosingCommand = new DelegateCommand<Window>((w) =>
+                return _OnClosingCommand ?? (_OnClosingCommand = new DelegateCommand<CancelEventArgs>((e) =>
                     {
                         try
                         {
+                            // Cancel in the save prompt keeps the window open; signing out has already written its Logoff.
                             if (!isExit)
-                                if (DeviceManagerExitDialog() == System.Windows.Forms.DialogResult.No) return;
+                                if (DeviceManagerExitDialog() == System.Windows.Forms.DialogResult.No) e.Cancel = !IsLoginOutCommand;
                         }
                         catch (Exception)
                         {
