@@ -213,7 +213,7 @@ namespace TempCentre.DeviceManage.ViewModels
 
                 // Must run after the duration is set, since the alarm state compares
                 // ViolationTimeLength against the channel's delay.
-                Violation.AlarmState = GetAlarmState(Violation, _Device);
+                Violation.AlarmState = GetAlarmState(Violation, _Device, Violations);
 
                 if (_Device.CH1AlarmMode == CHMode.ABCDE.GetHashCode())
                 {
@@ -475,7 +475,7 @@ namespace TempCentre.DeviceManage.ViewModels
         /// </summary>
         /// <param name="Model"></param>
         /// <returns></returns>
-        private int GetAlarmState(ViolationEventsModel Model, ISuperDevice _Device)
+        private int GetAlarmState(ViolationEventsModel Model, ISuperDevice _Device, List<ViolationEventsModel> Violations)
         {
             // The state defaults to passed; channels with no case here, such as "L3", keep an
             // empty alarm type and never fail.
@@ -525,8 +525,9 @@ namespace TempCentre.DeviceManage.ViewModels
                     break;
             }
 
-            // Single and Cumulative are matched case-insensitively and are judged the same way, by
-            // one event's duration reaching the delay; a duration equal to the delay fails.
+            // Single and Cumulative are matched case-insensitively. Single fails when one event's
+            // duration reaches the delay; Cumulative when the durations of the channel's events up to
+            // this one (earlier ones are measured already, in start order) reach it. Equal fails.
             if (alarmType.ToUpper() == "Single".ToUpper())
             {
                 if (Model.ViolationTimeLength >= delayTime)
@@ -536,7 +537,7 @@ namespace TempCentre.DeviceManage.ViewModels
             }
             else if (alarmType.ToUpper() == "Cumulative".ToUpper())
             {
-                if (Model.ViolationTimeLength >= delayTime)
+                if (Violations.Where(P => P.ChannelName == Model.ChannelName && P.StartTime <= Model.StartTime).Sum(P => P.ViolationTimeLength) >= delayTime)
                 {
                     state = (int)ALARM.FAIL;
                 }
