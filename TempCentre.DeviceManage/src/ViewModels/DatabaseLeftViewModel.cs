@@ -2612,6 +2612,7 @@ namespace TempCentre.DeviceManage.ViewModels
 
 
             int reportNum = 0;
+            List<string> written = new List<string>();
             // Files are written on a worker thread while the modal Loading dialog below blocks the
             // UI thread. The worker reaches the right panel only through dispatcher calls.
             new System.Threading.Thread(() =>
@@ -2625,10 +2626,13 @@ namespace TempCentre.DeviceManage.ViewModels
                             break;
                         }
                         ISuperDevice device = GetDevice(p);
-                        // Each file is named after its record name, so two records with the same
-                        // name write to the same path.
+                        // Each file is named after its record name; a name already written in this
+                        // batch gets "(2)", "(3)"... so no record's file replaces another's.
                         string file = device.RecordName + "." + reportType;
                         string pach = Path.Combine(folder.SelectedPath, file);
+                        for (int n = 2; written.Contains(pach); n++)
+                            pach = Path.Combine(folder.SelectedPath, device.RecordName + "(" + n + ")." + reportType);
+                        written.Add(pach);
                         ExportFile(reportType, device, pach, exporter);
                         // cur grows only after a successful export, so a failed record does not
                         // move the progress on. With 8 records, the 3rd success reports 3*100/8 =
@@ -2853,6 +2857,7 @@ namespace TempCentre.DeviceManage.ViewModels
                     break;
             }
             int reportNum = 0;
+            List<string> written = new List<string>();
             new System.Threading.Thread(() =>
             {
                 foreach (HistoryRecordData p in list)
@@ -2871,6 +2876,9 @@ namespace TempCentre.DeviceManage.ViewModels
                             IReportExportService exporter = null;
                             string file = device.RecordName + "." + reportType;
                             string pach = Path.Combine(folder.SelectedPath, file);
+                            for (int n = 2; written.Contains(pach); n++)
+                                pach = Path.Combine(folder.SelectedPath, device.RecordName + "(" + n + ")." + reportType);
+                            written.Add(pach);
                             BLL.DigitalSignature digitalSignature = new BLL.DigitalSignature();
                             var signatureList = digitalSignature.GetModelList(string.Format(" SN='{0}' and TN='{1}'", EscapeSqlText(device.SerialNumber), EscapeSqlText(device.TripNumber)));
 
